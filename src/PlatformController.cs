@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlatformController : MonoBehaviour 
+{
+	void Start () 
+	{
+		
+	
+	}
+}

@@ -1,0 +1,388 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+[AddComponentMenu("NGUI/Interaction/GridStore")]
+[ExecuteInEditMode]
+public class UIGridStore : MonoBehaviour
+{
+	public enum Arrangement
+	{
+		Horizontal,
+		Vertical,
+	}
+	
+	int dbID_Head = 1;
+	int dbID_Body = 2;
+	int dbID_Rocket;
+	
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public int maxPerLine = 0;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public bool repositionNow = false;
+	public bool sorted = false;
+	public bool hideInactive = true;
+	int currentSlot = 0;
+	public LayerMask mask;
+	public GameObject ObjectHolder;
+	public GameObject bumperRight;
+	public Material headMat;
+	Dictionary<int, InvStoreItem> activeItems = new Dictionary<int, InvStoreItem>();
+	int ItemDatabaseID = 0;
+	public static GameObject mFirstObject;
+	[SerializeField]
+	public InvDatabaseProperties[] itemDatabaseProps;
+	public GameObject defaultItem;
+	InvStoreItem[] items;
+
+	[System.Serializable]
+	public class InvDatabaseProperties {
+		public int id;
+		public float baseScale;
+		public Vector3 offset;
+	}
+	
+	// Use this for initialization
+	void Start ()
+	{	
+		// Only active children are collected, so cells hidden by an earlier filter are left out of
+		// this cache. All Show/Hide filters iterate this cache, not the current children.
+		items = transform.GetComponentsInChildren<InvStoreItem> ();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		// This is a one-shot request flag, cleared before the rebuild so the grid is rebuilt once
+		// per request. With ExecuteInEditMode this also runs in the editor.
+		if (repositionNow) {
+			repositionNow = false;
+			CreateGrid ();
+		}
+	}
+	
+	void ActivateStoreTab (int databaseID)
+	{
+		if (!Application.isPlaying) {
+			return;
+		}
+		print ("ACTIVATE STORE TAB" + databaseID);
+		// Only the first configured database shows this tab. An empty itemDatabaseProps throws
+		// here.
+		if (databaseID == (itemDatabaseProps[0].id)) {
+			gameObject.SetActive (true);
+		} else {
+			gameObject.SetActive (false);
+			gameObject.active = true;
+		}
+		items = transform.GetComponentsInChildren<InvStoreItem> ();
+	}
+	
+	public void CreateGrid ()
+	{
+		int num = 0;
+		int num2 = 0;
+		int num3 = 0;
+		
+		// Earlier cells are removed at once, so the rebuild never stacks new cells on old ones.
+		// DestroyImmediate also works in edit mode.
+		UIDragObject[] mObjects =GetComponentsInChildren<UIDragObject> ();
+		for (int j = 0; j < mObjects.Length; j++) {
+			DestroyImmediate (mObjects [j].gameObject);	
+		}
+		for(int j = 0; j < itemDatabaseProps.Length; j++) {
+			print ("DB" + itemDatabaseProps[j]);
+			ItemDatabaseID =itemDatabaseProps[j].id;
+			List<InvBaseItem> items = InvDatabase.GetDatabase (ItemDatabaseID).items;
+			foreach (InvBaseItem itemLoop in items) {
+				RobotItem rItem = itemLoop.attachment.GetComponent<RobotItem> ();
+				if (rItem) {
+					// Hidden-from-list items take no cell and don't advance num, so the cells stay
+					// contiguous.
+					if (rItem.ShowInList == false) {
+						num3++;
+						continue;
+					}
+				}
+				Vector3 zero = Vector3.zero;
+				if (arrangement == Arrangement.Horizontal) {
+					// Cells run toward negative x. With width 200, cell 3 sits at -600.
+					zero.x = -cellWidth * num;
+				} else if (arrangement == Arrangement.Vertical) {
+					zero.y = -cellHeight * num;
+				}
+				zero.z = 0f;
+				GameObject gameObject = Instantiate (ObjectHolder) as GameObject;
+				gameObject.transform.parent = transform;
+				gameObject.transform.localScale = Vector3.one;
+				gameObject.transform.localPosition = zero;
+				InvStoreItem storeItemComponent = gameObject.GetComponent<InvStoreItem> ();
+				storeItemComponent.id32 = InvDatabase.FindItemID (itemLoop);
+				storeItemComponent.datatbaseID = ItemDatabaseID;
+				
+				GameObject gameObject2 = Instantiate (itemLoop.attachment) as GameObject;
+
+				gameObject.name = num + "_" + itemLoop.name;
+				gameObject2.transform.parent = storeItemComponent.visualObject.transform;
+				float baseScale =itemDatabaseProps[j].baseScale;
+				gameObject2.transform.localScale = new Vector3 (baseScale, baseScale, baseScale);
+				gameObject2.transform.localPosition = Vector3.zero +itemDatabaseProps[j].offset;
+				UIDragPanelContents dragpanel = gameObject.GetComponent<UIDragPanelContents> ();
+				BoxCollider boxcollider = gameObject.GetComponent<BoxCollider> ();
+				boxcollider.size = new Vector3 (cellWidth, cellHeight, 0f);
+				EquipSelectedItem equipItem = gameObject.AddComponent<EquipSelectedItem> ();
+				equipItem.itemID = storeItemComponent.id32;
+				
+				equipItem.itemDatabaseID = ItemDatabaseID;
+				gameObject.SetActive (true);
+				
+				//MODEL BASE for HEAD
+				if (defaultItem && itemLoop.baseType == InvBaseItem.BaseModelType.Head_Base) {
+					GameObject headbase = Instantiate (defaultItem) as GameObject;
+					headbase.GetComponentInChildren<Renderer>().material = headMat;
+					headbase.transform.parent = storeItemComponent.visualObject.transform;
+					headbase.transform.localScale = new Vector3 (baseScale, baseScale, baseScale);
+					headbase.transform.localPosition = Vector3.zero + itemDatabaseProps[j].offset;
+				}
+				
+				num++;
+				// Local-space particles move with their cell when the list scrolls.
+				ParticleEmitter particles = gameObject.GetComponentInChildren<ParticleEmitter> ();
+				if (particles) {
+					particles.useWorldSpace = false;	
+				}
+			}		
+		}
+	}
+	
+	public void ShowOwnedItems ()
+	{
+		activeItems.Clear ();
+		int num = 0;
+		foreach (InvStoreItem obj in items) {
+			if (obj.IsPurchased ()) {
+				// Keys run 0..n-1. The Clear above is needed because Add throws on a duplicate
+				// key.
+				activeItems.Add (num, obj);
+				num++;
+				obj.gameObject.SetActive (true);
+			} else {
+				obj.gameObject.SetActive (false);
+			}
+
+		}
+		print (num);
+		RepositionActiveItems ();
+	}
+	
+	public void HideOwnedItems ()
+	{
+		activeItems.Clear ();
+		int num = 0;
+		items = transform.GetComponentsInChildren<InvStoreItem> ();
+		print ("ITEMS LENGTH" + items.Length);
+		foreach (InvStoreItem obj in items) {
+			if (!obj.IsPurchased ()) {
+				activeItems.Add (num, obj);
+				num++;
+				obj.gameObject.SetActive (true);
+			} else {
+				obj.gameObject.SetActive (false);
+				
+			}
+		}
+		RepositionActiveItems ();
+	}
+	
+	public void ShowAllItems ()
+	{
+		activeItems.Clear ();
+		int num = 0;
+		print ("ITEMS LENGTH" + items.Length);
+		foreach (InvStoreItem obj in items) {
+			activeItems.Add (num, obj);
+			num++;
+			obj.gameObject.SetActive (true);
+		}
+		RepositionActiveItems ();
+	}
+	
+	public void ShowHeadItems ()
+	{
+		activeItems.Clear ();
+		int num = 0;
+		print ("ITEMS LENGTH" + items.Length);
+		foreach (InvStoreItem obj in items) {
+			if (obj.datatbaseID == dbID_Head) {
+				activeItems.Add (num, obj);
+				num++;
+				obj.gameObject.SetActive (true);
+			} else {
+				obj.gameObject.SetActive (false);
+				
+			}
+		}
+		RepositionActiveItems ();
+	}
+	
+	public void ShowBodyItems ()
+	{
+		activeItems.Clear ();
+		int num = 0;
+		print ("ITEMS LENGTH" + items.Length);
+		foreach (InvStoreItem obj in items) {
+			// Body view also admits the dbID_Rocket database, which is 0 unless set elsewhere.
+			if (obj.datatbaseID == dbID_Rocket || obj.datatbaseID == dbID_Body) {
+				activeItems.Add (num, obj);
+				num++;
+				obj.gameObject.SetActive (true);
+			} else {
+				obj.gameObject.SetActive (false);
+				
+			}
+		}
+		RepositionActiveItems ();
+	}
+	public void ShowSubSlotItems (InvBaseItem.SubSlot subSlot)
+	{
+		activeItems.Clear ();
+		int num = 0;
+		print ("ITEMS LENGTH" + items.Length);
+		foreach (InvStoreItem obj in items) {
+			if (obj.DoesUseSubSlot (subSlot)) {
+				activeItems.Add (num, obj);
+				num++;
+				obj.gameObject.SetActive (true);
+			} else {
+				obj.gameObject.SetActive (false);
+				
+			}
+		}
+		RepositionActiveItems ();
+	}
+	public void ShowSlotItems (InvBaseItem.Slot slot)
+	{
+		activeItems.Clear ();
+		int num = 0;
+		foreach (InvStoreItem obj in items) {
+			bool blankException = false;
+			// Blank_Base items are listed under Head_Top even when they don't use that slot. Items
+			// with BaseModelType.None are never listed in a slot view.
+			if (obj.DoesUseBaseModelType (InvBaseItem.BaseModelType.Blank_Base) && slot == InvBaseItem.Slot.Head_Top)
+				blankException = true;
+			if (blankException || obj.DoesUseSlot (slot)) {
+				if (obj.DoesUseBaseModelType (InvBaseItem.BaseModelType.None) == false) {
+					activeItems.Add (num, obj);
+					num++;
+					obj.gameObject.SetActive (true);
+					continue;
+				}
+			}
+			obj.gameObject.SetActive (false);
+		}
+		RepositionActiveItems ();
+	}
+	
+	public int CompareCost(InvStoreItem a, InvStoreItem b){
+		return a.itemCost.CompareTo(b.itemCost);
+	}
+	
+	void RepositionActiveItems ()
+	{
+		InvStoreItem[] myArray = new InvStoreItem[activeItems.Values.Count];
+		activeItems.Values.CopyTo(myArray,0);
+		// Array.Sort is not stable, so items with equal itemCost may change order between calls.
+		// With cellWidth 200, the cheapest item sits at x 0 and the next at x -200.
+		Array.Sort(myArray, new Comparison<InvStoreItem> (CompareCost));
+		int maxPerLine2 = 0;
+		int num = 0;
+		Vector3 zero = Vector3.zero;
+		
+		foreach (InvStoreItem obj in myArray) {
+			if (arrangement == Arrangement.Vertical) {
+				zero.y = -cellHeight * num;
+			} else {
+				zero.x = cellWidth * -num;
+			}
+			num++;
+			obj.transform.localPosition = zero;
+			// The cheapest visible item. When nothing is visible, the previous value stays.
+			if (num == 1) {
+				UIGridStore.mFirstObject = obj.gameObject;
+			}
+		}
+		zero.x += cellWidth * 2f;
+		// This requires a parent transform. SendMessage logs an error if no receiver has
+		// ResetPosition.
+		transform.parent.SendMessage ("ResetPosition");
+	}
+	
+	void DeactivateStoreTab (int id)
+	{
+		// After CreateGrid this holds the id of the last database in itemDatabaseProps.
+		if (ItemDatabaseID == id) {
+			gameObject.SetActive (false);
+		}
+	}
+
+	void SetCurrentSlot (int slot)
+	{
+		currentSlot = slot;
+	}
+	
+	public int GetCurrentSlot ()
+	{
+		return currentSlot;
+	}
+
+	/// <summary>
+	/// This compares text, so names built by CreateGrid sort "10_x" before "2_x".
+	/// </summary>
+	public static int SortByName (Transform a, Transform b)
+	{
+		return String.Compare (a.name, b.name);
+	}
+
+	public void Reposition ()
+	{
+		Transform transform = base.transform;
+		int num = 0;
+		int num2 = 0;
+		if (this.sorted) {
+			List<Transform> list = new List<Transform> ();
+			for (int i = 0; i < transform.childCount; i++) {
+				list.Add (transform.GetChild (i));
+			}
+			list.Sort (new Comparison<Transform> (UIGridStore.SortByName));
+			foreach (Transform current in list) {
+				if (current.gameObject.active || !this.hideInactive) {
+					current.localPosition = (this.arrangement == Arrangement.Horizontal) ? new Vector3 (this.cellWidth * (float)num, -this.cellHeight * (float)num2, 0f) : new Vector3 (this.cellWidth * (float)num2, -this.cellHeight * (float)num, 0f);
+					// A maxPerLine of 0 means one unbroken line. With maxPerLine 3 and cells of
+					// 200, the fourth visible child lands at (0, -200).
+					if (++num >= this.maxPerLine && this.maxPerLine > 0) {
+						num = 0;
+						num2++;
+					}
+				}
+			}
+		} else {
+			for (int j = 0; j < transform.childCount; j++) {
+				Transform child = transform.GetChild (j);
+				UIDragObjectSnap component = child.GetComponent<UIDragObjectSnap> ();
+				if (component) {
+					// The snap slot uses the raw child index, counting hidden children. The
+					// position below counts only the children that are laid out.
+					component.SetSlotX (j, this.cellWidth * (float)j, this.cellWidth, transform.childCount - 1);
+				}
+				if (child.gameObject.active || !this.hideInactive) {
+					child.localPosition = (this.arrangement == Arrangement.Horizontal) ? new Vector3 (this.cellWidth * (float)num, -this.cellHeight * (float)num2, 0f) : new Vector3 (this.cellWidth * (float)num2, -this.cellHeight * (float)num, 0f);
+					if (++num >= this.maxPerLine && this.maxPerLine > 0) {
+						num = 0;
+						num2++;
+					}
+				}
+			}
+		}
+	}
+}
