@@ -127,7 +127,7 @@ public class AudioManager : MonoBehaviour {
 	/// <summary>
 	/// volumeMod is not passed on; this behaves the same as PlayThemeOnBeat.
 	/// </summary>
-	public void PlayTheme(AudioClip clip, float volumeMod) {
+	public void PlayTheme(AudioClip clip, float volumeMod = 0f) {
 		MasterAudio.TriggerPlaylistClip(clip.name);
 	}	
 	

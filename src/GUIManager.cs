@@ -388,7 +388,7 @@ public class GUIManager : MonoBehaviour
 
 	}
 	
-	public void SetShowMoney(bool show,bool animate)
+	public void SetShowMoney(bool show,bool animate = false)
 	{
 		
 		if (show)

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 
-public enum LEGravity {NONE, WHITE_NONE,YELLOW_RIGHT,GREEN_DOWN,RED_UP,BLUE_LEFT}
 public enum worldType { SPLAT, WHAIL, RAINBOW, CLOUDS, SNOWBOARD, TEA_CUPS}
 	
 /// <summary>
@@ -96,8 +95,7 @@ public class Globals : MonoBehaviour
     public static List<MoneyPickup> TotalCollectedRBCoins;
 
     /// <summary>
-    /// Gravity vector per colour. Filled in Awake; NONE has no entry, so indexing with it throws
-    /// unless the caller checks first.
+    /// Gravity vector per colour, one entry for each of the five colours. Filled in Awake.
     /// </summary>
     public static Dictionary<LEGravity, Vector3> GravityDir = new Dictionary<LEGravity, Vector3>();
 

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using SaveStructure;
+using GameItems = SaveStructure.GameItems;
 using System.Xml.Serialization;
 using System.Text;
 

@@ -253,7 +253,7 @@ public class Star : MonoBehaviour
 		if (Globals.hasWinSequenceStarted)
 			return;
 		
-		if (col && state == StarState.ACTIVE && Globals.gameMode == GameMode.NORMAL)
+		if (col && state == StarState.ACTIVE && Globals.gameMode == GameMode.MAIN)
 		{
 			if (col.gameObject.tag == "GravityCube" && CheckActiveStarsForSlow() && !isStarCollected)
 			{			
@@ -272,7 +272,7 @@ public class Star : MonoBehaviour
 				}
 			}
 		}
-		else if (col && state == StarState.ACTIVE_ROBOT && Globals.gameMode == GameMode.NORMAL)
+		else if (col && state == StarState.ACTIVE_ROBOT && Globals.gameMode == GameMode.MAIN)
 		{
 			if (col.gameObject.tag == "Robot" && CheckActiveStarsForSlow() && !isStarCollected)
 			{
@@ -350,7 +350,7 @@ public class Star : MonoBehaviour
 	{
 		if (!_GameSaveLoad.isXMLLoaded) return;
 		
-		if (col && state == StarState.ACTIVE && Globals.gameMode == GameMode.NORMAL)
+		if (col && state == StarState.ACTIVE && Globals.gameMode == GameMode.MAIN)
 		{
 			if (col.gameObject.tag == "GravityCube"  && !isStarCollected && isInSlowMo)
 			{
@@ -365,7 +365,7 @@ public class Star : MonoBehaviour
 				}
 			}
 		}
-		else if (col && state == StarState.ACTIVE_ROBOT && Globals.gameMode == GameMode.NORMAL)
+		else if (col && state == StarState.ACTIVE_ROBOT && Globals.gameMode == GameMode.MAIN)
 		{
 			if (col.gameObject.tag == "Robot" && !isStarCollected && isInSlowMo)
 			{
