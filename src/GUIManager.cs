@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DarkTonic.MasterAudio;
-using M8.Localization;
-using M8.FSM;
 using PathologicalGames;
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using M8.FSM;
 
 public abstract class GUIState : BaseState
 {

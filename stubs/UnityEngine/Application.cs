@@ -129,7 +129,8 @@ namespace UnityEngine
 		{
 			var dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(dir)) return null;
-			var file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
+			var exact = Path.Combine(dir, Path.GetFileName(path));
+			var file = File.Exists(exact) ? exact : Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
 			if (file == null) return null;
 			return new TextAsset { name = Path.GetFileName(path), data = File.ReadAllBytes(file) };
 		}

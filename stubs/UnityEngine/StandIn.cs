@@ -29,6 +29,8 @@ namespace UnityEngine
 		/// setups stay registered), so each test starts as a new run.</summary>
 		public static void Reset()
 		{
+			foreach (var go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) { try { DestroyNow(go); } catch (Exception) { } }
 			objects = new List<GameObject>();
 			destroys = new List<(Object, float)>();
 			Coroutines.running.Clear();
