@@ -339,7 +339,7 @@ namespace UnityEngine
 	public class Event
 	{
 		public static Event current { get; internal set; } = new Event();
-		public EventType type { get; set; } = EventType.Layout;
+		public EventType type { get; set; } = EventType.Repaint;
 	}
 	public static class GUI
 	{

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// One cell of the store list. Clicking it selects and shows the item; the select button then buys
+/// it, or equips it once it is owned.
+/// </summary>
+public class InvStoreItem : MonoBehaviour {
+	
+	public int id32;
+	public int datatbaseID;
+	public int itemCost;
+	public GameObject visualObject;
+	public bool isSelected = false;
+	
+	InvBaseItem BaseItem {
+		get { return InvDatabase.FindByID(id32); }
+	}
+	
+	void Start() {
+		UpdateInvStoreItem();
+	}
+	
+	public bool IsPurchased() {
+		return Managers.Persistence.IsItemPurchased(id32);
+	}
+	
+	public bool DoesUseSlot(InvBaseItem.Slot slot) {
+		return BaseItem.slot == slot;
+	}
+	
+	public bool DoesUseSubSlot(InvBaseItem.SubSlot subSlot) {
+		return (BaseItem.subSlots & subSlot) == subSlot;
+	}
+	
+	public bool DoesUseBaseModelType(InvBaseItem.BaseModelType type) {
+		return BaseItem.baseType == type;
+	}
+	
+	void UpdateInvStoreItem() {
+		itemCost = BaseItem.cost;
+	}
+	
+	void OnClick() {
+		if (!Globals.allowButtonInput)
+			return;
+		Select();
+	}
+	
+	void Select() {
+		RobotStoreGUIState store = Managers.GUIM.State as RobotStoreGUIState;
+		if (!store)
+			return;
+		isSelected = true;
+		store.SendMessage("SetCenterObject", gameObject);
+		store.ShowStoreItemInfo(new InvGameItem(id32));
+	}
+	
+	/// <summary>
+	/// Shown first when the list is refreshed: the equipped item.
+	/// </summary>
+	void SetDefaultItem() {
+		if (Managers.Persistence.IsRobotItemEquiped(id32))
+			Select();
+	}
+	
+	void UnSelectItem(int id) {
+		if (id == id32)
+			UnSelectSelf();
+	}
+	
+	void UnSelectSelf() {
+		isSelected = false;
+	}
+	
+	void ItemSelectedFromGUIState(int id) {
+		if (id != id32)
+			return;
+		if (IsPurchased())
+			GetComponent<EquipSelectedItem>().Equip();
+		else
+			Managers.MM.TryToPurchaseItem(new InvGameItem(id32));
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The turret's power bar.
+/// </summary>
+public class TestProgress : MonoBehaviour {
+	public float progress;
+}
