@@ -1,6 +1,6 @@
-// The host: starts the engine stand-in on the base scene (or the scene named on the command line),
-// then reads one command a line from standard input and prints what it did. The commands' work is
-// in stubs/Host/HostCommands.cs, which the tests call too.
+// The host: starts the game on the base scene (or the scene named on the command line), then
+// reads one command a line from standard input and prints what it did. The commands' work is in
+// stubs/Host/HostCommands.cs, which the tests call too.
 using System;
 
 static class Program
@@ -8,7 +8,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		var host = new HostCommands();
-		host.Boot(args.Length > 0 ? args[0] : "BaseScene");
+		Setup.Start(args.Length > 0 ? args[0] : "BaseScene");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

@@ -1,0 +1,498 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using PathologicalGames;
+
+/// <summary>
+/// The boot scene: the Manager object with every manager, the game and interface states, the
+/// interface, the robot, the cameras, input and the pools, all kept across loads.
+/// </summary>
+public static class BaseScene
+{
+	static Transform gameStates, guiStates, uiRoot;
+	
+	public static void Build()
+	{
+		// Already built in this run: the kept objects stay, so loading it again only re-routes.
+		if (GameObject.FindWithTag("Manager"))
+			return;
+		
+		GameObject input = Setup.Obj("Input", null, typeof(FingerGestures), typeof(EasyTouch));
+		GameObject pools = Setup.Obj("Pools", null);
+		Setup.Obj("GravityCubesPool", pools.transform, typeof(SpawnPool)).GetComponent<SpawnPool>().poolName = "GravityCubes";
+		Setup.Obj("ParticlesPool", pools.transform, typeof(SpawnPool)).GetComponent<SpawnPool>().poolName = "Particles";
+		GameObject databases = Items();
+		GameObject cameras = Cameras();
+		RobotController robot = Robot();
+		
+		// The level names are made in LevelManager's Awake, before the save is first written.
+		GameObject manager = Setup.Obj("Manager", null, typeof(LevelManager), typeof(Managers));
+		manager.tag = "Manager";
+		foreach (Type t in new[] { typeof(GUIManager), typeof(AchievementManager),
+			typeof(PrefabManager), typeof(Globals), typeof(GLCameraManager), typeof(MonetizeManager),
+			typeof(ChallengeManager), typeof(EffectsManager), typeof(AchievementTracker), typeof(DeviceManager),
+			typeof(NoticeManager) })
+			manager.AddComponent(t);
+		
+		GameObject ui = Interface(manager, cameras);
+		Managers(manager, robot, cameras);
+		GameObject states = States(manager);
+		
+		foreach (GameObject root in new[] { input, pools, databases, cameras, robot.gameObject, ui, manager, states }) {
+			UnityEngine.Object.DontDestroyOnLoad(root);
+			root.SetActive(true);
+		}
+	}
+	
+	static GameObject Cameras()
+	{
+		GameObject cameras = Setup.Obj("Cameras", null);
+		GameObject main = Setup.Obj("Main Camera", cameras.transform, typeof(Camera), typeof(AudioHighPassFilter), typeof(TBDragOrbit), typeof(AudioListener));
+		main.tag = "MainCamera";
+		main.GetComponent<Camera>().cullingMask = 1;
+		main.GetComponent<TBDragOrbit>().enabled = false;
+		main.transform.position = PlayMenuSS.baseCameraPosition;
+		
+		GameObject cam2d = Setup.Obj("Camera2D", cameras.transform, typeof(Camera), typeof(UICamera));
+		cam2d.layer = Setup.LayerNGUI;
+		cam2d.GetComponent<Camera>().cullingMask = 1 << Setup.LayerNGUI;
+		GameObject capture = Setup.Obj("CameraCapture", cameras.transform, typeof(Camera));
+		capture.layer = Setup.LayerNGUI2;
+		capture.GetComponent<Camera>().cullingMask = 1 << Setup.LayerNGUI2;
+		capture.GetComponent<Camera>().enabled = false;
+		return cameras;
+	}
+	
+	/// <summary>
+	/// The store's item databases: 0 holds rockets and bodies, 1 the head items. The robot starts
+	/// with head 1/14, ears 1/13 and rocket 0/0 (Globals).
+	/// </summary>
+	static GameObject Items()
+	{
+		GameObject databases = Setup.Obj("ItemDatabases", null);
+		InvDatabase rockets = Setup.Comp<InvDatabase>("Rockets", databases.transform);
+		rockets.databaseID = 0;
+		InvDatabase heads = Setup.Comp<InvDatabase>("Heads", databases.transform);
+		heads.databaseID = 1;
+		
+		Item(rockets, "Rocket", InvBaseItem.Slot.Rocket, 0, 0, 0);
+		Item(rockets, "Jet Rocket", InvBaseItem.Slot.Rocket, 0, 400, 1);
+		Item(rockets, "Twin Rocket", InvBaseItem.Slot.Rocket, 0, 900, 2);
+		Item(rockets, "Plate Body", InvBaseItem.Slot.Body, 0, 500, 1);
+		Item(rockets, "Gold Body", InvBaseItem.Slot.Body, 0, 1500, 2);
+		
+		Item(heads, "Antenna", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 300, 1);
+		Item(heads, "Top Hat", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 800, 1);
+		Item(heads, "Propeller", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 1200, 2);
+		Item(heads, "Goggles", InvBaseItem.Slot.Head_Eyes, InvBaseItem.SubSlot.Head_Eyes, 300, 1);
+		Item(heads, "Shades", InvBaseItem.Slot.Head_Eyes, InvBaseItem.SubSlot.Head_Eyes, 700, 1);
+		Item(heads, "Monocle", InvBaseItem.Slot.Head_Eyes, InvBaseItem.SubSlot.Head_Eyes, 1100, 2);
+		Item(heads, "Grin", InvBaseItem.Slot.Head_Mouth, InvBaseItem.SubSlot.Head_Mouth, 300, 1);
+		Item(heads, "Moustache", InvBaseItem.Slot.Head_Mouth, InvBaseItem.SubSlot.Head_Mouth, 700, 1);
+		Item(heads, "Pipe", InvBaseItem.Slot.Head_Mouth, InvBaseItem.SubSlot.Head_Mouth, 1100, 2);
+		Item(heads, "Bolt Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 300, 1);
+		Item(heads, "Horn Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 700, 1);
+		Item(heads, "Dish Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 1100, 2);
+		Item(heads, "Box Head", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top, 900, 1);
+		Item(heads, "Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 0, 0);
+		Item(heads, "Head", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top | InvBaseItem.SubSlot.Head_Eyes | InvBaseItem.SubSlot.Head_Mouth, 0, 0).baseType = InvBaseItem.BaseModelType.Head_Base;
+		return databases;
+	}
+	
+	static InvBaseItem Item(InvDatabase db, string name, InvBaseItem.Slot slot, InvBaseItem.SubSlot subSlots, int cost, int lives)
+	{
+		InvBaseItem item = new InvBaseItem();
+		item.id16 = db.items.Count;
+		item.name = name;
+		item.description = name.ToLower() + " for the robot";
+		item.slot = slot;
+		item.subSlots = subSlots;
+		item.cost = cost;
+		item.baseType = InvBaseItem.BaseModelType.Blank_Base;
+		InvStat lifeStat = new InvStat();
+		lifeStat.amount = lives;
+		item.stats.Add(lifeStat);
+		item.attachment = Setup.Prefab(name, typeof(RobotItem));
+		db.items.Add(item);
+		return item;
+	}
+	
+	static RobotController Robot()
+	{
+		GameObject go = Setup.Obj("Robot", null, typeof(Rigidbody), typeof(BoxCollider), typeof(RobotSFX),
+			typeof(RobotEyesController), typeof(RobotRocketController), typeof(RobotAnimation), typeof(FaceVelocity),
+			typeof(Gravity), typeof(LEPortalReceiver), typeof(RobotController));
+		go.tag = "Robot";
+		Setup.Obj("Model", go.transform, typeof(Animator), typeof(Animation));
+		RobotSFX sfx = go.GetComponent<RobotSFX>();
+		foreach (var f in typeof(RobotSFX).GetFields())
+			if (f.FieldType == typeof(AudioClip[]))
+				f.SetValue(sfx, new[] { Setup.Clip("robot_" + f.Name) });
+		return go.GetComponent<RobotController>();
+	}
+	
+	static void Managers(GameObject manager, RobotController robot, GameObject cameras)
+	{
+		Camera main = cameras.transform.Find("Main Camera").GetComponent<Camera>();
+		manager.GetComponent<GLCameraManager>().Cam3d = main;
+		
+		Globals globals = manager.GetComponent<Globals>();
+		globals.equipment = manager.AddComponent<InvEquipment>();
+		globals.robotSettings = new RobotSetting[4];
+		for (int i = 0; i < 4; i++) {
+			globals.robotSettings[i] = new RobotSetting();
+			globals.robotSettings[i].Name = "Robot" + i;
+			globals.robotSettings[i].ID = i;
+			globals.robotSettings[i].Mass = 1f + i * 0.5f;
+			globals.robotSettings[i].AngleDrag = 0.05f * (i + 1);
+		}
+		globals.colorStoreEquiped = Color.green;
+		globals.colorStoreNotPurchased = Color.gray;
+		globals.colorLocked = Color.gray;
+		globals.colorSelected = Color.white;
+		
+		Worlds(manager.GetComponent<LevelManager>());
+		
+		AudioManager audio = manager.GetComponent<AudioManager>();
+		foreach (var f in typeof(AudioManager).GetFields())
+			if (f.FieldType == typeof(AudioClip))
+				f.SetValue(audio, Setup.Clip(f.Name));
+		audio.fanfare = new[] { Setup.Clip("fanfare1"), Setup.Clip("fanfare2"), Setup.Clip("fanfare3") };
+		audio.master = manager.AddComponent<MasterAudio>();
+		
+		EffectsManager effects = manager.GetComponent<EffectsManager>();
+		foreach (var f in typeof(EffectsManager).GetFields()) {
+			if (f.FieldType == typeof(ParticleSystem))
+				f.SetValue(effects, Setup.Prefab(f.Name, typeof(ParticleSystem), typeof(TransformConstraint)).GetComponent<ParticleSystem>());
+			else if (f.FieldType == typeof(Transform))
+				f.SetValue(effects, Setup.Prefab(f.Name).transform);
+		}
+		
+		PrefabManager prefabs = manager.GetComponent<PrefabManager>();
+		prefabs.theRobot = robot;
+		prefabs.Manager = manager.transform;
+		prefabs.spriteText = Setup.Prefab("spriteText", typeof(UILabel)).GetComponent<UILabel>();
+		prefabs.psGravityUp = Setup.Prefab("psGravityUp", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
+		prefabs.psGravityDown = Setup.Prefab("psGravityDown", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
+		prefabs.psStarWarp = Setup.Prefab("psStarWarp", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
+		
+		MonetizeManager money = manager.GetComponent<MonetizeManager>();
+		money.AdCiOSConfig = new AdColonyConfig();
+		money.AdCAndroidConfig = new AdColonyConfig();
+	}
+	
+	/// <summary>
+	/// Normal labs 1-4, three challenge labs and the Robot Blast lab, two levels each; stars open
+	/// the labs at these thresholds.
+	/// </summary>
+	static void Worlds(LevelManager level)
+	{
+		level.gameWorlds = new[] {
+			GameWorlds("Normal", string.Empty, new[] { 0, 4, 8, 12 }),
+			GameWorlds("Challenge", "C", new[] { 6, 10, 14 }),
+			GameWorlds("RobotBlast", string.Empty, new[] { 3 }),
+		};
+		level.gameWorlds[2].UseCustomeName = true;
+		level.gameWorlds[2].LevelNameMod = "RobotBlast";
+	}
+	
+	static GameWorlds GameWorlds(string name, string mod, int[] thresholds)
+	{
+		GameWorlds gw = new GameWorlds();
+		gw.Name = name;
+		gw.StarsPerLevel = 3;
+		gw.LevelNameMod = mod;
+		gw.Worlds = new World[thresholds.Length];
+		for (int w = 0; w < thresholds.Length; w++) {
+			World world = new World();
+			world.NumToUnlock = thresholds[w];
+			world.moneyValue = 10;
+			world.MaxStars = 6;
+			world.theColor = Color.white;
+			world.Levels = new Level[2];
+			for (int l = 0; l < 2; l++) {
+				world.Levels[l] = new Level();
+				world.Levels[l].StartLocked = l > 0;
+			}
+			gw.Worlds[w] = world;
+		}
+		return gw;
+	}
+	
+	/// <summary>
+	/// The 2D interface: the panels GUIManager and MonetizeManager use, and one panel per
+	/// interface state.
+	/// </summary>
+	static GameObject Interface(GameObject manager, GameObject cameras)
+	{
+		GameObject ui = Setup.Obj("UI Root", null);
+		ui.layer = Setup.LayerNGUI;
+		uiRoot = ui.transform;
+		GUIManager gui = manager.GetComponent<GUIManager>();
+		gui.Camera2D = cameras.transform.Find("Camera2D").GetComponent<Camera>();
+		
+		gui.loadingSController = Setup.Panel("LoadingScreen", uiRoot, null, "W:LoadingBar W:RobotHead W:ShapeObj");
+		gui.loadingSController.disableOnStart = false;
+		gui.loadingScreen = gui.loadingSController.transform;
+		gui.moneyPanel = Setup.Panel("MoneyPanel", uiRoot, null, "L:Money L:MoneyGain");
+		gui.moneyPanel.transform.Find("MoneyGain").gameObject.AddComponent<UIAnimateObject>();
+		gui.yesNoPopUp = Setup.Panel("YesNoPopUp", uiRoot, manager, "B:No_Button B:Ok_Button B:Yes_Button L:PopUpText L:PopUpHeader");
+		SetFunction(gui.yesNoPopUp, "No_Button", "NoButtonPressed");
+		SetFunction(gui.yesNoPopUp, "Ok_Button", "YesButtonPressed");
+		SetFunction(gui.yesNoPopUp, "Yes_Button", "YesButtonPressed");
+		gui.yesNoPopUpText = gui.yesNoPopUp.transform.Find("PopUpText").GetComponent<UILabel>();
+		gui.yesNoPopUpHeader = gui.yesNoPopUp.transform.Find("PopUpHeader").GetComponent<UILabel>();
+		gui.unlockDialog = Setup.Panel("UnlockDialog", uiRoot, manager, "S:BG U:HeaderSprite B:No_Button B:Yes_Button");
+		SetFunction(gui.unlockDialog, "No_Button", "NoUnlockDialog");
+		SetFunction(gui.unlockDialog, "Yes_Button", "YesUnlockDialog");
+		gui.unlockSprites = new Sprite[7];
+		string[] unlockNames = { "UnlockLab2", "UnlockLab3", "UnlockLab4", "UnlockRobotBlast", "Challenge", "Challenge", "Challenge" };
+		for (int i = 0; i < 7; i++) {
+			gui.unlockSprites[i] = new Sprite();
+			gui.unlockSprites[i].name = unlockNames[i];
+		}
+		gui.missileTimer = Setup.Panel("MissileTimer", uiRoot, null, "");
+		gui.acheivementPanel = Setup.Panel("AchievementPanel", uiRoot, null, "");
+		
+		gui.timerPanel = Setup.Obj("TimerPanel", uiRoot).transform;
+		gui.timerText = Setup.Comp<UILabel>("TimerText", gui.timerPanel);
+		gui.starsPanel = Setup.Obj("StarsPanel", uiRoot, typeof(UIAnimateObject)).transform;
+		gui.currentStarsText = Setup.Comp<UILabel>("CurrentStars", gui.starsPanel);
+		gui.totalStars = Setup.Comp<UILabel>("TotalStars", gui.starsPanel);
+		gui.headerHolder = Setup.Obj("Header", uiRoot, typeof(UIAnimateObject));
+		gui.headerLabel = Setup.Comp<UILabel>("HeaderLabel", gui.headerHolder.transform);
+		gui.headerBG = Setup.Comp<UISlicedSprite>("HeaderBG", gui.headerHolder.transform);
+		gui.backButton = Setup.StateButton("BackButtonPressed", uiRoot, "BackButtonPressed").transform;
+		gui.forwardButton = Setup.StateButton("ForwardButtonPressed", uiRoot, "ForwardButtonPressed").transform;
+		gui.aimCursor = Setup.Obj("AimCursor", uiRoot).transform;
+		gui.fpsSprite = Setup.Comp<UILabel>("FPS", uiRoot);
+		
+		gui.worldPage = Setup.Obj("WorldPages", uiRoot, typeof(UIAnimateObject), typeof(WorldPageIndicator)).GetComponent<WorldPageIndicator>();
+		gui.worldPage.pageDots = new UISprite[6];
+		for (int i = 0; i < gui.worldPage.pageDots.Length; i++)
+			gui.worldPage.pageDots[i] = Setup.Comp<UISprite>("Page" + i, gui.worldPage.transform);
+		gui.worldPage.bg = Setup.Comp<UISlicedSprite>("PagesBG", gui.worldPage.transform);
+		
+		foreach (Transform hidden in new[] { gui.timerPanel, gui.starsPanel, gui.headerHolder.transform, gui.backButton,
+			gui.forwardButton, gui.worldPage.transform, gui.fpsSprite.transform, gui.missileTimer.transform, gui.aimCursor })
+			hidden.gameObject.SetActive(false);
+		gui.UIObjects2d = new GUIStateController[0];
+		gui.RobotSpawnPoints = new RobotMenuSpawnPoint[0];
+		
+		MonetizeManager money = manager.GetComponent<MonetizeManager>();
+		money.contactingStoreGUI = Setup.Panel("ContactingStore", uiRoot, null, "L:Header");
+		
+		GameObject notice = Setup.Obj("AchievementNotice", uiRoot, typeof(AchievementNoticeObject), typeof(UIAnimateObject));
+		AchievementNoticeObject noticeObject = notice.GetComponent<AchievementNoticeObject>();
+		noticeObject.header = Setup.Comp<UILabel>("NoticeHeader", notice.transform);
+		noticeObject.description = Setup.Comp<UILabel>("NoticeDescription", notice.transform);
+		noticeObject.moneyValue = Setup.Comp<UILabel>("NoticeMoney", notice.transform);
+		noticeObject.icon = Setup.Comp<UILabel>("NoticeIcon", notice.transform);
+		noticeObject.animObj = notice.GetComponent<UIAnimateObject>();
+		notice.SetActive(false);
+		NoticeManager notices = manager.GetComponent<NoticeManager>();
+		notices.achievementNoticeObject = noticeObject;
+		notices.defaultSkin = new GUISkin();
+		return ui;
+	}
+	
+	static void SetFunction(GUIStateController panel, string button, string function)
+	{
+		panel.transform.Find(button).GetComponent<UIButtonMessageState>().functionName = function;
+	}
+	
+	/// <summary>
+	/// Every game state and interface state, each interface state over its own panel, with a button
+	/// for each handler a player presses, named after it.
+	/// </summary>
+	static GameObject States(GameObject manager)
+	{
+		GameObject states = Setup.Obj("States", null);
+		gameStates = Setup.Obj("GameStates", states.transform).transform;
+		guiStates = Setup.Obj("GUIStates", states.transform).transform;
+		
+		// main states
+		MainMenuControllerState mainMenu = Game<MainMenuControllerState>();
+		mainMenu.LevelSelectGO = Setup.Obj("LevelSelectGO", uiRoot);
+		mainMenu.LevelSelectButtons = Setup.Obj("LevelSelectButtons", uiRoot);
+		GameControllerState game = Game<GameControllerState>();
+		CannonBlastControllerState blast = Game<CannonBlastControllerState>();
+		BonusGameControllerState run = Game<BonusGameControllerState>();
+		LevelEditorState editor = Game<LevelEditorState>();
+		editor.LevelSelectGO = mainMenu.LevelSelectGO;
+		
+		// main menu
+		Gui<PlayMenuGUIState>("", "", Game<PlayMenuSS>(), "OpenWorldSelectMenu OpenOptionsMenu OpenSocialMenu");
+		WorldSelectSS worldSelect = Game<WorldSelectSS>();
+		RobotHubGUIState hub = Gui<RobotHubGUIState>("", "OpenRobotStore OpenLab1", mainMenu,
+			"OpenLevelEditor LoadRobotRunMiniGame OpenInAppPurchaseMenu");
+		hub.door = Door("HubDoor");
+		LabHubGUIState labHub = Gui<LabHubGUIState>("", "LockButtonPressed OpenMiniGameSelect", worldSelect,
+			"OpenLevelSelect OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
+		labHub.robotHub = hub.GUISC;
+		int labs = 5;
+		labHub.doors = new MenuDoorController[labs];
+		labHub.labs = new GUIStateController[labs];
+		labHub.starCounts = new UILabel[labs];
+		for (int i = 0; i < labs; i++) {
+			labHub.doors[i] = Door("LabDoor" + (i + 1));
+			labHub.labs[i] = Setup.Panel("Lab" + (i + 1), uiRoot, null, "L:LabStars" + (i + 1));
+			labHub.starCounts[i] = labHub.labs[i].transform.Find("LabStars" + (i + 1)).GetComponent<UILabel>();
+		}
+		Gui<WorldSelectGUIState>("", "");
+		Gui<LevelSelectGUIState>("W:OpenNormal", "OpenChallengeLevelSelect OpenNormalLevelSelect", Game<LevelSelectSS>(),
+			"OpenRobotCustomizeMenu OpenInAppPurchaseMenu").LevelSelectButtons = mainMenu.LevelSelectButtons;
+		Gui<LevelSelectBonusGUIState>("L:HS_RB_1 L:Percent_1 L:Stars_1 L:health", "OpenCannonBlastStore", Game<LevelSelectBonusSS>(),
+			"OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
+		Gui<LevelSelectARGUIState>("", "");
+		Gui<MovieGUIState>("", "", Game<MovieSS>(), "EndMovie");
+		Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", Game<OptionsMenuSS>(),
+			"OpenMovie1 OpenMovie2 OpenTutorialMenu OpenCreditsMenu ChangeControls ResetSaveData");
+		Gui<MovieMenuGUIState>("U:icon_1 U:icon_2", "").lockSprite = new Sprite();
+		Gui<CreditsGUIState>("", "", Game<CreditsMenuSS>(), "");
+		TutorialMenuSS tutorials = Game<TutorialMenuSS>();
+		Gui<TutorialGUIState>("", "", tutorials, "NextTutorial EndTutorial");
+		tutorials.header = Setup.Comp<UILabel>("TutorialHeader", tutorials.transform);
+		Gui<SocialGUIState>("", "OpenGameCenter OpenLeaderBoards", Game<SocialMenuSS>(), "");
+		Gui<AchievementsGUIState>("", "", Game<AchievementsMenuSS>(), "");
+		manager.GetComponent<LevelManager>().tutorialState = tutorials;
+		RobotStoreGUIState store = Gui<RobotStoreGUIState>("L:StatMod L:StatMod_Total S:slot_icon_ear S:slot_icon_eyes S:slot_icon_head S:slot_icon_mouth"
+			+ " L:ItemDescription L:ItemPrice W:SelectButtonIcon W:SelectPriceBG",
+			"SelectStoreItemButton ShowRobotHealthInfo ToggleOwnedItems Tab_Ear=ShowEarItems Tab_Mouth=ShowMouthItems Tab_Head=ShowHeadItems"
+			+ " Tab_Face=ShowEyeItems Tab_Rocket=ShowRocketItems Tab_Body=ShowBodyItems", Game<RobotStoreMenuSS>(), "");
+		Store(store, hub);
+		Gui<InAppPurchaseGUIState>("W:2_Item_facebook W:3_Item_twitter W:Tab_BuyCoins W:Tab_EarnCoins",
+			"DoAdForCoin OpenFacebookLike OpenTwitterFollow ShowBuyCoins ShowEarnCoins", Game<InAppPurchaseMenuSS>(), "");
+		
+		// puzzle levels
+		GameIntroGUIState intro = Gui<GameIntroGUIState>("L:displayText", "", Game<IntroSS>(), "");
+		intro.displayText = Label(intro, "displayText");
+		Game<TestIntroSS>();
+		Gui<GameHUDGUIState>("", "OpenStoreFromGame", Game<GameSS>(), "PauseMainGame");
+		Game<GamePuzzleSS>();
+		Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume UnlockNextChallengeForCoin",
+			Game<PauseSS>(), "OpenLevelSelectInGame OpenTutorial OpenAchievments");
+		Gui<GameLevelSelectGUIState>("W:OpenChallenges W:OpenNormal", "OpenChallengeLevelSelect OpenNormalLevelSelect").header = Setup.Obj("LevelSelectHeader", uiRoot);
+		WinSS win = Game<WinSS>();
+		Gui<GameWinGUIState>("L:LevelNumber L:StarCount", "", win, "OpenLevelSelectInGame");
+		win.winText = Setup.Comp<UILabel>("WinText", win.transform);
+		win.levelText = Setup.Comp<UILabel>("WinLevelText", win.transform);
+		win.starCountText = Setup.Comp<UILabel>("WinStarCount", win.transform);
+		Gui<GameLoseGUIState>("", "", Game<LoseSS>(), "");
+		Game<ChallengeLoseSS>();
+		ChallengeWinSS challengeWin = Game<ChallengeWinSS>();
+		challengeWin.fireWorkParticles = new GameObject[0];
+		Gui<ChallengeWinGUIState>("L:LevelNumber L:StarCount", "", challengeWin, "OpenLevelSelectInGame");
+		ScreenCaptureSS capture = Game<ScreenCaptureSS>();
+		capture.guiState = Gui<ScreenCaptureGUIState>("W:ScreenBoarder W:TakePicture", "ConfirmSaveToDevice", capture, "UploadToTwitter UploadToFacebook");
+		capture.screenshotDisplay = Setup.Comp<MeshRenderer>("ScreenshotDisplay", uiRoot);
+		capture.saveMenu = Setup.Obj("SaveMenu", uiRoot);
+		Game<PopUpSS>();
+		Gui<YesNoGUIState>("", "");
+		Gui<RateGameGUIState>("", "");
+		Gui<LoadingGUIState>("", "");
+		
+		// Robot Blast
+		BonusIntroGUIState bonusIntro = Gui<BonusIntroGUIState>("L:displayText", "", Game<CannonIntroSS>(), "");
+		bonusIntro.displayText = Label(bonusIntro, "displayText");
+		CannonGameSS cannonGame = Game<CannonGameSS>();
+		CannonHUDGUIState cannonHud = Gui<CannonHUDGUIState>("L:textMoney L:textHealth", "", cannonGame, "PauseMainGame");
+		cannonGame.textMoney = Label(cannonHud, "textMoney");
+		cannonGame.textHealth = Label(cannonHud, "textHealth");
+		Gui<CannonDeathGUIState>("L:Lives W:ShapeObj", "", Game<CannonDeathSS>(), "");
+		Gui<CannonContinueGUIState>("L:Cost L:CountDown W:Normal W:Video", "", Game<CannonContinueSS>(), "");
+		Gui<CannonPauseGUIState>("L:LevelNumber", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", Game<CannonPauseSS>(), "UnPauseMainGame LoadMainMenu");
+		Game<CannonWinSS>();
+		Gui<BonusWinGUIState>("L:CompletePercent L:GreenStars L:MoneyEarned L:Score L:Stat_Lives L:Stat_Secrets L:Stat_Time", "");
+		Gui<CannonWinGUIState>("", "");
+		
+		// Robot Run
+		Game<BonusIntroSS>();
+		BonusGameSS bonusGame = Game<BonusGameSS>();
+		BonusHUDGUIState bonusHud = Gui<BonusHUDGUIState>("L:textMoney L:textDistance L:textHealth", "", bonusGame, "PauseMainGame");
+		bonusGame.textMoney = Label(bonusHud, "textMoney");
+		bonusGame.textDistance = Label(bonusHud, "textDistance");
+		bonusGame.textHealth = Label(bonusHud, "textHealth");
+		Gui<BonusPauseGUIState>("", "", Game<BonusPauseSS>(), "UnPauseMainGame LoadMainMenu");
+		BonusWinSS bonusWin = Game<BonusWinSS>();
+		bonusWin.tDistance = Setup.Comp<UILabel>("tDistance", bonusWin.transform);
+		bonusWin.tStarBits = Setup.Comp<UILabel>("tStarBits", bonusWin.transform);
+		bonusWin.tScore = Setup.Comp<UILabel>("tScore", bonusWin.transform);
+		bonusWin.tNewRecord = Setup.Comp<UILabel>("tNewRecord", bonusWin.transform);
+		
+		// level editor
+		Gui<LevelEditorGUIS>("", "", Game<LevelEditorSS>(), "");
+		Game<LevelEditorTestSS>();
+		Game<LevelEditorTestPuzzleSS>();
+		return states;
+	}
+	
+	/// <summary>
+	/// The store: its item list (a grid of store cells over both item databases, centred on the
+	/// chosen cell), the item info labels and the camera and robot spots.
+	/// </summary>
+	static void Store(RobotStoreGUIState store, RobotHubGUIState hub)
+	{
+		Transform panel = store.GUISC.transform;
+		Transform info = Setup.Obj("Info", Setup.Obj("InfoButton", panel).transform).transform;
+		store.itemHeader = Setup.Comp<UILabel>("ItemHeader", info);
+		store.itemDescription = panel.Find("ItemDescription").GetComponent<UILabel>();
+		store.itemPrice = panel.Find("ItemPrice").GetComponent<UILabel>();
+		store.selectButtonBG = panel.Find("SelectStoreItemButton").gameObject.AddComponent<UISlicedSprite>();
+		store.selectButtonIcon = panel.Find("SelectButtonIcon").gameObject.AddComponent<UISprite>();
+		store.selectPriceBG = panel.Find("SelectPriceBG").gameObject.AddComponent<UISlicedSprite>();
+		store.collisionFG = Setup.Obj("CollisionFG", uiRoot);
+		store.camPosObject = Setup.Obj("StoreCameraSpot", uiRoot).transform;
+		store.robotSpawnPos = Setup.Obj("StoreRobotSpot", uiRoot).transform;
+		store.robotPlatform = Setup.Comp<UIAnimateObject>("RobotPlatform", uiRoot);
+		store.tabGO = new GameObject[0];
+		
+		GameObject items = Setup.Obj("StoreItems", uiRoot, typeof(UIAnimateObject), typeof(UIDraggablePanel));
+		GameObject grid = Setup.Obj("Grid", items.transform, typeof(UIGridStore), typeof(UICenterOnChild));
+		UIGridStore gridStore = grid.GetComponent<UIGridStore>();
+		gridStore.itemDatabaseProps = new UIGridStore.InvDatabaseProperties[2];
+		for (int i = 0; i < 2; i++) {
+			gridStore.itemDatabaseProps[i] = new UIGridStore.InvDatabaseProperties();
+			gridStore.itemDatabaseProps[i].id = i;
+			gridStore.itemDatabaseProps[i].baseScale = 1f;
+		}
+		GameObject cell = Setup.Prefab("StoreCell", typeof(InvStoreItem), typeof(UIDragPanelContents), typeof(BoxCollider), typeof(UIDragObject));
+		cell.GetComponent<InvStoreItem>().visualObject = Setup.Obj("Visual", cell.transform);
+		gridStore.ObjectHolder = cell;
+		gridStore.defaultItem = Setup.Prefab("HeadBase");
+		Setup.Obj("Model", gridStore.defaultItem.transform, typeof(MeshRenderer));
+		gridStore.headMat = new Material();
+		gridStore.repositionNow = true;
+		store.centerOnChild = grid.GetComponent<UICenterOnChild>();
+		store.storeItems = items;
+		hub.storeItems = items;
+	}
+	
+	static UILabel Label(GUIState gui, string name)
+	{
+		return gui.GUISC.transform.Find(name).GetComponent<UILabel>();
+	}
+	
+	static MenuDoorController Door(string name)
+	{
+		MenuDoorController door = Setup.Comp<MenuDoorController>(name, uiRoot);
+		door.top = Setup.Obj("Top", door.transform).transform;
+		door.bottom = Setup.Obj("Bottom", door.transform).transform;
+		return door;
+	}
+	
+	static T Game<T>() where T : GameState
+	{
+		return Setup.Comp<T>(typeof(T).Name, gameStates);
+	}
+	
+	static T Gui<T>(string widgets, string buttons, GameState state = null, string stateButtons = "") where T : GUIState
+	{
+		T gui = Setup.Comp<T>(typeof(T).Name, guiStates);
+		gui.GUISC = Setup.Panel(typeof(T).Name.Replace("GUIState", "Panel"), uiRoot, gui.gameObject, widgets);
+		Setup.Buttons(gui.GUISC, gui.gameObject, buttons);
+		if (state)
+			Setup.Buttons(gui.GUISC, state.gameObject, stateButtons);
+		return gui;
+	}
+}

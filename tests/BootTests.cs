@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+	[Fact]
+	public void BootsThroughTheMainMenuToThePlayMenu()
+	{
+		using (var run = new GameRun())
+		{
+			run.Do("wait 3");
+			Assert.IsType<MainMenuControllerState>(Managers.Game.State);
+			Assert.IsType<PlayMenuSS>(Managers.Game.SubState);
+			Assert.IsType<PlayMenuGUIState>(Managers.GUIM.State);
+			Assert.Equal("MainMenu_2", Application.loadedLevelName);
+			Assert.Empty(StandIn.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void FirstRunInitialisesTheSaveOnce()
+	{
+		using (var run = new GameRun())
+		{
+			Assert.Contains("RESET GAME", run.Log);
+			run.Restart();
+			run.Log.Clear();
+			run.Restart();
+			Assert.DoesNotContain("RESET GAME", run.Log);
+		}
+	}
+
+	[Fact]
+	public void SubStateChangesKeepThePreviousAndDelayedOnesWaitRealTime()
+	{
+		using (var run = new GameRun())
+		{
+			run.Do("wait 3");
+			var playMenu = Managers.Game.SubState;
+			Time.timeScale = 0;
+			Managers.Game.DelayedSubStateChange(typeof(OptionsMenuSS), 0.5f);
+			run.Do("wait 0.3");
+			Assert.Same(playMenu, Managers.Game.SubState);
+			run.Do("wait 0.4");
+			Assert.IsType<OptionsMenuSS>(Managers.Game.SubState);
+			Assert.Same(playMenu, Managers.Game.PrevSubState);
+			Assert.IsType<MainMenuControllerState>(Managers.Game.State);
+		}
+	}
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game as the host starts it, in its own data folder, with the log kept; the
+/// engine's state is reset before and after.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+	public readonly HostCommands Host = new HostCommands();
+	public readonly string DataDir;
+	public readonly List<string> Log = new List<string>();
+
+	public GameRun(string scene = "BaseScene")
+	{
+		DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		Debug.Output = Log.Add;
+		StandIn.Reset();
+		Setup.Start(scene);
+	}
+
+	/// <summary>Quits, then starts the game again on the same saved data.</summary>
+	public void Restart(string scene = "BaseScene")
+	{
+		Host.End();
+		StandIn.Reset();
+		Setup.Start(scene);
+	}
+
+	/// <summary>Runs the given commands, each of which must have done what it was asked.</summary>
+	public void Do(params string[] commands)
+	{
+		foreach (var c in commands)
+		{
+			string result = Host.Run(c);
+			Assert.False(result.StartsWith("no ") || result.StartsWith("unknown"), c + ": " + result);
+		}
+	}
+
+	public void Dispose()
+	{
+		StandIn.Reset();
+		Debug.Output = Console.WriteLine;
+		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+	}
+}
