@@ -33,13 +33,15 @@ public sealed class GameRun : IDisposable
 		Setup.Start(scene);
 	}
 
-	/// <summary>Runs the given commands, each of which must have done what it was asked.</summary>
+	/// <summary>Runs the given commands, each of which must have done what it was asked with no
+	/// exception in the game.</summary>
 	public void Do(params string[] commands)
 	{
 		foreach (var c in commands)
 		{
 			string result = Host.Run(c);
 			Assert.False(result.StartsWith("no ") || result.StartsWith("unknown"), c + ": " + result);
+			Assert.True(StandIn.Exceptions.Count == 0, c + ": " + string.Join("\n", Log));
 		}
 	}
 
