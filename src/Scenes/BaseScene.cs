@@ -10,6 +10,7 @@ using PathologicalGames;
 public static class BaseScene
 {
 	static Transform gameStates, guiStates, uiRoot;
+	static GUIStateController achievements;
 	
 	public static void Build()
 	{
@@ -41,6 +42,23 @@ public static class BaseScene
 		foreach (GameObject root in new[] { input, pools, databases, cameras, robot.gameObject, ui, manager, states }) {
 			UnityEngine.Object.DontDestroyOnLoad(root);
 			root.SetActive(true);
+		}
+		AchievementList();
+	}
+	
+	/// <summary>
+	/// One row per achievement in the achievements panel.
+	/// </summary>
+	static void AchievementList()
+	{
+		foreach (AchievementIDs id in Enum.GetValues(typeof(AchievementIDs))) {
+			MyAchievement a = AchievementManager.Instance.GetAchievement((int)id);
+			AchievementListItem item = Setup.Comp<AchievementListItem>("Achievement_" + id, achievements.transform);
+			item.achID = (int)id;
+			(item.header = Setup.Comp<UILabel>("Header", item.transform)).text = a.Name;
+			(item.description = Setup.Comp<UILabel>("Description", item.transform)).text = a.Description;
+			(item.value = Setup.Comp<UILabel>("Value", item.transform)).text = "+" + a.MoneyValue;
+			item.icon = Setup.Comp<UISprite>("Icon", item.transform);
 		}
 	}
 	
@@ -314,7 +332,7 @@ public static class BaseScene
 		// main states
 		MainMenuControllerState mainMenu = Game<MainMenuControllerState>();
 		mainMenu.LevelSelectGO = Setup.Obj("LevelSelectGO", uiRoot);
-		mainMenu.LevelSelectButtons = Setup.Obj("LevelSelectButtons", uiRoot);
+		mainMenu.LevelSelectButtons = Setup.Obj("MenuLevelSelectButtons", uiRoot);
 		GameControllerState game = Game<GameControllerState>();
 		CannonBlastControllerState blast = Game<CannonBlastControllerState>();
 		BonusGameControllerState run = Game<BonusGameControllerState>();
@@ -327,8 +345,7 @@ public static class BaseScene
 		RobotHubGUIState hub = Gui<RobotHubGUIState>("", "OpenRobotStore OpenLab1", mainMenu,
 			"OpenLevelEditor LoadRobotRunMiniGame OpenInAppPurchaseMenu");
 		hub.door = Door("HubDoor");
-		LabHubGUIState labHub = Gui<LabHubGUIState>("", "LockButtonPressed OpenMiniGameSelect", worldSelect,
-			"OpenLevelSelect OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
+		LabHubGUIState labHub = Gui<LabHubGUIState>("", "");
 		labHub.robotHub = hub.GUISC;
 		int labs = 5;
 		labHub.doors = new MenuDoorController[labs];
@@ -336,25 +353,41 @@ public static class BaseScene
 		labHub.starCounts = new UILabel[labs];
 		for (int i = 0; i < labs; i++) {
 			labHub.doors[i] = Door("LabDoor" + (i + 1));
-			labHub.labs[i] = Setup.Panel("Lab" + (i + 1), uiRoot, null, "L:LabStars" + (i + 1));
+			labHub.labs[i] = Setup.Panel("Lab" + (i + 1), uiRoot, labHub.gameObject, "L:LabStars" + (i + 1) + " B:LockButtonPressed");
 			labHub.starCounts[i] = labHub.labs[i].transform.Find("LabStars" + (i + 1)).GetComponent<UILabel>();
 		}
 		Gui<WorldSelectGUIState>("", "");
-		Gui<LevelSelectGUIState>("W:OpenNormal", "OpenChallengeLevelSelect OpenNormalLevelSelect", Game<LevelSelectSS>(),
-			"OpenRobotCustomizeMenu OpenInAppPurchaseMenu").LevelSelectButtons = mainMenu.LevelSelectButtons;
+		LevelSelectGUIState levelSelect = Gui<LevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect",
+			Game<LevelSelectSS>(), "OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
+		levelSelect.LevelSelectButtons = LevelButtons(levelSelect.GUISC);
 		Gui<LevelSelectBonusGUIState>("L:HS_RB_1 L:Percent_1 L:Stars_1 L:health", "OpenCannonBlastStore", Game<LevelSelectBonusSS>(),
 			"OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
 		Gui<LevelSelectARGUIState>("", "");
-		Gui<MovieGUIState>("", "", Game<MovieSS>(), "EndMovie");
-		Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", Game<OptionsMenuSS>(),
-			"OpenMovie1 OpenMovie2 OpenTutorialMenu OpenCreditsMenu ChangeControls ResetSaveData");
-		Gui<MovieMenuGUIState>("U:icon_1 U:icon_2", "").lockSprite = new Sprite();
-		Gui<CreditsGUIState>("", "", Game<CreditsMenuSS>(), "");
+		Gui<MovieGUIState>("", "");
+		Game<MovieSS>();
+		OptionsMenuSS options = Game<OptionsMenuSS>();
+		Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", options,
+			"OpenMovie OpenTutorialMenu OpenCreditsMenu ChangeControls ResetSaveData");
+		MovieMenuGUIState movies = Gui<MovieMenuGUIState>("U:icon_1 U:icon_2", "", options, "OpenMovie1 OpenMovie2");
+		movies.lockSprite = new Sprite();
+		movies.lockSprite.name = "lock";
+		Gui<CreditsGUIState>("L:Credits", "", Game<CreditsMenuSS>(), "");
 		TutorialMenuSS tutorials = Game<TutorialMenuSS>();
-		Gui<TutorialGUIState>("", "", tutorials, "NextTutorial EndTutorial");
-		tutorials.header = Setup.Comp<UILabel>("TutorialHeader", tutorials.transform);
-		Gui<SocialGUIState>("", "OpenGameCenter OpenLeaderBoards", Game<SocialMenuSS>(), "");
-		Gui<AchievementsGUIState>("", "", Game<AchievementsMenuSS>(), "");
+		TutorialGUIState tutorialGui = Gui<TutorialGUIState>("L:TutorialHeader", "");
+		tutorials.header = Label(tutorialGui, "TutorialHeader");
+		tutorials.tutorialObjects = new TutorialMenuSS.TutorialObject[3];
+		string[] pages = { "aim and shoot", "gravity cubes", "collect the stars" };
+		for (int i = 0; i < pages.Length; i++) {
+			tutorials.tutorialObjects[i] = new TutorialMenuSS.TutorialObject();
+			tutorials.tutorialObjects[i].tutorialHeader = pages[i];
+			tutorials.tutorialObjects[i].tutorial = Setup.Obj("Tutorial" + (i + 1), tutorialGui.GUISC.transform);
+		}
+		Gui<SocialGUIState>("", "OpenGameCenter OpenLeaderBoards", mainMenu, "OpenAchievementMenu");
+		Game<SocialMenuSS>();
+		achievements = Gui<AchievementsGUIState>("", "", Game<AchievementsMenuSS>(), "").GUISC;
+		// Shown only once the achievements exist: the list is filled after the manager wakes.
+		achievements.disableOnStart = false;
+		achievements.gameObject.SetActive(false);
 		manager.GetComponent<LevelManager>().tutorialState = tutorials;
 		RobotStoreGUIState store = Gui<RobotStoreGUIState>("L:StatMod L:StatMod_Total S:slot_icon_ear S:slot_icon_eyes S:slot_icon_head S:slot_icon_mouth"
 			+ " L:ItemDescription L:ItemPrice W:SelectButtonIcon W:SelectPriceBG",
@@ -372,7 +405,9 @@ public static class BaseScene
 		Game<GamePuzzleSS>();
 		Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume UnlockNextChallengeForCoin",
 			Game<PauseSS>(), "OpenLevelSelectInGame OpenTutorial OpenAchievments");
-		Gui<GameLevelSelectGUIState>("W:OpenChallenges W:OpenNormal", "OpenChallengeLevelSelect OpenNormalLevelSelect").header = Setup.Obj("LevelSelectHeader", uiRoot);
+		GameLevelSelectGUIState gameLevelSelect = Gui<GameLevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect");
+		gameLevelSelect.header = Setup.Obj("LevelSelectHeader", gameLevelSelect.GUISC.transform);
+		LevelButtons(gameLevelSelect.GUISC);
 		WinSS win = Game<WinSS>();
 		Gui<GameWinGUIState>("L:LevelNumber L:StarCount", "", win, "OpenLevelSelectInGame");
 		win.winText = Setup.Comp<UILabel>("WinText", win.transform);
@@ -466,6 +501,25 @@ public static class BaseScene
 		store.centerOnChild = grid.GetComponent<UICenterOnChild>();
 		store.storeItems = items;
 		hub.storeItems = items;
+	}
+	
+	/// <summary>
+	/// A scrolling list of level buttons, one per level of a world, named "index_Level".
+	/// </summary>
+	static GameObject LevelButtons(GUIStateController panel)
+	{
+		GameObject list = Setup.Obj("LevelSelectButtons", panel.transform, typeof(UIDraggablePanel), typeof(UICenterOnChild));
+		for (int i = 0; i < 2; i++) {
+			LevelSelectButton button = Setup.Obj(i + "_Level", list.transform, typeof(BoxCollider), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
+			string[] parts = { "Star1", "Star2", "Star3", "Overlay", "Lock", "Medal1", "Medal2", "Medal3", "StarInset", "MedalInset" };
+			button.Sprites = new UISprite[parts.Length];
+			for (int p = 0; p < parts.Length; p++)
+				(button.Sprites[p] = Setup.Comp<UISprite>(parts[p], button.transform)).spriteName = parts[p];
+			button.NameText = Setup.Comp<UILabel>("Name", button.transform);
+			button.boarderBG = Setup.Comp<UISlicedSprite>("Border", button.transform);
+			button.bg = Setup.Comp<UISlicedSprite>("BG", button.transform);
+		}
+		return list;
 	}
 	
 	static UILabel Label(GUIState gui, string name)

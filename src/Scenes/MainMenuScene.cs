@@ -16,4 +16,14 @@ public static class MainMenuScene
 		grid.SetActive(true);
 		logo.SetActive(true);
 	}
+	
+	/// <summary>
+	/// A cut-scene: its sequence, started by PlayMovie.
+	/// </summary>
+	public static void Movie()
+	{
+		GameObject movie = Setup.Obj(Application.loadedLevelName, null, typeof(USSequencer), typeof(PlayMovie));
+		movie.GetComponent<PlayMovie>().seq = movie.GetComponent<USSequencer>();
+		movie.SetActive(true);
+	}
 }

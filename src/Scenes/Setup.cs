@@ -15,6 +15,8 @@ public static class Setup
 	{
 		StandIn.RegisterScene("BaseScene", BaseScene.Build);
 		StandIn.RegisterScene("MainMenu_2", MainMenuScene.Build);
+		StandIn.RegisterScene("Movie1", MainMenuScene.Movie);
+		StandIn.RegisterScene("Movie2", MainMenuScene.Movie);
 	}
 	
 	/// <summary>

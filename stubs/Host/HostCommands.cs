@@ -148,6 +148,9 @@ public class HostCommands
 				string value = w is UILabel ? "\"" + ((UILabel)w).text + "\"" : w is UISprite ? "[" + ((UISprite)w).spriteName + "]" : "";
 				sb.Append("  ").Append(Path(w.transform)).Append(' ').Append(value).Append('\n');
 			}
+		if (root != null)
+			foreach (var r in root.GetComponentsInChildren<SpriteRenderer>())
+				sb.Append("  ").Append(Path(r.transform)).Append(" [").Append(r.sprite ? r.sprite.name : "").Append("]\n");
 		return sb.ToString().TrimEnd('\n');
 	}
 

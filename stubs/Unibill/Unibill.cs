@@ -55,8 +55,7 @@ public static class Unibiller
 	public static void initiatePurchase(string id)
 	{
 		Debug.Log("Unibill: billing is not available; purchase of " + id + " failed");
-		var item = GetPurchasableItemById(id);
-		if (item != null) onPurchaseFailed?.Invoke(item);
+		onPurchaseFailed?.Invoke(GetPurchasableItemById(id) ?? new PurchasableItem { Id = id, name = id });
 	}
 
 	/// <summary>Stand-in only, for a test's own call: completes a purchase as the store would.</summary>
