@@ -139,11 +139,12 @@ public class IntroSS : GameState {
 		if (previousLevel != Managers.Level.ActiveLevelName)
 		{
 			Managers.MM.LevelsSinceLastAd++;
+			// Gameplay resumes from the ad callback whether the ad finishes or fails, so the
+			// handlers are in place before the ad is asked for: a missing ad fails at once.
+			MonetizeManager.OnAdFinished += LoadGameState;
+			MonetizeManager.OnAdFailed += LoadGameState;
 			if (Managers.MM.CheckToShowAd())
 			{
-				// Gameplay resumes from the ad callback whether the ad finishes or fails.
-				MonetizeManager.OnAdFinished += LoadGameState;
-				MonetizeManager.OnAdFailed += LoadGameState;
 				hasSetAd = true;
 				
 			}

@@ -75,12 +75,21 @@ public class RobotController : MonoBehaviour {
 			transform.rotation = Quaternion.identity;
 	}
 	
+	/// <summary>
+	/// Shows the robot and lets it collide again; DisableRobot hides it between levels.
+	/// </summary>
 	public void EnableRobot() {
-		gameObject.SetActive(true);
+		SetShown(true);
 	}
 	
 	public void DisableRobot() {
-		gameObject.SetActive(false);
+		SetShown(false);
+	}
+	
+	void SetShown(bool shown) {
+		foreach (Renderer r in GetComponentsInChildren<Renderer>())
+			r.enabled = shown;
+		collider.enabled = shown;
 	}
 	
 	/// <summary>

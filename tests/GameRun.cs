@@ -45,6 +45,18 @@ public sealed class GameRun : IDisposable
 		}
 	}
 
+	/// <summary>From the main menu straight into a level, as the level select does.</summary>
+	public void StartLevel(int world, int level, GameType type = GameType.NORMAL)
+	{
+		Do("wait 3");
+		Managers.Level.ActiveGameType = type;
+		Managers.Level.WorldIndex = world;
+		Managers.Level.LevelIndex = level;
+		Managers.Game.SetState(typeof(GameControllerState));
+		Do("wait 3");
+		Assert.IsType<GameSS>(Managers.Game.SubState);
+	}
+
 	public void Dispose()
 	{
 		StandIn.Reset();

@@ -37,9 +37,12 @@ public static class BaseScene
 		
 		GameObject ui = Interface(manager, cameras);
 		Managers(manager, robot, cameras);
+		// The states sit under the Manager, so its broadcasts (such as ResetLevel) reach them.
 		GameObject states = States(manager);
+		states.transform.SetParent(manager.transform, false);
+		states.SetActive(true);
 		
-		foreach (GameObject root in new[] { input, pools, databases, cameras, robot.gameObject, ui, manager, states }) {
+		foreach (GameObject root in new[] { input, pools, databases, cameras, robot.gameObject, ui, manager }) {
 			UnityEngine.Object.DontDestroyOnLoad(root);
 			root.SetActive(true);
 		}
@@ -65,7 +68,8 @@ public static class BaseScene
 	static GameObject Cameras()
 	{
 		GameObject cameras = Setup.Obj("Cameras", null);
-		GameObject main = Setup.Obj("Main Camera", cameras.transform, typeof(Camera), typeof(AudioHighPassFilter), typeof(TBDragOrbit), typeof(AudioListener));
+		GameObject main = Setup.Obj("Main Camera", cameras.transform, typeof(Camera), typeof(AudioHighPassFilter), typeof(TBDragOrbit), typeof(AudioListener),
+			typeof(SmoothTransformConstraint), typeof(CameraScroll));
 		main.tag = "MainCamera";
 		main.GetComponent<Camera>().cullingMask = 1;
 		main.GetComponent<TBDragOrbit>().enabled = false;
@@ -403,13 +407,15 @@ public static class BaseScene
 		Game<TestIntroSS>();
 		Gui<GameHUDGUIState>("", "OpenStoreFromGame", Game<GameSS>(), "PauseMainGame");
 		Game<GamePuzzleSS>();
-		Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume UnlockNextChallengeForCoin",
-			Game<PauseSS>(), "OpenLevelSelectInGame OpenTutorial OpenAchievments");
+		GamePauseGUIState pause = Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume UnlockNextChallengeForCoin",
+			Game<PauseSS>(), "OpenLevelSelectInGame OpenTutorial");
+		Setup.Buttons(pause.GUISC, game.gameObject, "RestartLevel LoadMainMenu OpenScreenCapture");
 		GameLevelSelectGUIState gameLevelSelect = Gui<GameLevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect");
 		gameLevelSelect.header = Setup.Obj("LevelSelectHeader", gameLevelSelect.GUISC.transform);
 		LevelButtons(gameLevelSelect.GUISC);
 		WinSS win = Game<WinSS>();
-		Gui<GameWinGUIState>("L:LevelNumber L:StarCount", "", win, "OpenLevelSelectInGame");
+		GameWinGUIState winGui = Gui<GameWinGUIState>("L:LevelNumber L:StarCount", "", win, "OpenLevelSelectInGame");
+		Setup.Buttons(winGui.GUISC, game.gameObject, "GoToNextLevel RestartLevel LoadMainMenu");
 		win.winText = Setup.Comp<UILabel>("WinText", win.transform);
 		win.levelText = Setup.Comp<UILabel>("WinLevelText", win.transform);
 		win.starCountText = Setup.Comp<UILabel>("WinStarCount", win.transform);
@@ -417,7 +423,8 @@ public static class BaseScene
 		Game<ChallengeLoseSS>();
 		ChallengeWinSS challengeWin = Game<ChallengeWinSS>();
 		challengeWin.fireWorkParticles = new GameObject[0];
-		Gui<ChallengeWinGUIState>("L:LevelNumber L:StarCount", "", challengeWin, "OpenLevelSelectInGame");
+		ChallengeWinGUIState challengeWinGui = Gui<ChallengeWinGUIState>("L:LevelNumber L:StarCount", "", challengeWin, "OpenLevelSelectInGame");
+		Setup.Buttons(challengeWinGui.GUISC, game.gameObject, "GoToNextLevel RestartLevel LoadMainMenu");
 		ScreenCaptureSS capture = Game<ScreenCaptureSS>();
 		capture.guiState = Gui<ScreenCaptureGUIState>("W:ScreenBoarder W:TakePicture", "ConfirmSaveToDevice", capture, "UploadToTwitter UploadToFacebook");
 		capture.screenshotDisplay = Setup.Comp<MeshRenderer>("ScreenshotDisplay", uiRoot);
@@ -510,7 +517,7 @@ public static class BaseScene
 	{
 		GameObject list = Setup.Obj("LevelSelectButtons", panel.transform, typeof(UIDraggablePanel), typeof(UICenterOnChild));
 		for (int i = 0; i < 2; i++) {
-			LevelSelectButton button = Setup.Obj(i + "_Level", list.transform, typeof(BoxCollider), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
+			LevelSelectButton button = Setup.Obj(i + "_Level", list.transform, typeof(BoxCollider), typeof(TBTap), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
 			string[] parts = { "Star1", "Star2", "Star3", "Overlay", "Lock", "Medal1", "Medal2", "Medal3", "StarInset", "MedalInset" };
 			button.Sprites = new UISprite[parts.Length];
 			for (int p = 0; p < parts.Length; p++)

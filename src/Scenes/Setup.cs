@@ -17,6 +17,7 @@ public static class Setup
 		StandIn.RegisterScene("MainMenu_2", MainMenuScene.Build);
 		StandIn.RegisterScene("Movie1", MainMenuScene.Movie);
 		StandIn.RegisterScene("Movie2", MainMenuScene.Movie);
+		StandIn.RegisterScene("BaseLevel", LevelScene.BaseLevel);
 	}
 	
 	/// <summary>

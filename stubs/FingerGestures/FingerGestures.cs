@@ -1,7 +1,8 @@
-// Replacement for the FingerGestures 2.x input library and its toolbox's TBDragOrbit: only the
-// members the game calls, written from its callers. Placed in a scene, it reads the stand-in's
-// Input (the host's pointer and mouse button) each frame and raises the finger events, and sends
-// OnFingerDown, OnTap and OnDragMove to the object under the finger.
+// Replacement for the FingerGestures 2.x input library and its toolbox (TBFingerDown, TBTap, TBDrag,
+// TBDragOrbit): only the members the game calls, written from its callers. Placed in a scene, it
+// reads the stand-in's Input (the host's pointer and mouse button) each frame and raises the finger
+// events, and sends OnFingerDown, OnTap and OnDragMove to the object under the finger when that
+// object carries the toolbox part for it.
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
@@ -34,7 +35,10 @@ public class FingerGestures : MonoBehaviour
 	GameObject picked;
 
 	static GameObject Pick() { return Physics.pointed != null ? Physics.pointed.gameObject : null; }
-	static void Message(GameObject go, string m) { if (go != null && go.activeInHierarchy) go.SendMessage(m, SendMessageOptions.DontRequireReceiver); }
+	static void Message<T>(GameObject go, string m) where T : Component
+	{
+		if (go != null && go.activeInHierarchy && go.GetComponent<T>() != null) go.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+	}
 
 	void Update()
 	{
@@ -46,7 +50,7 @@ public class FingerGestures : MonoBehaviour
 			downTime = stillTime = now; startPos = lastPos = pos;
 			picked = Pick();
 			OnFingerDown?.Invoke(0, pos);
-			Message(picked, "OnFingerDown");
+			Message<TBFingerDown>(picked, "OnFingerDown");
 			return;
 		}
 		if (!down) return;
@@ -65,7 +69,7 @@ public class FingerGestures : MonoBehaviour
 				OnFingerMove?.Invoke(0, pos);
 				OnFingerDragMove?.Invoke(0, pos, delta);
 				OnDragMove?.Invoke(pos, delta);
-				Message(picked, "OnDragMove");
+				Message<TBDrag>(picked, "OnDragMove");
 				lastPos = pos;
 				stillTime = now;
 			}
@@ -97,10 +101,15 @@ public class FingerGestures : MonoBehaviour
 		if (!moved && !longPressed)
 		{
 			OnFingerTap?.Invoke(0, pos, 1);
-			Message(picked, "OnTap");
+			Message<TBTap>(picked, "OnTap");
 		}
 	}
 }
+
+/// <summary>Toolbox parts: the object gets OnFingerDown, OnTap or OnDragMove when fingered.</summary>
+public class TBFingerDown : MonoBehaviour { }
+public class TBTap : MonoBehaviour { }
+public class TBDrag : MonoBehaviour { }
 
 /// <summary>Toolbox camera orbit driven by drags; the renderer is not rebuilt, so it only turns
 /// its object around the target.</summary>

@@ -286,23 +286,34 @@ namespace UnityEngine
 		}
 
 		// ---- contacts given by the host ----
-		/// <summary>A and B touch: OnTriggerEnter (or OnCollisionEnter when neither collider is a
-		/// trigger) is sent to both; with leave, OnTriggerExit.</summary>
+		/// <summary>A and B touch: each collider of one meets each collider of the other, and
+		/// OnTriggerEnter (or OnCollisionEnter when neither is a trigger) goes to the colliders'
+		/// objects and their bodies; with leave, OnTriggerExit.</summary>
 		public static void Contact(GameObject a, GameObject b, bool leave)
 		{
-			var ca = a.GetComponent<Collider>();
-			var cb = b.GetComponent<Collider>();
-			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
-			if (trigger || leave)
+			foreach (var ca in Colliders(a))
+				foreach (var cb in Colliders(b))
+				{
+					bool trigger = ca.isTrigger || cb.isTrigger;
+					Touch(ca, cb, trigger, leave);
+					Touch(cb, ca, trigger, leave);
+				}
+		}
+
+		static IEnumerable<Collider> Colliders(GameObject go)
+		{
+			return go.GetComponentsInChildren<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy);
+		}
+
+		static void Touch(Collider self, Collider other, bool trigger, bool leave)
+		{
+			var receivers = new List<GameObject> { self.gameObject };
+			var body = self.attachedRigidbody;
+			if (body != null && body.gameObject != self.gameObject) receivers.Add(body.gameObject);
+			foreach (var go in receivers)
 			{
-				string m = leave ? "OnTriggerExit" : "OnTriggerEnter";
-				a.SendMessage(m, cb, SendMessageOptions.DontRequireReceiver);
-				b.SendMessage(m, ca, SendMessageOptions.DontRequireReceiver);
-			}
-			else
-			{
-				a.SendMessage("OnCollisionEnter", new Collision(b, cb), SendMessageOptions.DontRequireReceiver);
-				b.SendMessage("OnCollisionEnter", new Collision(a, ca), SendMessageOptions.DontRequireReceiver);
+				if (trigger || leave) go.SendMessage(leave ? "OnTriggerExit" : "OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
+				else go.SendMessage("OnCollisionEnter", new Collision(other.gameObject, other), SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

@@ -1,0 +1,192 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The level scenes: BaseLevel (puzzle levels), TestLevel and LevelEditor build on the same level
+/// holder, loader and prefabs of every object type a level can hold.
+/// </summary>
+public static class LevelScene
+{
+	public const int LayerTurret = 16;
+	static Prefabs prefabs;
+	
+	/// <summary>
+	/// The prefab of each object type the loader and the editor spawn, made once per run.
+	/// </summary>
+	class Prefabs
+	{
+		public GameObject Turret, CubeRed, CubeBlue, CubeGreen, CubeYellow, CubeWhite, CubeTNT, Platform, Star, StarGreen, StarRed;
+		public GameObject BouncePad, ZoneGreen, ZoneBlue, ZoneYellow, ZoneRed, ZoneWhite, Missile, Portal, DestroyCube, Cannon;
+		public GameObject Mover, BreakableWall, Wall, Money, Trigger, SectionContainer, Magnet, Asteroid, Dispencer, Section;
+		public Transform PathPoint;
+	}
+	
+	public static void BaseLevel()
+	{
+		Build(true, false);
+	}
+	
+	/// <summary>
+	/// The level's holder, its loader with every prefab, the path marker and the background.
+	/// </summary>
+	public static _GameSaveLoad Build(bool loadOnStart, bool editor)
+	{
+		if (prefabs == null || !prefabs.Turret)
+			prefabs = MakePrefabs();
+		
+		GameObject level = Setup.Obj("Level", null);
+		GameObject holder = Setup.Obj("LevelHolder", level.transform, typeof(LEDragDropSurface), typeof(BoxCollider));
+		holder.GetComponent<LEDragDropSurface>().allowDelete = false;
+		Setup.Obj("LevelInfo", level.transform, typeof(LELevelInfo));
+		Setup.Obj("LevelController", level.transform, typeof(LevelController));
+		PathRenderer path = Setup.Comp<PathRenderer>("PathRenderer", level.transform);
+		path.lineModel = prefabs.PathPoint;
+		path.motionLineEnd = Setup.Obj("MotionLineEnd", path.transform).transform;
+		GameObject background = Setup.Obj("Background", level.transform, typeof(MeshRenderer));
+		
+		_GameSaveLoad gsl = Setup.Comp<_GameSaveLoad>("GameSaveLoad", level.transform);
+		gsl.loadLevelOnStart = loadOnStart;
+		gsl.isEditorLevel = editor;
+		gsl.levelHolder = holder;
+		gsl.theCamera = Managers.Cam ? Managers.Cam.Cam3d : null;
+		gsl.BackgroundObject = background;
+		gsl.WorldBGs = Materials("WorldBG");
+		gsl.WorldPlatformss = Materials("WorldPlatform");
+		gsl.WorldWindows = Materials("WorldWindow");
+		gsl.WorldWalls = Materials("WorldWall");
+		gsl.bodies = new GameObject[0];
+		
+		gsl.Turret = prefabs.Turret;
+		gsl.GravityCubeRed = prefabs.CubeRed;
+		gsl.GravityCubeBlue = prefabs.CubeBlue;
+		gsl.GravityCubeGreen = prefabs.CubeGreen;
+		gsl.GravityCubeYellow = prefabs.CubeYellow;
+		gsl.GravityCubeWhite = prefabs.CubeWhite;
+		gsl.GravityCubeTNT = prefabs.CubeTNT;
+		gsl.Platform_PF = prefabs.Platform;
+		gsl.Star_PF = prefabs.Star;
+		gsl.StarGreen_PF = prefabs.StarGreen;
+		gsl.StarRed_PF = prefabs.StarRed;
+		gsl.BouncePadSmall_PF = prefabs.BouncePad;
+		gsl.GravityZoneGreen_PF = prefabs.ZoneGreen;
+		gsl.GravityZoneBlue_PF = prefabs.ZoneBlue;
+		gsl.GravityZoneYellow_PF = prefabs.ZoneYellow;
+		gsl.GravityZoneRed_PF = prefabs.ZoneRed;
+		gsl.GravityZoneWhite_PF = prefabs.ZoneWhite;
+		gsl.MissilePickup_PF = prefabs.Missile;
+		gsl.Portal_PF = prefabs.Portal;
+		gsl.DestroyCubeZone_PF = prefabs.DestroyCube;
+		gsl.Cannon_PF = prefabs.Cannon;
+		gsl.Mover_PF = prefabs.Mover;
+		gsl.BreakableWall_PF = prefabs.BreakableWall;
+		gsl.BreakableWalls_PF = new[] { prefabs.BreakableWall };
+		gsl.Wall_PF = prefabs.Wall;
+		gsl.Money_PF = prefabs.Money;
+		gsl.Trigger_PF = prefabs.Trigger;
+		gsl.SectionContainer_PF = prefabs.SectionContainer;
+		gsl.Magnet_PF = prefabs.Magnet;
+		gsl.AsteroidHazard_PF = prefabs.Asteroid;
+		gsl.CubeDispencer_PF = prefabs.Dispencer;
+		gsl.Section_PF = prefabs.Section;
+		
+		level.SetActive(true);
+		return gsl;
+	}
+	
+	static Material[] Materials(string name)
+	{
+		Material[] materials = new Material[4];
+		for (int i = 0; i < materials.Length; i++) {
+			materials[i] = new Material();
+			materials[i].name = name + (i + 1);
+		}
+		return materials;
+	}
+	
+	/// <summary>
+	/// A level object's prefab: its editor part, a collider and a blank model.
+	/// </summary>
+	static GameObject Piece(string name, string tag, LEObjectType type, params Type[] components)
+	{
+		GameObject go = Setup.Prefab(name, components);
+		go.tag = tag;
+		Setup.Obj("Model", go.transform, typeof(MeshRenderer));
+		LEObject le = go.GetComponent<LEObject>();
+		if (le)
+			le.LEType = type;
+		return go;
+	}
+	
+	static GameObject Cube(string name, LEGravity gravity, bool tnt)
+	{
+		GameObject cube = Piece(name, "GravityCube", tnt ? LEObjectType.GRAVITY_CUBE_TNT : LEObjectType.GRAVITY_CUBE,
+			typeof(Rigidbody), typeof(BoxCollider), typeof(Gravity), typeof(GravityCube), typeof(LEGravityCube), typeof(LEPortalReceiver));
+		cube.GetComponent<GravityCube>().startWithGrav = true;
+		cube.GetComponent<GravityCube>().startGrav = Globals.GravityDir.ContainsKey(gravity) ? Globals.GravityDir[gravity] : Vector3.zero;
+		cube.GetComponent<GravityCube>().leGravity = gravity;
+		cube.GetComponent<LEGravityCube>().gravity = gravity;
+		if (tnt) {
+			cube.GetComponent<LEGravityCube>().isTNT = true;
+			TNT t = cube.AddComponent<TNT>();
+			t.explodePoint = cube.transform;
+		}
+		return cube;
+	}
+	
+	/// <summary>
+	/// A star: the pooled root with its editor part, the star (model, outline, slow-motion
+	/// trigger) and the target that collects it.
+	/// </summary>
+	static GameObject StarPrefab(string name, StarState state)
+	{
+		GameObject root = Setup.Prefab(name, typeof(LEStarGoal));
+		root.GetComponent<LEStarGoal>().LEType = LEObjectType.STAR;
+		root.GetComponent<LEStarGoal>().starState = state;
+		GameObject starGo = Setup.Obj("Star", root.transform, typeof(Star), typeof(SphereCollider));
+		starGo.GetComponent<SphereCollider>().isTrigger = true;
+		starGo.tag = "Star";
+		Star star = starGo.GetComponent<Star>();
+		star.state = state;
+		star.modelAnim = Setup.Obj("Anim", starGo.transform).transform;
+		Setup.Obj("star_outline", Setup.Obj("model", star.modelAnim).transform, typeof(MeshRenderer));
+		GameObject targetGo = Setup.Obj("Target", starGo.transform, typeof(Target), typeof(SphereCollider));
+		targetGo.GetComponent<SphereCollider>().isTrigger = true;
+		targetGo.GetComponent<Target>().star = star;
+		return root;
+	}
+	
+	static GameObject TurretPrefab()
+	{
+		GameObject turret = Piece("Turret", "Untagged", LEObjectType.TURRET, typeof(BoxCollider), typeof(LETurret), typeof(TurretController));
+		turret.layer = LayerTurret;
+		TurretController tc = turret.GetComponent<TurretController>();
+		tc.turretFan = Setup.Obj("Fan", turret.transform, typeof(Rigidbody)).transform;
+		tc.turretPipe = Setup.Obj("Pipe", turret.transform).transform;
+		GuideLineController guide = Setup.Comp<GuideLineController>("GuideLine", turret.transform);
+		guide.line = Setup.Comp<LineRenderer>("Line", guide.transform);
+		guide.endSprite = Setup.Obj("End", guide.transform, typeof(MeshRenderer));
+		guide.powerBar = Setup.Comp<TestProgress>("PowerBar", guide.transform);
+		guide.Aimer = Setup.Obj("Aimer", guide.transform);
+		guide.gradient = new Gradient();
+		tc.guideLine = guide;
+		return turret;
+	}
+	
+	static Prefabs MakePrefabs()
+	{
+		Prefabs p = new Prefabs();
+		p.Turret = TurretPrefab();
+		p.CubeRed = Cube("GravityCubeRed", LEGravity.RED_UP, false);
+		p.CubeBlue = Cube("GravityCubeBlue", LEGravity.BLUE_LEFT, false);
+		p.CubeGreen = Cube("GravityCubeGreen", LEGravity.GREEN_DOWN, false);
+		p.CubeYellow = Cube("GravityCubeYellow", LEGravity.YELLOW_RIGHT, false);
+		p.CubeWhite = Cube("GravityCubeWhite", LEGravity.WHITE_NONE, false);
+		p.CubeTNT = Cube("GravityCubeTNT", LEGravity.WHITE_NONE, true);
+		p.Platform = Piece("Platform", "Platform", LEObjectType.PLATFORM, typeof(BoxCollider), typeof(LEPlatform));
+		p.Star = StarPrefab("StarYellow", StarState.ACTIVE);
+		p.StarGreen = StarPrefab("StarGreen", StarState.ACTIVE_ROBOT);
+		p.StarRed = StarPrefab("StarRed", StarState.ACTIVE_FAIL);
+		p.PathPoint = Setup.Prefab("PathPoint", typeof(MeshRenderer)).transform;
+		return p;
+	}
+}
