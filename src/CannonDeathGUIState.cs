@@ -53,13 +53,15 @@ public class CannonDeathGUIState : GUIState {
 			yield return 0;
 		}
 		
-		if (Managers.MM.CheckToShowAd()) {
-			MonetizeManager.OnAdFinished += LoadGameState;
-			isShowingAd = true;	
+		// The handlers are in place before the ad is asked for, since a missing ad fails at once.
+		isShowingAd = true;
+		MonetizeManager.OnAdFinished += LoadGameState;
+		MonetizeManager.OnAdFailed += LoadGameState;
+		if (!Managers.MM.CheckToShowAd()) {
+			LoadGameState();
 		}
 		
-		// Polled until LoadGameState clears the flag when the ad ends; stays here if the ad never
-		// reports finishing.
+		// Polled until LoadGameState clears the flag when the ad ends or fails.
 		while(isShowingAd){
 			pauseEndTime = Time.realtimeSinceStartup + 0.1f;
 			while (Time.realtimeSinceStartup < pauseEndTime)
@@ -84,6 +86,7 @@ public class CannonDeathGUIState : GUIState {
 	private void LoadGameState() {
 		// Unsubscribes first so a later ad does not call back into this state.
 		MonetizeManager.OnAdFinished -= LoadGameState;
+		MonetizeManager.OnAdFailed -= LoadGameState;
 		Managers.Audio.UnPauseSound();
 		
 		print("UNPAUSE SOUND");

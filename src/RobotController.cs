@@ -62,12 +62,12 @@ public class RobotController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Stops the body, leaves any cannon and trail, and restores gravity; the position stays.
+	/// Stops the body, drops its trail and restores gravity; the position, and any cannon holding
+	/// it, stay.
 	/// </summary>
 	public void ResetRobot(bool resetRotation = true) {
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.angularVelocity = Vector3.zero;
-		isInCannon = false;
 		RemoveTrailEffect();
 		SendMessage("ResetGravity", SendMessageOptions.DontRequireReceiver);
 		SendMessage("SetFaceVelocity", false, SendMessageOptions.DontRequireReceiver);

@@ -32,7 +32,7 @@ public static class BaseScene
 		foreach (Type t in new[] { typeof(GUIManager), typeof(AchievementManager),
 			typeof(PrefabManager), typeof(Globals), typeof(GLCameraManager), typeof(MonetizeManager),
 			typeof(ChallengeManager), typeof(EffectsManager), typeof(AchievementTracker), typeof(DeviceManager),
-			typeof(NoticeManager) })
+			typeof(NoticeManager), typeof(GarbageCollectManager) })
 			manager.AddComponent(t);
 		
 		GameObject ui = Interface(manager, cameras);
@@ -364,8 +364,9 @@ public static class BaseScene
 		LevelSelectGUIState levelSelect = Gui<LevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect",
 			Game<LevelSelectSS>(), "OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
 		levelSelect.LevelSelectButtons = LevelButtons(levelSelect.GUISC);
-		Gui<LevelSelectBonusGUIState>("L:HS_RB_1 L:Percent_1 L:Stars_1 L:health", "OpenCannonBlastStore", Game<LevelSelectBonusSS>(),
-			"OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
+		LevelSelectBonusGUIState bonusSelect = Gui<LevelSelectBonusGUIState>("L:HS_RB_1 L:Money_1 L:Percent_1 L:Stars_1 L:health",
+			"OpenCannonBlastStore", Game<LevelSelectBonusSS>(), "OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
+		Setup.Buttons(bonusSelect.GUISC, mainMenu.gameObject, "LoadCannonBlastGame");
 		Gui<LevelSelectARGUIState>("", "");
 		Gui<MovieGUIState>("", "");
 		Game<MovieSS>();
@@ -442,10 +443,13 @@ public static class BaseScene
 		cannonGame.textMoney = Label(cannonHud, "textMoney");
 		cannonGame.textHealth = Label(cannonHud, "textHealth");
 		Gui<CannonDeathGUIState>("L:Lives W:ShapeObj", "", Game<CannonDeathSS>(), "");
-		Gui<CannonContinueGUIState>("L:Cost L:CountDown W:Normal W:Video", "", Game<CannonContinueSS>(), "");
+		Gui<CannonContinueGUIState>("L:Cost L:CountDown", "", Game<CannonContinueSS>(), "");
+		Setup.Buttons(Panel<CannonContinueGUIState>(), blast.gameObject, "Normal=PurchaseContinue Video=ContinueForVideo");
 		Gui<CannonPauseGUIState>("L:LevelNumber", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", Game<CannonPauseSS>(), "UnPauseMainGame LoadMainMenu");
+		Setup.Buttons(Panel<CannonPauseGUIState>(), blast.gameObject, "RestartLevel");
 		Game<CannonWinSS>();
 		Gui<BonusWinGUIState>("L:CompletePercent L:GreenStars L:MoneyEarned L:Score L:Stat_Lives L:Stat_Secrets L:Stat_Time", "");
+		Setup.Buttons(Panel<BonusWinGUIState>(), blast.gameObject, "GoToNextLevel RestartLevel LoadMainMenu");
 		Gui<CannonWinGUIState>("", "");
 		
 		// Robot Run
@@ -527,6 +531,11 @@ public static class BaseScene
 			button.bg = Setup.Comp<UISlicedSprite>("BG", button.transform);
 		}
 		return list;
+	}
+	
+	static GUIStateController Panel<T>() where T : GUIState
+	{
+		return guiStates.GetComponentsInChildren<T>(true)[0].GUISC;
 	}
 	
 	static UILabel Label(GUIState gui, string name)

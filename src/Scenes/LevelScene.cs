@@ -24,6 +24,23 @@ public static class LevelScene
 	public static void BaseLevel()
 	{
 		Build(true, false);
+		PathRenderer path = Setup.Comp<PathRenderer>("PathRenderer", null);
+		path.lineModel = prefabs.PathPoint;
+		path.motionLineEnd = Setup.Obj("MotionLineEnd", path.transform).transform;
+		path.gameObject.SetActive(true);
+	}
+	
+	/// <summary>
+	/// A Robot Blast level: the loaded items over the scene's own walls, which cost the robot a
+	/// life.
+	/// </summary>
+	public static void RobotBlast()
+	{
+		Build(true, false);
+		GameObject floor = Setup.Obj("Floor", null, typeof(BoxCollider), typeof(MeshRenderer));
+		floor.tag = "Wall";
+		floor.transform.position = new Vector3(20, -10, 0);
+		floor.SetActive(true);
 	}
 	
 	/// <summary>
@@ -39,9 +56,6 @@ public static class LevelScene
 		holder.GetComponent<LEDragDropSurface>().allowDelete = false;
 		Setup.Obj("LevelInfo", level.transform, typeof(LELevelInfo));
 		Setup.Obj("LevelController", level.transform, typeof(LevelController));
-		PathRenderer path = Setup.Comp<PathRenderer>("PathRenderer", level.transform);
-		path.lineModel = prefabs.PathPoint;
-		path.motionLineEnd = Setup.Obj("MotionLineEnd", path.transform).transform;
 		GameObject background = Setup.Obj("Background", level.transform, typeof(MeshRenderer));
 		
 		_GameSaveLoad gsl = Setup.Comp<_GameSaveLoad>("GameSaveLoad", level.transform);
@@ -117,6 +131,17 @@ public static class LevelScene
 		return go;
 	}
 	
+	/// <summary>
+	/// Gives a piece the arrows that show and set its size.
+	/// </summary>
+	static GameObject Resizable(GameObject piece)
+	{
+		DynamicCubeEditor sizer = piece.AddComponent<DynamicCubeEditor>();
+		sizer.arrows = Setup.Obj("Arrows", piece.transform.Find("Model"));
+		sizer.boxCollider = piece.GetComponent<BoxCollider>();
+		return piece;
+	}
+	
 	static GameObject Cube(string name, LEGravity gravity, bool tnt)
 	{
 		GameObject cube = Piece(name, "GravityCube", tnt ? LEObjectType.GRAVITY_CUBE_TNT : LEObjectType.GRAVITY_CUBE,
@@ -172,6 +197,32 @@ public static class LevelScene
 		return turret;
 	}
 	
+	/// <summary>
+	/// A cannon: the pooled root with its editor part, and the cannon that catches the robot in
+	/// its trigger and shoots it.
+	/// </summary>
+	static GameObject CannonPrefab()
+	{
+		GameObject root = Setup.Prefab("CANNON", typeof(LECannon));
+		root.GetComponent<LECannon>().LEType = LEObjectType.CANNON;
+		root.GetComponent<LECannon>().powerLabel = Setup.Comp<UILabel>("PowerLabel", root.transform);
+		GameObject cannon = Setup.Obj("Cannon", root.transform, typeof(SphereCollider), typeof(CannonController));
+		cannon.GetComponent<SphereCollider>().isTrigger = true;
+		CannonController cc = cannon.GetComponent<CannonController>();
+		cc.spawnPoint = Setup.Obj("SpawnPoint", cannon.transform).transform;
+		cc.particleSpawnPoint = Setup.Obj("ParticleSpawnPoint", cannon.transform).transform;
+		cc.exaustPS = Setup.Comp<ParticleSystem>("Exhaust", cannon.transform);
+		cc.sideCollision = Setup.Obj("SideCollision", cannon.transform, typeof(BoxCollider));
+		cc.cannonImage = Setup.Comp<SpriteRenderer>("Image", cannon.transform);
+		cc.cannonImages = new Sprite[3];
+		for (int i = 0; i < 3; i++) {
+			cc.cannonImages[i] = new Sprite();
+			cc.cannonImages[i].name = "cannon" + i;
+		}
+		cc.rotationList = new System.Collections.Generic.List<float>();
+		return root;
+	}
+	
 	static Prefabs MakePrefabs()
 	{
 		Prefabs p = new Prefabs();
@@ -187,6 +238,13 @@ public static class LevelScene
 		p.StarGreen = StarPrefab("StarGreen", StarState.ACTIVE_ROBOT);
 		p.StarRed = StarPrefab("StarRed", StarState.ACTIVE_FAIL);
 		p.PathPoint = Setup.Prefab("PathPoint", typeof(MeshRenderer)).transform;
+		p.Cannon = CannonPrefab();
+		p.Money = Piece("Money", "Untagged", LEObjectType.MONEY, typeof(SphereCollider), typeof(LEMoneyPickup), typeof(MoneyPickup));
+		p.Money.GetComponent<SphereCollider>().isTrigger = true;
+		p.Money.GetComponent<MoneyPickup>().visuals = p.Money.transform.Find("Model").gameObject;
+		p.Trigger = Resizable(Piece("Trigger", "LETrigger", LEObjectType.TRIGGER, typeof(BoxCollider), typeof(LETrigger)));
+		p.Trigger.GetComponent<BoxCollider>().isTrigger = true;
+		p.Wall = Piece("Wall", "Wall", LEObjectType.WALL, typeof(BoxCollider), typeof(LEWall));
 		return p;
 	}
 }

@@ -18,6 +18,8 @@ public static class Setup
 		StandIn.RegisterScene("Movie1", MainMenuScene.Movie);
 		StandIn.RegisterScene("Movie2", MainMenuScene.Movie);
 		StandIn.RegisterScene("BaseLevel", LevelScene.BaseLevel);
+		foreach (string level in new[] { "RobotBlast_1_1", "RobotBlast_1_2", "CannonLevel" })
+			StandIn.RegisterScene(level, LevelScene.RobotBlast);
 	}
 	
 	/// <summary>
