@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Bonus pause screen; activation does nothing, and only exit plays the outro.
+/// Bonus pause screen: shown on activation, its outro played on exit.
 /// </summary>
 public class BonusPauseGUIState : GUIState {
 	
 	
 	// Use this for initialization
 	public override void OnActivate(){
+		StartGUIIntro();
 	}
 	
 	// Update is called once per frame

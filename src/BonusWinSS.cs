@@ -19,9 +19,10 @@ public class BonusWinSS : GameState
 	public override void OnActivate()
 	{
 		print("WinState Active " + ID);
+		// Banked before the results screen, which recounts the round's money from its own lists.
+		Managers.MM.AddFunds(Globals.moneyEarnedThisRound, false);
 		Managers.GUIM.SetState(typeof(BonusWinGUIState));
 		Managers.Game.State.gameObject.BroadcastMessage("SetCameraFollow",false);
-		Managers.MM.AddFunds(Globals.moneyEarnedThisRound, false);
 		StartCoroutine(SetWinStarTransition());
 	}
 	

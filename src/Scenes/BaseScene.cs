@@ -146,6 +146,9 @@ public static class BaseScene
 			typeof(Gravity), typeof(LEPortalReceiver), typeof(RobotController));
 		go.tag = "Robot";
 		Setup.Obj("Model", go.transform, typeof(Animator), typeof(Animation));
+		GameObject wheel = Setup.Obj("Wheel", go.transform, typeof(SphereCollider));
+		wheel.tag = "GravityWheel";
+		wheel.GetComponent<SphereCollider>().isTrigger = true;
 		RobotSFX sfx = go.GetComponent<RobotSFX>();
 		foreach (var f in typeof(RobotSFX).GetFields())
 			if (f.FieldType == typeof(AudioClip[]))
@@ -193,6 +196,9 @@ public static class BaseScene
 		PrefabManager prefabs = manager.GetComponent<PrefabManager>();
 		prefabs.theRobot = robot;
 		prefabs.Manager = manager.transform;
+		foreach (var f in typeof(PrefabManager).GetFields())
+			if (f.FieldType == typeof(Transform) && f.GetValue(prefabs) == null)
+				f.SetValue(prefabs, Setup.Prefab(f.Name, typeof(TransformConstraint)).transform);
 		prefabs.spriteText = Setup.Prefab("spriteText", typeof(UILabel)).GetComponent<UILabel>();
 		prefabs.psGravityUp = Setup.Prefab("psGravityUp", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
 		prefabs.psGravityDown = Setup.Prefab("psGravityDown", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
@@ -449,7 +455,8 @@ public static class BaseScene
 		Setup.Buttons(Panel<CannonPauseGUIState>(), blast.gameObject, "RestartLevel");
 		Game<CannonWinSS>();
 		Gui<BonusWinGUIState>("L:CompletePercent L:GreenStars L:MoneyEarned L:Score L:Stat_Lives L:Stat_Secrets L:Stat_Time", "");
-		Setup.Buttons(Panel<BonusWinGUIState>(), blast.gameObject, "GoToNextLevel RestartLevel LoadMainMenu");
+		foreach (string f in new[] { "GoToNextLevel", "RestartLevel", "LoadMainMenu" })
+			Setup.StateButton(f, Panel<BonusWinGUIState>().transform, f, true);
 		Gui<CannonWinGUIState>("", "");
 		
 		// Robot Run

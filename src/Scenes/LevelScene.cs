@@ -132,6 +132,66 @@ public static class LevelScene
 	}
 	
 	/// <summary>
+	/// Robot Run: the launch turret, and the generator that lays out pieces (obstacles, star bits
+	/// and the trigger that spawns the next piece) ahead of the robot as it passes their triggers.
+	/// </summary>
+	public static void RobotRun()
+	{
+		if (prefabs == null || !prefabs.Turret)
+			prefabs = MakePrefabs();
+		GameObject level = Setup.Obj("RobotRun", null);
+		Setup.Obj("LevelController", level.transform, typeof(LevelController));
+		GameObject generatorGo = Setup.Obj("LevelGenerator", level.transform, typeof(LevelGenerator));
+		generatorGo.tag = "LevelGen";
+		LevelGenerator generator = generatorGo.GetComponent<LevelGenerator>();
+		generator.BG_1 = Setup.Obj("BG_1", level.transform).transform;
+		generator.BG_2 = Setup.Obj("BG_2", level.transform).transform;
+		generator.BG_2.position = new Vector3(-100, 0, 10);
+		generator.BG_3 = Setup.Obj("BG_3", level.transform).transform;
+		generator.StarBit = StarBit("StarBit").transform;
+		generator.LPSpawner = SpawnTrigger("LPSpawner").transform;
+		generator.LevelPeices = new[] { RunPiece("Obstacles", 1) };
+		generator.LevelPeices_Bits = new[] { RunPiece("StarBits", 3) };
+		
+		GameObject first = Setup.Obj("SpawnTrigger", level.transform, typeof(BoxCollider), typeof(SpawnLPTrigger));
+		first.GetComponent<BoxCollider>().isTrigger = true;
+		first.transform.position = new Vector3(10, 0, 0);
+		GameObject turret = (GameObject)UnityEngine.Object.Instantiate(prefabs.Turret);
+		turret.name = "Turret";
+		turret.transform.parent = level.transform;
+		level.SetActive(true);
+	}
+	
+	static GameObject StarBit(string name)
+	{
+		GameObject bit = Setup.Prefab(name, typeof(SphereCollider), typeof(StarBonus));
+		bit.GetComponent<SphereCollider>().isTrigger = true;
+		return bit;
+	}
+	
+	static GameObject SpawnTrigger(string name)
+	{
+		GameObject trigger = Setup.Prefab(name, typeof(BoxCollider), typeof(SpawnLPTrigger));
+		trigger.GetComponent<BoxCollider>().isTrigger = true;
+		return trigger;
+	}
+	
+	/// <summary>
+	/// A Robot Run piece: an obstacle wall, star bits and the trigger that spawns the next piece.
+	/// </summary>
+	static BonusLevelPrefab RunPiece(string name, int bits)
+	{
+		GameObject piece = Setup.Prefab(name, typeof(BonusLevelPrefab));
+		piece.GetComponent<BonusLevelPrefab>().spawnVarianceY = 2;
+		GameObject wall = Setup.Obj("Obstacle", piece.transform, typeof(BoxCollider));
+		wall.tag = "Wall";
+		for (int i = 0; i < bits; i++)
+			Setup.Obj("Bit" + (i + 1), piece.transform, typeof(SphereCollider), typeof(StarBonus)).GetComponent<SphereCollider>().isTrigger = true;
+		Setup.Obj("NextTrigger", piece.transform, typeof(BoxCollider), typeof(SpawnLPTrigger)).GetComponent<BoxCollider>().isTrigger = true;
+		return piece.GetComponent<BonusLevelPrefab>();
+	}
+	
+	/// <summary>
 	/// Gives a piece the arrows that show and set its size.
 	/// </summary>
 	static GameObject Resizable(GameObject piece)

@@ -18,6 +18,7 @@ public static class Setup
 		StandIn.RegisterScene("Movie1", MainMenuScene.Movie);
 		StandIn.RegisterScene("Movie2", MainMenuScene.Movie);
 		StandIn.RegisterScene("BaseLevel", LevelScene.BaseLevel);
+		StandIn.RegisterScene("RobotRun_1", LevelScene.RobotRun);
 		foreach (string level in new[] { "RobotBlast_1_1", "RobotBlast_1_2", "CannonLevel" })
 			StandIn.RegisterScene(level, LevelScene.RobotBlast);
 	}
@@ -113,12 +114,13 @@ public static class Setup
 	/// A button that sends its function to whichever interface state is current, as the shared
 	/// back and forward buttons do.
 	/// </summary>
-	public static GameObject StateButton(string name, Transform parent, string function)
+	public static GameObject StateButton(string name, Transform parent, string function, bool gameState = false)
 	{
 		GameObject go = Obj(name, parent, typeof(BoxCollider), typeof(UIAnimateObject));
 		go.layer = LayerNGUI;
 		go.AddComponent<UISprite>().spriteName = function;
 		go.AddComponent<CurrentStateButton>().functionName = function;
+		go.GetComponent<CurrentStateButton>().gameState = gameState;
 		return go;
 	}
 	
@@ -141,15 +143,18 @@ public static class Setup
 }
 
 /// <summary>
-/// Sends its function to the current interface state when clicked.
+/// Sends its function to whichever interface state (or, with gameState, main game state) is
+/// current when clicked.
 /// </summary>
 public class CurrentStateButton : MonoBehaviour
 {
 	public string functionName;
+	public bool gameState;
 	
 	void OnClick()
 	{
-		if (Managers.GUIM.State)
-			Managers.GUIM.State.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+		MonoBehaviour state = gameState ? (MonoBehaviour)Managers.Game.State : Managers.GUIM.State;
+		if (state)
+			state.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -480,7 +480,6 @@ namespace UnityEngine
 			t.localPosition = pos ?? srcGo.transform.position;
 			t.localRotation = rot ?? srcGo.transform.rotation;
 			t.localScale = srcGo.transform.localScale;
-			StandIn.Register(copy);
 			if (copy.activeInHierarchy) StandIn.Activate(copy);
 			return map[original];
 		}
@@ -488,6 +487,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
 		{
 			var dst = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
+			StandIn.Register(dst);
 			dst.self = src.self;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
