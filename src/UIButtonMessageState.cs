@@ -14,7 +14,7 @@ public class UIButtonMessageState : UIButtonMessage {
 	}
 	
 	protected override void OnPress(bool isPressed) {
-		if (isPressed && !isToggle) {
+		if (isPressed && !isToggle && transform.parent) {
 			foreach (Transform sibling in transform.parent) {
 				UIButtonMessageState other = sibling.GetComponent<UIButtonMessageState>();
 				if (other && !other.isToggle)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +18,17 @@ public sealed class GameRun : IDisposable
 	public readonly string DataDir;
 	public readonly List<string> Log = new List<string>();
 
+	/// <summary>The game's static fields as the first run found them, put back for each run so no
+	/// test sees another's level names, flags or counters.</summary>
+	static readonly (FieldInfo field, object value)[] initialStatics = typeof(Setup).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string)))
+		.Select(f => (f, f.GetValue(null))).ToArray();
+
 	public GameRun(string scene = "BaseScene")
 	{
+		foreach (var (field, value) in initialStatics) field.SetValue(null, value);
 		DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Debug.Output = Log.Add;

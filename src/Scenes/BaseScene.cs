@@ -456,7 +456,7 @@ public static class BaseScene
 		Game<CannonWinSS>();
 		Gui<BonusWinGUIState>("L:CompletePercent L:GreenStars L:MoneyEarned L:Score L:Stat_Lives L:Stat_Secrets L:Stat_Time", "");
 		foreach (string f in new[] { "GoToNextLevel", "RestartLevel", "LoadMainMenu" })
-			Setup.StateButton(f, Panel<BonusWinGUIState>().transform, f, true);
+			Setup.StateButton(f, Panel<BonusWinGUIState>().transform, f, CurrentStateButton.Target.Game);
 		Gui<CannonWinGUIState>("", "");
 		
 		// Robot Run
@@ -510,6 +510,7 @@ public static class BaseScene
 			gridStore.itemDatabaseProps[i].baseScale = 1f;
 		}
 		GameObject cell = Setup.Prefab("StoreCell", typeof(InvStoreItem), typeof(UIDragPanelContents), typeof(BoxCollider), typeof(UIDragObject));
+		cell.layer = Setup.LayerNGUI;
 		cell.GetComponent<InvStoreItem>().visualObject = Setup.Obj("Visual", cell.transform);
 		gridStore.ObjectHolder = cell;
 		gridStore.defaultItem = Setup.Prefab("HeadBase");

@@ -8,7 +8,11 @@ using UnityEngine;
 public static class LevelScene
 {
 	public const int LayerTurret = 16;
-	static Prefabs prefabs;
+	static Prefabs prefabs, playPrefabs, editorPrefabs;
+	/// <summary>
+	/// Whether the prefabs being made are the editor's, which a finger down selects.
+	/// </summary>
+	static bool forEditor;
 	
 	/// <summary>
 	/// The prefab of each object type the loader and the editor spawn, made once per run.
@@ -48,12 +52,15 @@ public static class LevelScene
 	/// </summary>
 	public static _GameSaveLoad Build(bool loadOnStart, bool editor)
 	{
-		if (prefabs == null || !prefabs.Turret)
-			prefabs = MakePrefabs();
+		Use(editor);
 		
 		GameObject level = Setup.Obj("Level", null);
 		GameObject holder = Setup.Obj("LevelHolder", level.transform, typeof(LEDragDropSurface), typeof(BoxCollider));
 		holder.GetComponent<LEDragDropSurface>().allowDelete = false;
+		LEWindow window = Setup.Comp<LEWindow>("Window", holder.transform);
+		window.LEType = LEObjectType.WINDOW;
+		window.allowDelete = false;
+		Setup.Obj("Model", window.transform, typeof(Animator));
 		Setup.Obj("LevelInfo", level.transform, typeof(LELevelInfo));
 		Setup.Obj("LevelController", level.transform, typeof(LevelController));
 		GameObject background = Setup.Obj("Background", level.transform, typeof(MeshRenderer));
@@ -107,6 +114,19 @@ public static class LevelScene
 		return gsl;
 	}
 	
+	/// <summary>
+	/// The play or the editor prefabs, made once per run.
+	/// </summary>
+	static void Use(bool editor)
+	{
+		forEditor = editor;
+		if (editor && (editorPrefabs == null || !editorPrefabs.Turret))
+			editorPrefabs = MakePrefabs();
+		if (!editor && (playPrefabs == null || !playPrefabs.Turret))
+			playPrefabs = MakePrefabs();
+		prefabs = editor ? editorPrefabs : playPrefabs;
+	}
+	
 	static Material[] Materials(string name)
 	{
 		Material[] materials = new Material[4];
@@ -125,6 +145,8 @@ public static class LevelScene
 		GameObject go = Setup.Prefab(name, components);
 		go.tag = tag;
 		Setup.Obj("Model", go.transform, typeof(MeshRenderer));
+		if (forEditor)
+			go.AddComponent<TBFingerDown>();
 		LEObject le = go.GetComponent<LEObject>();
 		if (le)
 			le.LEType = type;
@@ -137,8 +159,7 @@ public static class LevelScene
 	/// </summary>
 	public static void RobotRun()
 	{
-		if (prefabs == null || !prefabs.Turret)
-			prefabs = MakePrefabs();
+		Use(false);
 		GameObject level = Setup.Obj("RobotRun", null);
 		Setup.Obj("LevelController", level.transform, typeof(LevelController));
 		GameObject generatorGo = Setup.Obj("LevelGenerator", level.transform, typeof(LevelGenerator));
@@ -225,6 +246,8 @@ public static class LevelScene
 	static GameObject StarPrefab(string name, StarState state)
 	{
 		GameObject root = Setup.Prefab(name, typeof(LEStarGoal));
+		if (forEditor)
+			root.AddComponent<TBFingerDown>();
 		root.GetComponent<LEStarGoal>().LEType = LEObjectType.STAR;
 		root.GetComponent<LEStarGoal>().starState = state;
 		GameObject starGo = Setup.Obj("Star", root.transform, typeof(Star), typeof(SphereCollider));
@@ -264,6 +287,8 @@ public static class LevelScene
 	static GameObject CannonPrefab()
 	{
 		GameObject root = Setup.Prefab("CANNON", typeof(LECannon));
+		if (forEditor)
+			root.AddComponent<TBFingerDown>();
 		root.GetComponent<LECannon>().LEType = LEObjectType.CANNON;
 		root.GetComponent<LECannon>().powerLabel = Setup.Comp<UILabel>("PowerLabel", root.transform);
 		GameObject cannon = Setup.Obj("Cannon", root.transform, typeof(SphereCollider), typeof(CannonController));
@@ -280,6 +305,17 @@ public static class LevelScene
 			cc.cannonImages[i].name = "cannon" + i;
 		}
 		cc.rotationList = new System.Collections.Generic.List<float>();
+		LEPropFloat power = root.AddComponent<LEPropFloat>();
+		power.pType = LEPropType.FLOAT;
+		power.propName = "Power";
+		power.startValue = 15;
+		power.minFloat = 10;
+		power.maxFloat = 60;
+		power.triggerChangeValue = 5;
+		power.functionMessage = "SetInitPower";
+		LEPropBool autoFire = root.AddComponent<LEPropBool>();
+		autoFire.pType = LEPropType.BOOL;
+		autoFire.propName = "AutoFire";
 		return root;
 	}
 	
@@ -304,7 +340,9 @@ public static class LevelScene
 		p.Money.GetComponent<MoneyPickup>().visuals = p.Money.transform.Find("Model").gameObject;
 		p.Trigger = Resizable(Piece("Trigger", "LETrigger", LEObjectType.TRIGGER, typeof(BoxCollider), typeof(LETrigger)));
 		p.Trigger.GetComponent<BoxCollider>().isTrigger = true;
-		p.Wall = Piece("Wall", "Wall", LEObjectType.WALL, typeof(BoxCollider), typeof(LEWall));
+		p.Wall = Resizable(Piece("Wall", "Wall", LEObjectType.WALL, typeof(BoxCollider), typeof(LEWall)));
+		p.Mover = Piece("Mover", "Untagged", LEObjectType.MOVER, typeof(BoxCollider), typeof(LEObjectMover));
+		p.Platform.AddComponent<LERotateDrag>();
 		return p;
 	}
 }

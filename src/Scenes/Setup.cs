@@ -19,6 +19,8 @@ public static class Setup
 		StandIn.RegisterScene("Movie2", MainMenuScene.Movie);
 		StandIn.RegisterScene("BaseLevel", LevelScene.BaseLevel);
 		StandIn.RegisterScene("RobotRun_1", LevelScene.RobotRun);
+		StandIn.RegisterScene("LevelEditor", EditorScene.Build);
+		StandIn.RegisterScene("TestLevel", EditorScene.TestLevel);
 		foreach (string level in new[] { "RobotBlast_1_1", "RobotBlast_1_2", "CannonLevel" })
 			StandIn.RegisterScene(level, LevelScene.RobotBlast);
 	}
@@ -39,9 +41,10 @@ public static class Setup
 	public static GameObject Obj(string name, Transform parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
-		if (parent)
+		if (parent) {
 			go.transform.SetParent(parent, false);
-		else
+			go.layer = parent.gameObject.layer;
+		} else
 			go.SetActive(false);
 		foreach (Type t in components)
 			go.AddComponent(t);
@@ -75,10 +78,15 @@ public static class Setup
 	/// </summary>
 	public static void Buttons(GUIStateController panel, GameObject target, string functions)
 	{
+		Buttons(panel.transform, target, functions);
+	}
+	
+	public static void Buttons(Transform parent, GameObject target, string functions)
+	{
 		foreach (string spec in functions.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
 			bool toggle = spec.StartsWith("T:");
 			string[] nameFunction = (toggle ? spec.Substring(2) : spec).Split('=');
-			GameObject w = Widget(nameFunction[0], panel.transform, 'W', target);
+			GameObject w = Widget(nameFunction[0], parent, 'W', target);
 			Button(w, target, nameFunction[nameFunction.Length - 1]).isToggle = toggle;
 		}
 	}
@@ -114,13 +122,13 @@ public static class Setup
 	/// A button that sends its function to whichever interface state is current, as the shared
 	/// back and forward buttons do.
 	/// </summary>
-	public static GameObject StateButton(string name, Transform parent, string function, bool gameState = false)
+	public static GameObject StateButton(string name, Transform parent, string function, CurrentStateButton.Target target = CurrentStateButton.Target.Interface)
 	{
 		GameObject go = Obj(name, parent, typeof(BoxCollider), typeof(UIAnimateObject));
 		go.layer = LayerNGUI;
 		go.AddComponent<UISprite>().spriteName = function;
 		go.AddComponent<CurrentStateButton>().functionName = function;
-		go.GetComponent<CurrentStateButton>().gameState = gameState;
+		go.GetComponent<CurrentStateButton>().target = target;
 		return go;
 	}
 	
@@ -143,18 +151,20 @@ public static class Setup
 }
 
 /// <summary>
-/// Sends its function to whichever interface state (or, with gameState, main game state) is
-/// current when clicked.
+/// Sends its function, when clicked, to whichever is current: the interface state, the main game
+/// state, or the object selected in the level editor.
 /// </summary>
 public class CurrentStateButton : MonoBehaviour
 {
+	public enum Target { Interface, Game, Selection }
 	public string functionName;
-	public bool gameState;
+	public Target target;
 	
 	void OnClick()
 	{
-		MonoBehaviour state = gameState ? (MonoBehaviour)Managers.Game.State : Managers.GUIM.State;
-		if (state)
-			state.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+		MonoBehaviour receiver = target == Target.Game ? Managers.Game.State
+			: target == Target.Selection ? (MonoBehaviour)LevelEditorController.selectedObject : Managers.GUIM.State;
+		if (receiver)
+			receiver.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
 	}
 }

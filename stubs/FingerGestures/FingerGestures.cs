@@ -1,8 +1,8 @@
 // Replacement for the FingerGestures 2.x input library and its toolbox (TBFingerDown, TBTap, TBDrag,
 // TBDragOrbit): only the members the game calls, written from its callers. Placed in a scene, it
 // reads the stand-in's Input (the host's pointer and mouse button) each frame and raises the finger
-// events, and sends OnFingerDown, OnTap and OnDragMove to the object under the finger when that
-// object carries the toolbox part for it.
+// events, and sends OnFingerDown, OnTap and OnDragMove to the object under the finger (or its
+// nearest parent) that carries the toolbox part for it.
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
@@ -35,9 +35,11 @@ public class FingerGestures : MonoBehaviour
 	GameObject picked;
 
 	static GameObject Pick() { return Physics.pointed != null ? Physics.pointed.gameObject : null; }
+	/// <summary>Sends m to the fingered object, or the nearest parent, that carries the toolbox part T.</summary>
 	static void Message<T>(GameObject go, string m) where T : Component
 	{
-		if (go != null && go.activeInHierarchy && go.GetComponent<T>() != null) go.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+		var part = go != null && go.activeInHierarchy ? go.GetComponentInParent<T>() : null;
+		if (part != null) part.gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void Update()

@@ -84,7 +84,8 @@ public class HostCommands
 			Input.mousePosition += (Vector3)(delta / steps);
 			StandIn.Frame();
 		}
-		UICamera.Drag(go, delta, null);
+		Vector3 dropPoint;
+		UICamera.Drag(go, delta, PickAt(Input.mousePosition, go, out dropPoint), dropPoint);
 		Input.SetButton(0, false);
 		StandIn.Frame();
 		return "dragged " + name + " by " + dx + ", " + dy;
@@ -120,6 +121,26 @@ public class HostCommands
 		return (leave ? "parted " : "contact ") + a + " " + b;
 	}
 
+	/// <summary>What lies under a screen point: the smallest collider of the 3D world whose extent
+	/// holds the point's world position (the dragged object left out).</summary>
+	static GameObject PickAt(Vector3 screen, GameObject dragged, out Vector3 world)
+	{
+		var cam = Camera.main;
+		world = cam != null ? cam.ScreenToWorldPoint(new Vector3(screen.x, screen.y, 0)) : Vector3.zero;
+		world.z = 0;
+		GameObject best = null;
+		float bestArea = float.MaxValue;
+		foreach (Collider c in UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
+		{
+			if (!c.enabled || c.gameObject.layer >= 8 || c.transform.IsChildOf(dragged.transform)) continue;
+			Vector3 size = Vector3.Scale(c is BoxCollider ? ((BoxCollider)c).size : Vector3.one, c.transform.lossyScale);
+			Vector3 d = world - c.transform.position;
+			if (Mathf.Abs(d.x) > size.x / 2 || Mathf.Abs(d.y) > size.y / 2) continue;
+			if (size.x * size.y < bestArea) { bestArea = size.x * size.y; best = c.gameObject; }
+		}
+		return best;
+	}
+
 	/// <summary>The pointer (mouse and raycast) on the object, at its place on the screen.</summary>
 	static void PointAt(GameObject go)
 	{
@@ -141,16 +162,16 @@ public class HostCommands
 			sb.Append("sub-state: ").Append(StateName(manager.GetComponent("GameManager"), "SubState")).Append('\n');
 			sb.Append("interface: ").Append(StateName(manager.GetComponent("GUIManager"), "State")).Append('\n');
 		}
-		var root = GameObject.Find("UI Root");
-		if (root != null)
+		foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == "UI Root").Select(t => t.gameObject))
+		{
 			foreach (var w in root.GetComponentsInChildren<UIWidget>())
 			{
 				string value = w is UILabel ? "\"" + ((UILabel)w).text + "\"" : w is UISprite ? "[" + ((UISprite)w).spriteName + "]" : "";
 				sb.Append("  ").Append(Path(w.transform)).Append(' ').Append(value).Append('\n');
 			}
-		if (root != null)
 			foreach (var r in root.GetComponentsInChildren<SpriteRenderer>())
 				sb.Append("  ").Append(Path(r.transform)).Append(" [").Append(r.sprite ? r.sprite.name : "").Append("]\n");
+		}
 		return sb.ToString().TrimEnd('\n');
 	}
 

@@ -136,14 +136,20 @@ public class UICamera : MonoBehaviour
 		currentTouchID = -100;
 	}
 
-	/// <summary>Press on go, drag it by delta, then drop it on what lies under the pointer.</summary>
-	public static void Drag(GameObject go, Vector2 delta, GameObject dropTarget)
+	/// <summary>Press on go, drag it by delta, then drop it on what lies under the pointer, at the
+	/// given point.</summary>
+	public static void Drag(GameObject go, Vector2 delta, GameObject dropTarget, Vector3 dropPoint)
 	{
 		Point(go);
 		currentTouchID = -1;
 		Notify(go, "OnPress", true);
 		Notify(go, "OnDrag", delta);
-		if (dropTarget != null) { Point(dropTarget); Notify(dropTarget, "OnDrop", go); }
+		if (dropTarget != null)
+		{
+			Point(dropTarget);
+			lastHit.point = dropPoint;
+			Notify(dropTarget, "OnDrop", go);
+		}
 		Notify(go, "OnPress", false);
 		currentTouchID = -100;
 	}

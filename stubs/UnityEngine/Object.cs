@@ -62,7 +62,10 @@ namespace UnityEngine
 				if (t.IsInstanceOfType(go)) list.Add(go);
 				foreach (var c in go.components) if (t.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
 			}
-			return list.ToArray();
+			// An array of the asked type, as Unity returns, so "as T[]" works.
+			var result = (Object[])Array.CreateInstance(t, list.Count);
+			list.CopyTo(result);
+			return result;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
@@ -539,7 +542,13 @@ namespace UnityEngine
 		static bool Copy(object v, Type declared, Dictionary<Object, Object> map, out object result)
 		{
 			result = v;
-			if (v == null) return !(declared.IsValueType);
+			if (v == null)
+			{
+				// A deserialized array or list is never null in Unity: it comes back empty.
+				if (declared.IsArray) result = Array.CreateInstance(declared.GetElementType(), 0);
+				else if (declared.IsGenericType && declared.GetGenericTypeDefinition() == typeof(List<>)) result = Activator.CreateInstance(declared);
+				return !declared.IsValueType;
+			}
 			var t = v.GetType();
 			if (t.IsPrimitive || t.IsEnum || v is string) return true;
 			if (v is Object)
