@@ -24,7 +24,7 @@ public class InAppPurchaseGUIState : GUIState
 			Managers.GUIM.mainMenuLogo.StartGUIOutro();
 		}
 		
-		// Pauses game time while the shop is open; this screen never sets the time scale back.
+		// Pauses game time while the shop is open; going back lets it run again.
 		Time.timeScale = 0;
 		// The tab objects are looked up on each activation, so ShowBuyCoins must not run before
 		// these two lookups.
@@ -117,7 +117,9 @@ public class InAppPurchaseGUIState : GUIState
 	
 	void BackButtonPressed()
 	{
-		// Returns to whichever sub-state opened the shop.
+		// Returns to whichever sub-state opened the shop, with time running again; a sub-state
+		// that pauses sets it back itself.
+		Time.timeScale = 1;
 		Managers.Game.SetSubState(Managers.Game.PrevSubState.GetType());
 	}
 }

@@ -47,6 +47,8 @@ public static class BaseScene
 			root.SetActive(true);
 		}
 		AchievementList();
+		// The store's cells exist before its grid starts, as they did in the scene.
+		uiRoot.GetComponentsInChildren<UIGridStore>(true)[0].CreateGrid();
 	}
 	
 	/// <summary>
@@ -98,13 +100,13 @@ public static class BaseScene
 		heads.databaseID = 1;
 		
 		Item(rockets, "Rocket", InvBaseItem.Slot.Rocket, 0, 0, 0);
-		Item(rockets, "Jet Rocket", InvBaseItem.Slot.Rocket, 0, 400, 1);
-		Item(rockets, "Twin Rocket", InvBaseItem.Slot.Rocket, 0, 900, 2);
-		Item(rockets, "Plate Body", InvBaseItem.Slot.Body, 0, 500, 1);
-		Item(rockets, "Gold Body", InvBaseItem.Slot.Body, 0, 1500, 2);
+		Item(rockets, "Jet", InvBaseItem.Slot.Rocket, 0, 400, 1);
+		Item(rockets, "Twin", InvBaseItem.Slot.Rocket, 0, 900, 2);
+		Item(rockets, "Plate", InvBaseItem.Slot.Body, 0, 500, 1);
+		Item(rockets, "Gold", InvBaseItem.Slot.Body, 0, 1500, 2);
 		
 		Item(heads, "Antenna", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 300, 1);
-		Item(heads, "Top Hat", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 800, 1);
+		Item(heads, "TopHat", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 800, 1);
 		Item(heads, "Propeller", InvBaseItem.Slot.Head_Top, InvBaseItem.SubSlot.Head_Top, 1200, 2);
 		Item(heads, "Goggles", InvBaseItem.Slot.Head_Eyes, InvBaseItem.SubSlot.Head_Eyes, 300, 1);
 		Item(heads, "Shades", InvBaseItem.Slot.Head_Eyes, InvBaseItem.SubSlot.Head_Eyes, 700, 1);
@@ -112,10 +114,10 @@ public static class BaseScene
 		Item(heads, "Grin", InvBaseItem.Slot.Head_Mouth, InvBaseItem.SubSlot.Head_Mouth, 300, 1);
 		Item(heads, "Moustache", InvBaseItem.Slot.Head_Mouth, InvBaseItem.SubSlot.Head_Mouth, 700, 1);
 		Item(heads, "Pipe", InvBaseItem.Slot.Head_Mouth, InvBaseItem.SubSlot.Head_Mouth, 1100, 2);
-		Item(heads, "Bolt Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 300, 1);
-		Item(heads, "Horn Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 700, 1);
-		Item(heads, "Dish Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 1100, 2);
-		Item(heads, "Box Head", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top, 900, 1);
+		Item(heads, "BoltEars", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 300, 1);
+		Item(heads, "HornEars", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 700, 1);
+		Item(heads, "DishEars", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 1100, 2);
+		Item(heads, "BoxHead", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top, 900, 1);
 		Item(heads, "Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 0, 0);
 		Item(heads, "Head", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top | InvBaseItem.SubSlot.Head_Eyes | InvBaseItem.SubSlot.Head_Mouth, 0, 0).baseType = InvBaseItem.BaseModelType.Head_Base;
 		return databases;
@@ -405,8 +407,8 @@ public static class BaseScene
 			"SelectStoreItemButton ShowRobotHealthInfo ToggleOwnedItems Tab_Ear=ShowEarItems Tab_Mouth=ShowMouthItems Tab_Head=ShowHeadItems"
 			+ " Tab_Face=ShowEyeItems Tab_Rocket=ShowRocketItems Tab_Body=ShowBodyItems", Game<RobotStoreMenuSS>(), "");
 		Store(store, hub);
-		Gui<InAppPurchaseGUIState>("W:2_Item_facebook W:3_Item_twitter W:Tab_BuyCoins W:Tab_EarnCoins",
-			"DoAdForCoin OpenFacebookLike OpenTwitterFollow ShowBuyCoins ShowEarnCoins", Game<InAppPurchaseMenuSS>(), "");
+		InAppPurchaseGUIState coins = Gui<InAppPurchaseGUIState>("W:Tab_BuyCoins W:Tab_EarnCoins", "ShowBuyCoins ShowEarnCoins", Game<InAppPurchaseMenuSS>(), "");
+		CoinsScreen(coins);
 		
 		// puzzle levels
 		GameIntroGUIState intro = Gui<GameIntroGUIState>("L:displayText", "", Game<IntroSS>(), "");
@@ -487,6 +489,9 @@ public static class BaseScene
 	static void Store(RobotStoreGUIState store, RobotHubGUIState hub)
 	{
 		Transform panel = store.GUISC.transform;
+		// The tabs act on press, as the store fakes a press to open one.
+		foreach (string tab in new[] { "Tab_Ear", "Tab_Mouth", "Tab_Head", "Tab_Face", "Tab_Rocket", "Tab_Body" })
+			panel.Find(tab).GetComponent<UIButtonMessageState>().trigger = UIButtonMessage.Trigger.OnPress;
 		Transform info = Setup.Obj("Info", Setup.Obj("InfoButton", panel).transform).transform;
 		store.itemHeader = Setup.Comp<UILabel>("ItemHeader", info);
 		store.itemDescription = panel.Find("ItemDescription").GetComponent<UILabel>();
@@ -511,12 +516,13 @@ public static class BaseScene
 		}
 		GameObject cell = Setup.Prefab("StoreCell", typeof(InvStoreItem), typeof(UIDragPanelContents), typeof(BoxCollider), typeof(UIDragObject));
 		cell.layer = Setup.LayerNGUI;
+		cell.AddComponent<UISprite>().spriteName = "StoreCell";
 		cell.GetComponent<InvStoreItem>().visualObject = Setup.Obj("Visual", cell.transform);
 		gridStore.ObjectHolder = cell;
 		gridStore.defaultItem = Setup.Prefab("HeadBase");
 		Setup.Obj("Model", gridStore.defaultItem.transform, typeof(MeshRenderer));
 		gridStore.headMat = new Material();
-		gridStore.repositionNow = true;
+
 		store.centerOnChild = grid.GetComponent<UICenterOnChild>();
 		store.storeItems = items;
 		hub.storeItems = items;
@@ -544,6 +550,26 @@ public static class BaseScene
 	static GUIStateController Panel<T>() where T : GUIState
 	{
 		return guiStates.GetComponentsInChildren<T>(true)[0].GUISC;
+	}
+	
+	/// <summary>
+	/// The coins screen: a buy button per billing item, and the ways to earn coins.
+	/// </summary>
+	static void CoinsScreen(InAppPurchaseGUIState coins)
+	{
+		Transform buy = coins.GUISC.transform.Find("Tab_BuyCoins");
+		foreach (string id in new[] { "coins.small", "coins.medium", "coins.large", "coins.huge", "unlock.all", "coins.double" }) {
+			GameObject go = Setup.Obj("BuyMoneyButton_" + id, buy, typeof(GUIWidget));
+			BuyMoneyButton button = go.AddComponent<BuyMoneyButton>();
+			button.itemID = id;
+			button.costLabel = Setup.Comp<UILabel>("Cost", go.transform);
+			button.headerLabel = Setup.Comp<UILabel>("Header", go.transform);
+			Setup.Button(go, go, "TryToBuy");
+		}
+		Setup.Buttons(coins.GUISC.transform.Find("Tab_EarnCoins"), coins.gameObject, "2_Item_facebook=OpenFacebookLike 3_Item_twitter=OpenTwitterFollow DoAdForCoin");
+		// Woken at its first showing, once billing has read its items.
+		coins.GUISC.disableOnStart = false;
+		coins.GUISC.gameObject.SetActive(false);
 	}
 	
 	static UILabel Label(GUIState gui, string name)
