@@ -388,11 +388,11 @@ public static class BaseScene
 		TutorialMenuSS tutorials = Game<TutorialMenuSS>();
 		TutorialGUIState tutorialGui = Gui<TutorialGUIState>("L:TutorialHeader", "");
 		tutorials.header = Label(tutorialGui, "TutorialHeader");
-		tutorials.tutorialObjects = new TutorialMenuSS.TutorialObject[3];
-		string[] pages = { "aim and shoot", "gravity cubes", "collect the stars" };
-		for (int i = 0; i < pages.Length; i++) {
+		// Pages by index; the last, 18, is the screen capture's.
+		tutorials.tutorialObjects = new TutorialMenuSS.TutorialObject[19];
+		for (int i = 0; i < tutorials.tutorialObjects.Length; i++) {
 			tutorials.tutorialObjects[i] = new TutorialMenuSS.TutorialObject();
-			tutorials.tutorialObjects[i].tutorialHeader = pages[i];
+			tutorials.tutorialObjects[i].tutorialHeader = i == 18 ? "take a picture" : "tutorial " + (i + 1);
 			tutorials.tutorialObjects[i].tutorial = Setup.Obj("Tutorial" + (i + 1), tutorialGui.GUISC.transform);
 		}
 		Gui<SocialGUIState>("", "OpenGameCenter OpenLeaderBoards", mainMenu, "OpenAchievementMenu");
@@ -435,9 +435,10 @@ public static class BaseScene
 		ChallengeWinGUIState challengeWinGui = Gui<ChallengeWinGUIState>("L:LevelNumber L:StarCount", "", challengeWin, "OpenLevelSelectInGame");
 		Setup.Buttons(challengeWinGui.GUISC, game.gameObject, "GoToNextLevel RestartLevel LoadMainMenu");
 		ScreenCaptureSS capture = Game<ScreenCaptureSS>();
-		capture.guiState = Gui<ScreenCaptureGUIState>("W:ScreenBoarder W:TakePicture", "ConfirmSaveToDevice", capture, "UploadToTwitter UploadToFacebook");
-		capture.screenshotDisplay = Setup.Comp<MeshRenderer>("ScreenshotDisplay", uiRoot);
-		capture.saveMenu = Setup.Obj("SaveMenu", uiRoot);
+		capture.guiState = Gui<ScreenCaptureGUIState>("W:ScreenBoarder", "", capture, "TakePicture=TakeScreenShot");
+		capture.screenshotDisplay = Setup.Comp<MeshRenderer>("ScreenshotDisplay", capture.guiState.GUISC.transform);
+		capture.saveMenu = Setup.Obj("SaveMenu", capture.guiState.GUISC.transform);
+		Setup.Buttons(capture.saveMenu.transform, capture.gameObject, "SaveToDevice UploadToTwitter UploadToFacebook");
 		Game<PopUpSS>();
 		Gui<YesNoGUIState>("", "");
 		Gui<RateGameGUIState>("", "");
