@@ -171,7 +171,7 @@ public class GameManager : MonoBehaviour {
 				Managers.Game.SetState(typeof(CannonBlastControllerState));
 				PlayerPrefs.SetString("loadedFromLevel", string.Empty);
 				return;				
-			} else if (PlayerPrefs.GetString("loadedFromLevel") == "CannonRun_1"){
+			} else if (PlayerPrefs.GetString("loadedFromLevel") == "CannonLevel"){
 				SetState(typeof(CannonBlastControllerState));
 				PlayerPrefs.SetString("loadedFromLevel", string.Empty);
 				return;				

@@ -47,4 +47,21 @@ public class BootTests
 			Assert.IsType<MainMenuControllerState>(Managers.Game.State);
 		}
 	}
+
+	[Fact]
+	public void ALevelSceneOpenedAloneLoadsTheBaseSceneAndPlaysThatLevel()
+	{
+		using (var run = new GameRun())
+		{
+			// A save made by an earlier run, since the first run resets the save
+			run.Restart("2_1");
+			run.Do("wait 5");
+			Assert.IsType<GameControllerState>(Managers.Game.State);
+			Assert.IsType<GameSS>(Managers.Game.SubState);
+			Assert.Equal(1, Managers.Level.WorldIndex);
+			Assert.Equal(0, Managers.Level.LevelIndex);
+			Assert.Equal("World2/W2_01", _GameSaveLoad.levelName);
+			Assert.Equal(string.Empty, PlayerPrefs.GetString("loadedFromLevel"));
+		}
+	}
 }

@@ -8,6 +8,8 @@ public static class EditorScene
 {
 	public static void Build()
 	{
+		if (LevelScene.LoadsBase())
+			return;
 		_GameSaveLoad gsl = LevelScene.Build(true, true);
 		GameObject holder = gsl.levelHolder;
 		holder.GetComponent<LEDragDropSurface>().LEType = LEObjectType.DRAG_SURFACE;

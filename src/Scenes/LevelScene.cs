@@ -27,6 +27,8 @@ public static class LevelScene
 	
 	public static void BaseLevel()
 	{
+		if (LoadsBase())
+			return;
 		Build(true, false);
 		PathRenderer path = Setup.Comp<PathRenderer>("PathRenderer", null);
 		path.lineModel = prefabs.PathPoint;
@@ -40,11 +42,43 @@ public static class LevelScene
 	/// </summary>
 	public static void RobotBlast()
 	{
+		if (LoadsBase())
+			return;
 		Build(true, false);
 		GameObject floor = Setup.Obj("Floor", null, typeof(BoxCollider), typeof(MeshRenderer));
 		floor.tag = "Wall";
 		floor.transform.position = new Vector3(20, -10, 0);
 		floor.SetActive(true);
+	}
+	
+	/// <summary>
+	/// A level scene opened without the base scene's manager holds only its loader, which stores
+	/// the scene's name and loads the base scene to come back to it.
+	/// </summary>
+	public static bool LoadsBase()
+	{
+		if (GameObject.FindWithTag("Manager"))
+			return false;
+		Setup.Obj("GameSaveLoad", null, typeof(_GameSaveLoad)).SetActive(true);
+		return true;
+	}
+	
+	/// <summary>
+	/// The match-three board with its cell prefab and a tile prefab of each colour; opened
+	/// without the manager, it loads the base scene.
+	/// </summary>
+	public static void Match3()
+	{
+		GameBoard board = Setup.Comp<GameBoard>("GameBoard", null);
+		board.mTopLeftSpawn = Setup.Obj("TopLeftSpawn", board.transform).transform;
+		board.mCellPrefab = Setup.Prefab("BoardCell", typeof(BoardCell)).GetComponent<BoardCell>();
+		Array types = Enum.GetValues(typeof(BOType));
+		board.mObjectPrefabs = new BoardObject[types.Length];
+		foreach (BOType type in types) {
+			board.mObjectPrefabs[(int)type] = Setup.Prefab("Tile" + type, typeof(BoardObject), typeof(MeshRenderer)).GetComponent<BoardObject>();
+			board.mObjectPrefabs[(int)type].mType = type;
+		}
+		board.gameObject.SetActive(true);
 	}
 	
 	/// <summary>
@@ -159,6 +193,8 @@ public static class LevelScene
 	/// </summary>
 	public static void RobotRun()
 	{
+		if (LoadsBase())
+			return;
 		Use(false);
 		GameObject level = Setup.Obj("RobotRun", null);
 		Setup.Obj("LevelController", level.transform, typeof(LevelController));

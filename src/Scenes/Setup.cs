@@ -23,6 +23,11 @@ public static class Setup
 		StandIn.RegisterScene("TestLevel", EditorScene.TestLevel);
 		foreach (string level in new[] { "RobotBlast_1_1", "RobotBlast_1_2", "CannonLevel" })
 			StandIn.RegisterScene(level, LevelScene.RobotBlast);
+		StandIn.RegisterScene("Match3", LevelScene.Match3);
+		// A scene of each puzzle level, named "world_level", which opens that level
+		for (int world = 1; world <= 4; world++)
+			for (int level = 1; level <= 2; level++)
+				StandIn.RegisterScene(world + "_" + level, LevelScene.BaseLevel);
 	}
 	
 	/// <summary>
