@@ -90,4 +90,32 @@ public class EditorTests
 			finally { File.Delete(file); }
 		}
 	}
+
+	[Fact]
+	public void ItemsOfEveryTypeRoundTripThroughSaveAndLoad()
+	{
+		using (var run = new GameRun())
+		{
+			OpenEditor(run);
+			string[] items = { "GravityCube", "TNT", "Platform", "Star", "Cannon", "Money", "Trigger", "Wall" };
+			for (int i = 0; i < items.Length; i++)
+				run.Do("drag Item_" + items[i] + " " + (i * 40 - 160) + " -300", "wait 0.5");
+			string[] placed = Types();
+			Assert.Equal(items.Length, placed.Length);
+			string file = Path.Combine(Application.streamingAssetsPath, "LevelEditorData", "World1", "EditorAll.xml");
+			try
+			{
+				run.Do("type SaveLoadInput EditorAll", "click SaveLevel", "click DeleteLevel", "wait 1");
+				Assert.Empty(Types());
+				run.Do("click OpenFile", "wait 1", "click EditorAll", "click Load", "wait 1");
+				Assert.Equal(placed, Types());
+			}
+			finally { File.Delete(file); }
+		}
+	}
+
+	static string[] Types()
+	{
+		return Object.FindObjectsOfType<LEObject>().Where(o => o.allowDelete).Select(o => o.LEType + " " + o.transform.position).OrderBy(t => t).ToArray();
+	}
 }
