@@ -13,6 +13,12 @@ public class EditorTests
 		Assert.Equal("LevelEditor", Application.loadedLevelName);
 	}
 
+	/// <summary>Where the editor saves a level of that name in its default folder.</summary>
+	static string LevelFile(string name)
+	{
+		return Path.Combine(Application.streamingAssetsPath, "LevelEditorData", "World1", name + ".xml");
+	}
+
 	[Fact]
 	public void AnItemDroppedSelectedChangedAndSavedLoadsBackTheSame()
 	{
@@ -28,7 +34,7 @@ public class EditorTests
 			Assert.Equal(LEGravity.RED_UP, cube.gravity);
 			Vector3 position = cube.transform.position;
 
-			string file = Path.Combine(Application.streamingAssetsPath, "LevelEditorData", "World1", "EditorTest.xml");
+			string file = LevelFile("EditorTest");
 			try
 			{
 				run.Do("type SaveLoadInput EditorTest", "click SaveLevel", "wait 1");
@@ -50,7 +56,7 @@ public class EditorTests
 		using (var run = new GameRun())
 		{
 			OpenEditor(run);
-			string file = Path.Combine(Application.streamingAssetsPath, "LevelEditorData", "World1", "EditorPlay.xml");
+			string file = LevelFile("EditorPlay");
 			try
 			{
 				run.Do("drag Item_Star 0 -300", "drag Item_GravityCube 0 -100", "type SaveLoadInput EditorPlay", "click SaveAndLoadLevel", "wait 3");
@@ -72,7 +78,7 @@ public class EditorTests
 		using (var run = new GameRun())
 		{
 			OpenEditor(run);
-			string file = Path.Combine(Application.streamingAssetsPath, "LevelEditorData", "World1", "EditorProps.xml");
+			string file = LevelFile("EditorProps");
 			try
 			{
 				run.Do("drag Item_Cannon 0 -300", "wait 1");
@@ -102,7 +108,7 @@ public class EditorTests
 				run.Do("drag Item_" + items[i] + " " + (i * 40 - 160) + " -300", "wait 0.5");
 			string[] placed = Types();
 			Assert.Equal(items.Length, placed.Length);
-			string file = Path.Combine(Application.streamingAssetsPath, "LevelEditorData", "World1", "EditorAll.xml");
+			string file = LevelFile("EditorAll");
 			try
 			{
 				run.Do("type SaveLoadInput EditorAll", "click SaveLevel", "click DeleteLevel", "wait 1");
