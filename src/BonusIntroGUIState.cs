@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Bonus intro screen; hides the back button while it is shown.
+/// Bonus intro screen; hides the back and forward buttons and the world pages while it is shown.
 /// </summary>
 public class BonusIntroGUIState : GUIState {
 	
@@ -11,6 +11,8 @@ public class BonusIntroGUIState : GUIState {
 	public override void OnActivate(){
 		// The back button is not turned back on when this screen exits.
 		Managers.GUIM.SetBackButton(false);
+		Managers.GUIM.SetForwardButton(false);
+		Managers.GUIM.SetShowWorldPages(false);
 		StartGUIIntro();
 	}
 	

@@ -18,6 +18,9 @@ public class MenuTests
 			run.Do("wait 3", "click OpenWorldSelectMenu", "wait 1");
 			Assert.IsType<WorldSelectSS>(Managers.Game.SubState);
 			Assert.IsType<LabHubGUIState>(Managers.GUIM.State);
+			run.Do("click ForwardButtonPressed", "wait 1", "click BackButtonPressed", "wait 1");
+			Assert.IsType<LabHubGUIState>(Managers.GUIM.State);
+			Assert.Null(GameObject.Find("LevelSelectPanel"));
 			run.Do("click ForwardButtonPressed", "wait 1");
 			Assert.IsType<LevelSelectGUIState>(Managers.GUIM.State);
 			Assert.True(GameObject.Find("1_Level").transform.Find("Lock").gameObject.activeSelf);

@@ -11,6 +11,7 @@ public class RobotRunTests
 			Managers.Persistence.HasShownMovie1 = true;
 			run.Do("wait 3", "click OpenWorldSelectMenu", "wait 1", "drag WorldSelectGrid 100 0", "wait 1", "click LoadRobotRunMiniGame", "wait 3");
 			Assert.IsType<BonusGameSS>(Managers.Game.SubState);
+			Assert.Null(GameObject.Find("ForwardButtonPressed") ?? GameObject.Find("WorldPages"));
 			run.Do("drag Turret 100 0", "wait 1", "contact Robot SpawnTrigger");
 			Assert.NotNull(GameObject.Find("NextTrigger"));
 

@@ -343,13 +343,11 @@ public static class BaseScene
 		
 		// main states
 		MainMenuControllerState mainMenu = Game<MainMenuControllerState>();
-		mainMenu.LevelSelectGO = Setup.Obj("LevelSelectGO", uiRoot);
 		mainMenu.LevelSelectButtons = Setup.Obj("MenuLevelSelectButtons", uiRoot);
 		GameControllerState game = Game<GameControllerState>();
 		CannonBlastControllerState blast = Game<CannonBlastControllerState>();
 		BonusGameControllerState run = Game<BonusGameControllerState>();
 		LevelEditorState editor = Game<LevelEditorState>();
-		editor.LevelSelectGO = mainMenu.LevelSelectGO;
 		
 		// main menu
 		Gui<PlayMenuGUIState>("", "", Game<PlayMenuSS>(), "OpenWorldSelectMenu OpenOptionsMenu OpenSocialMenu");
@@ -372,6 +370,7 @@ public static class BaseScene
 		LevelSelectGUIState levelSelect = Gui<LevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect",
 			Game<LevelSelectSS>(), "OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
 		levelSelect.LevelSelectButtons = LevelButtons(levelSelect.GUISC);
+		mainMenu.LevelSelectGO = editor.LevelSelectGO = levelSelect.GUISC.gameObject;
 		LevelSelectBonusGUIState bonusSelect = Gui<LevelSelectBonusGUIState>("L:HS_RB_1 L:Money_1 L:Percent_1 L:Stars_1 L:health",
 			"OpenCannonBlastStore", Game<LevelSelectBonusSS>(), "OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
 		Setup.Buttons(bonusSelect.GUISC, mainMenu.gameObject, "LoadCannonBlastGame");
@@ -379,8 +378,11 @@ public static class BaseScene
 		Gui<MovieGUIState>("", "");
 		Game<MovieSS>();
 		OptionsMenuSS options = Game<OptionsMenuSS>();
-		Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", options,
-			"OpenMovie OpenTutorialMenu OpenCreditsMenu ChangeControls ResetSaveData");
+		GUIStateController optionsPanel = Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", options,
+			"OpenMovie OpenTutorialMenu OpenCreditsMenu ChangeControls ResetSaveData").GUISC;
+		// The scheme a new run starts with (TurretController.useTwoStepInput off), as ChangeControls shows it.
+		optionsPanel.transform.Find("ControlsLabel").GetComponent<UILabel>().text = "drag and release.";
+		optionsPanel.transform.Find("ControlsIcon").GetComponent<UISprite>().spriteName = "icons_controls_1";
 		MovieMenuGUIState movies = Gui<MovieMenuGUIState>("U:icon_1 U:icon_2", "", options, "OpenMovie1 OpenMovie2");
 		movies.lockSprite = new Sprite();
 		movies.lockSprite.name = "lock";
@@ -507,6 +509,8 @@ public static class BaseScene
 		store.tabGO = new GameObject[0];
 		
 		GameObject items = Setup.Obj("StoreItems", uiRoot, typeof(UIAnimateObject), typeof(UIDraggablePanel));
+		// Hidden once the store has started it, until the hub or the store shows it.
+		items.GetComponent<UIAnimateObject>().hideAtStart = true;
 		GameObject grid = Setup.Obj("Grid", items.transform, typeof(UIGridStore), typeof(UICenterOnChild));
 		UIGridStore gridStore = grid.GetComponent<UIGridStore>();
 		gridStore.itemDatabaseProps = new UIGridStore.InvDatabaseProperties[2];
@@ -541,6 +545,9 @@ public static class BaseScene
 			button.Sprites = new UISprite[parts.Length];
 			for (int p = 0; p < parts.Length; p++)
 				(button.Sprites[p] = Setup.Comp<UISprite>(parts[p], button.transform)).spriteName = parts[p];
+			// The button never turns these two on.
+			button.Sprites[6].gameObject.SetActive(false);
+			button.Sprites[7].gameObject.SetActive(false);
 			button.NameText = Setup.Comp<UILabel>("Name", button.transform);
 			button.boarderBG = Setup.Comp<UISlicedSprite>("Border", button.transform);
 			button.bg = Setup.Comp<UISlicedSprite>("BG", button.transform);
