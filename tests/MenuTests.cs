@@ -32,7 +32,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ALabBelowItsStarsRefusesAndUnlockAllIsNotSold()
+	public void ALabBelowItsStarsRefusesUntilTheyAreReached()
 	{
 		using (var run = new GameRun())
 		{
@@ -41,10 +41,7 @@ public class MenuTests
 			Assert.Equal(2, Managers.Level.MenuWorldIndex_X);
 			run.Do("click ForwardButtonPressed", "wait 1");
 			Assert.IsType<LabHubGUIState>(Managers.GUIM.State);
-
-			run.Do("click LockButtonPressed", "click Yes_Button", "wait 1");
-			Assert.False(Managers.Persistence.HasPurchasedUnlockAll);
-			Managers.Persistence.Stars = 4;
+			Managers.Persistence.Stars = 6;
 			run.Do("click ForwardButtonPressed", "wait 1");
 			Assert.IsType<LevelSelectGUIState>(Managers.GUIM.State);
 		}

@@ -10,7 +10,7 @@ public class ProgressTests
 		{
 			PlayerPrefs.SetInt("W1_02stars", 3);
 			run.StartLevel(0, 0);
-			run.Do("contact Cube1 Star1", "wait 2", "click No_Button", "wait 5");
+			run.Do("contact Cube1 Star1", "contact Cube1 Star2", "contact Cube1 Star3", "wait 2", "click No_Button", "wait 5");
 			Assert.True(AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_2).Earned);
 			Assert.Equal("lab 2", NoticeManager.Instance.achievementNoticeObject.header.text);
 
@@ -26,7 +26,7 @@ public class ProgressTests
 		using (var run = new GameRun())
 		{
 			run.StartLevel(0, 0);
-			run.Do("contact Cube1 Star1", "wait 5");
+			run.Do("contact Cube1 Star1", "contact Cube1 Star2", "contact Cube1 Star3", "wait 2", "click No_Button", "wait 3");
 			int coins = Managers.MM.Money;
 			int jet = InvDatabase.FindItemID(InvDatabase.GetDatabase(0).items[1]);
 			Managers.Persistence.SaveStorePurchase(jet);
@@ -36,8 +36,8 @@ public class ProgressTests
 
 			run.Restart();
 			run.Do("wait 3");
-			Assert.Equal(1, Managers.Persistence.GetLevelStars("W1_01"));
-			Assert.Equal(1, Managers.Persistence.Stars);
+			Assert.Equal(3, Managers.Persistence.GetLevelStars("W1_01"));
+			Assert.Equal(3, Managers.Persistence.Stars);
 			Assert.False(Managers.Persistence.GetIsLevelLocked("W1_02"));
 			Assert.Equal(coins, Managers.MM.Money);
 			Assert.True(Managers.Persistence.IsItemPurchased(jet));

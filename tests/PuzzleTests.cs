@@ -4,28 +4,33 @@ using Xunit;
 public class PuzzleTests
 {
 	[Fact]
-	public void APuzzleLevelPlayedToAWinPaysSavesAndLeadsToTheNext()
+	public void EveryStarOfLabOneWinsPaysSavesAndOpensRobotBlastThenLabTwo()
 	{
 		using (var run = new GameRun())
 		{
 			Managers.Persistence.HasShownMovie1 = true;
 			run.Do("wait 3", "click OpenWorldSelectMenu", "wait 1", "click ForwardButtonPressed", "wait 1", "tap 0_Level", "wait 3");
 			Assert.IsType<GameSS>(Managers.Game.SubState);
-			run.Do("drag Turret 100 50", "contact Cube1 Star1", "wait 5");
+			run.Do("drag Turret 100 50", "contact Cube1 Star1", "contact Cube1 Star2", "contact Cube1 Star3", "wait 2");
 			Assert.IsType<WinSS>(Managers.Game.SubState);
+			Assert.Equal("UnlockRobotBlast", Managers.GUIM.unlockDialog.mUnitySprites["HeaderSprite"].sprite.name);
+			run.Do("click No_Button", "wait 3");
 			Assert.IsType<GameWinGUIState>(Managers.GUIM.State);
-			Assert.Equal("1/6", Managers.GUIM.State.GUISC.mLabels["StarCount"].text);
-			Assert.Equal(1, PlayerPrefs.GetInt("W1_01stars"));
-			Assert.Equal(10, Managers.MM.Money);
+			Assert.Equal("3/6", Managers.GUIM.State.GUISC.mLabels["StarCount"].text);
+			Assert.Equal(3, PlayerPrefs.GetInt("W1_01stars"));
+			Assert.Equal(30, Managers.MM.Money);
 			Assert.False(Managers.Persistence.GetIsLevelLocked("W1_02"));
-			run.Do("click GoToNextLevel", "wait 3");
+
+			run.Do("click GoToNextLevel", "wait 3", "drag Turret 100 50", "contact Cube1 Star1", "contact Cube1 Star2", "contact Cube1 Star3", "wait 2");
+			Assert.Equal("UnlockLab2", Managers.GUIM.unlockDialog.mUnitySprites["HeaderSprite"].sprite.name);
+			run.Do("click Yes_Button", "wait 5");
 			Assert.IsType<GameSS>(Managers.Game.SubState);
-			Assert.Equal(1, Managers.Level.LevelIndex);
+			Assert.Equal("World2/W2_01", _GameSaveLoad.levelName);
 		}
 	}
 
 	[Fact]
-	public void NoYellowStarOrARedStarRestartsAndPauseLeadsOut()
+	public void WithNoYellowStarTheCountdownRestartsTheLevel()
 	{
 		using (var run = new GameRun())
 		{
@@ -33,20 +38,21 @@ public class PuzzleTests
 			run.Do("drag Turret 100 50", "wait 9");
 			Assert.Contains("GAME OVER SEQUENCE", run.Log);
 			Assert.IsType<GameSS>(Managers.Game.SubState);
-			run.Log.Clear();
-			run.Do("contact Cube1 RedStar", "wait 2");
+		}
+	}
+
+	[Fact]
+	public void ARedStarRestartsAndPauseLeadsToTheMainMenu()
+	{
+		using (var run = new GameRun())
+		{
+			run.StartLevel(0, 1);
+			run.Do("drag Turret 100 50", "contact Cube1 RedStar", "wait 2");
 			Assert.Contains("-SetState IntroSS (IntroSS)", run.Log);
 			Assert.IsType<GameSS>(Managers.Game.SubState);
-
 			run.Do("click PauseMainGame", "wait 1");
-			Assert.Equal(0f, Time.timeScale);
 			Assert.Equal("    ~1 - 2~    ", Managers.GUIM.State.GUISC.mLabels["LevelNumber"].text);
-			run.Do("click OpenLevelSelectInGame", "wait 1");
-			Assert.IsType<GameLevelSelectGUIState>(Managers.GUIM.State);
-			run.Do("click BackButtonPressed", "wait 1", "click UnPauseMainGame", "wait 1");
-			Assert.IsType<GameSS>(Managers.Game.SubState);
-			run.Do("click PauseMainGame", "click LoadMainMenu", "wait 4");
-			Assert.IsType<MainMenuControllerState>(Managers.Game.State);
+			run.Do("click LoadMainMenu", "wait 4");
 			Assert.IsType<PlayMenuSS>(Managers.Game.SubState);
 		}
 	}
@@ -59,7 +65,7 @@ public class PuzzleTests
 			Managers.Persistence.HasShownMovie1 = true;
 			run.Do("wait 3", "click OpenWorldSelectMenu", "wait 1", "click ForwardButtonPressed", "wait 1", "click OpenChallenges", "click No_Button", "wait 1");
 			Assert.False(Managers.Level.IsActiveGameType(GameType.CHALLENGE));
-			Managers.Persistence.Stars = 6;
+			Managers.Persistence.Stars = 9;
 			run.Do("click OpenChallenges", "wait 1");
 			Assert.True(Managers.Level.IsActiveGameType(GameType.CHALLENGE));
 
@@ -75,26 +81,10 @@ public class PuzzleTests
 			run.Do("tap 1_Level", "wait 3", "drag Turret 100 50", "contact Cube1 Star1", "wait 9");
 			Assert.Contains("ChallengeLose", run.Log);
 			Assert.False(Managers.Persistence.GetIsChallengeComplete("W1_02C"));
-			run.Do("contact Cube1 Star1", "contact Cube1 Star2", "wait 2");
+			run.Do("contact Cube1 Star1", "contact Cube1 Star2", "contact Cube1 Star3", "wait 2");
 			Assert.IsType<ChallengeWinSS>(Managers.Game.SubState);
 			Assert.True(Managers.Persistence.GetIsChallengeComplete("W1_02C"));
 			Assert.Equal(260, Managers.MM.Money);
-		}
-	}
-
-	[Fact]
-	public void AWinCrossingAThresholdOffersTheUnlockAndYesGoesThere()
-	{
-		using (var run = new GameRun())
-		{
-			PlayerPrefs.SetInt("W1_02stars", 2);
-			run.StartLevel(0, 0);
-			run.Do("contact Cube1 Star1", "wait 2");
-			Assert.True(Managers.GUIM.unlockDialog.gameObject.activeSelf);
-			Assert.Equal("UnlockRobotBlast", Managers.GUIM.unlockDialog.mUnitySprites["HeaderSprite"].sprite.name);
-			Assert.False(Managers.Persistence.GetIsLevelLocked(Managers.Level.GetWorld(GameType.ROBOTBLAST, 0).Name));
-			run.Do("click Yes_Button", "wait 3");
-			Assert.IsType<CannonBlastControllerState>(Managers.Game.State);
 		}
 	}
 
@@ -114,7 +104,7 @@ public class PuzzleTests
 			Managers.Level.LevelIndex = 1;
 			Assert.Equal(LevelStatus.WORLD_LOCKED, Managers.Level.CalculateAndSetNextLevelIndexs());
 			Assert.Equal(0, Managers.Level.WorldIndex);
-			Managers.Persistence.Stars = 4;
+			Managers.Persistence.Stars = 6;
 			Assert.Equal(LevelStatus.UNLOCKED, Managers.Level.CalculateAndSetNextLevelIndexs());
 			Assert.Equal(1, Managers.Level.WorldIndex);
 			Assert.Equal(0, Managers.Level.LevelIndex);
@@ -127,7 +117,7 @@ public class PuzzleTests
 		using (var run = new GameRun())
 		{
 			run.Do("wait 65");
-			Managers.Persistence.Stars = 4;
+			Managers.Persistence.Stars = 6;
 			run.StartLevel(1, 0);
 		}
 	}

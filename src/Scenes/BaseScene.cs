@@ -213,13 +213,13 @@ public static class BaseScene
 	
 	/// <summary>
 	/// Normal labs 1-4, three challenge labs and the Robot Blast lab, two levels each; stars open
-	/// the labs at these thresholds.
+	/// the labs at these thresholds, so each level won with all three stars opens the next in turn.
 	/// </summary>
 	static void Worlds(LevelManager level)
 	{
 		level.gameWorlds = new[] {
-			GameWorlds("Normal", string.Empty, new[] { 0, 4, 8, 12 }),
-			GameWorlds("Challenge", "C", new[] { 6, 10, 14 }),
+			GameWorlds("Normal", string.Empty, new[] { 0, 6, 12, 18 }),
+			GameWorlds("Challenge", "C", new[] { 9, 15, 21 }),
 			GameWorlds("RobotBlast", string.Empty, new[] { 3 }),
 		};
 		level.gameWorlds[2].UseCustomeName = true;
@@ -265,6 +265,8 @@ public static class BaseScene
 		gui.loadingSController.disableOnStart = false;
 		gui.loadingScreen = gui.loadingSController.transform;
 		gui.moneyPanel = Setup.Panel("MoneyPanel", uiRoot, null, "L:Money L:MoneyGain");
+		// GUIManager hides it at its start; the panel's own start comes at its first showing.
+		gui.moneyPanel.disableOnStart = false;
 		gui.moneyPanel.transform.Find("MoneyGain").gameObject.AddComponent<UIAnimateObject>();
 		gui.yesNoPopUp = Setup.Panel("YesNoPopUp", uiRoot, manager, "B:No_Button B:Ok_Button B:Yes_Button L:PopUpText L:PopUpHeader");
 		SetFunction(gui.yesNoPopUp, "No_Button", "NoButtonPressed");
@@ -418,7 +420,7 @@ public static class BaseScene
 		Game<TestIntroSS>();
 		Gui<GameHUDGUIState>("", "OpenStoreFromGame", Game<GameSS>(), "PauseMainGame");
 		Game<GamePuzzleSS>();
-		GamePauseGUIState pause = Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume UnlockNextChallengeForCoin",
+		GamePauseGUIState pause = Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume",
 			Game<PauseSS>(), "OpenLevelSelectInGame OpenTutorial");
 		Setup.Buttons(pause.GUISC, game.gameObject, "RestartLevel LoadMainMenu OpenScreenCapture");
 		GameLevelSelectGUIState gameLevelSelect = Gui<GameLevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect");
