@@ -39,6 +39,7 @@ public class BonusWinGUIState : GUIState {
 		Globals.collectedGreenStars = Globals.TotalCollectedRBStars.Count;
 		Globals.moneyEarnedThisRound = Globals.TotalCollectedRBCoins.Count;
 		
+		finishBonus = 0;
 		if(CannonGameSS.didFinishLevel) {
 			finishBonus = (finishBonusBase) - (Globals.livesUsed * 25);
 			finishBonus += 50;

@@ -15,31 +15,49 @@ public class RobotBlastTests
 	}
 
 	[Fact]
-	public void ARunToTheFinishPaysAndSavesItsScore()
+	public void TheSecondLevelPickedFromTheSelectShowsItsStatsAndIsPlayedToTheFinish()
 	{
 		using (var run = new GameRun())
 		{
 			run.Do("wait 3");
 			Managers.Persistence.Stars = 3;
 			Managers.Persistence.HasShownMovie1 = true;
+			Managers.Persistence.SaveRobotBlastScore(2, 1234, "0/2", 5, 10f);
 			run.Do("click OpenWorldSelectMenu", "wait 1");
 			for (int i = 0; i < 4; i++) run.Do("drag WorldSelectGrid -100 0");
 			run.Do("wait 1", "click ForwardButtonPressed", "wait 1");
-			Assert.IsType<LevelSelectBonusGUIState>(Managers.GUIM.State);
-			run.Do("click LoadCannonBlastGame", "wait 2");
+			Assert.Equal("0", Managers.GUIM.State.GUISC.mLabels["HS_RB_1"].text);
+			run.Do("drag BlastLevel_1 -300 0");
+			Assert.Equal("1,234", Managers.GUIM.State.GUISC.mLabels["HS_RB_1"].text);
+			run.Do("click BlastLevel_2", "wait 2");
 			Assert.Equal("Movie2", Application.loadedLevelName);
 			run.Do("click BackButtonPressed", "wait 5");
-			Assert.IsType<CannonGameSS>(Managers.Game.SubState);
+			Assert.Equal("RobotBlast_1_2", Application.loadedLevelName);
 			run.Do("contact Robot Cannon1", "wait 1");
 			Assert.True(Managers.Robot.isInCannon);
 			run.Do("tap Cannon2", "contact Robot Coin1", "contact Robot Coin2", "contact Robot GreenStar1");
 			Assert.Equal("2", Managers.GUIM.State.GUISC.mLabels["textMoney"].text);
 			run.Do("contact Robot Finish", "wait 5");
-			Assert.IsType<CannonWinSS>(Managers.Game.SubState);
 			Assert.IsType<BonusWinGUIState>(Managers.GUIM.State);
-			Assert.Equal("1/1", Managers.GUIM.State.GUISC.mLabels["GreenStars"].text);
-			Assert.True(Managers.Persistence.GetRobotBlastScore(1) > 0);
+			Assert.Equal("1/2", Managers.GUIM.State.GUISC.mLabels["GreenStars"].text);
+			Assert.True(Managers.Persistence.GetRobotBlastScore(2) > 1234);
 			Assert.True(Managers.MM.Money > 0);
+		}
+	}
+
+	[Fact]
+	public void AnUnfinishedRunAfterAFinishedOnePaysOnlyWhatItCollected()
+	{
+		using (var run = new GameRun())
+		{
+			StartBlast(run);
+			run.Do("contact Robot Finish", "wait 5", "click RestartLevel", "wait 5");
+			Assert.IsType<CannonGameSS>(Managers.Game.SubState);
+			int money = Managers.MM.Money;
+			Managers.Robot.Health = 1;
+			run.Do("contact Robot Cannon1", "wait 1", "tap Cannon2", "contact Robot Coin1", "contact Robot Floor", "wait 15");
+			Assert.IsType<BonusWinGUIState>(Managers.GUIM.State);
+			Assert.Equal(money + 1, Managers.MM.Money);
 		}
 	}
 

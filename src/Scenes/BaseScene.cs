@@ -375,7 +375,7 @@ public static class BaseScene
 		mainMenu.LevelSelectGO = editor.LevelSelectGO = levelSelect.GUISC.gameObject;
 		LevelSelectBonusGUIState bonusSelect = Gui<LevelSelectBonusGUIState>("L:HS_RB_1 L:Money_1 L:Percent_1 L:Stars_1 L:health",
 			"OpenCannonBlastStore", Game<LevelSelectBonusSS>(), "OpenRobotCustomizeMenu OpenInAppPurchaseMenu");
-		Setup.Buttons(bonusSelect.GUISC, mainMenu.gameObject, "LoadCannonBlastGame");
+		MiniGameSelect(bonusSelect.GUISC.transform);
 		Gui<LevelSelectARGUIState>("", "");
 		Gui<MovieGUIState>("", "");
 		Game<MovieSS>();
@@ -555,6 +555,22 @@ public static class BaseScene
 			button.bg = Setup.Comp<UISlicedSprite>("BG", button.transform);
 		}
 		return list;
+	}
+	
+	/// <summary>
+	/// One item per Robot Blast level in a list that centres the level it is dragged to; tapping a
+	/// level plays it.
+	/// </summary>
+	static void MiniGameSelect(Transform panel)
+	{
+		GameObject list = Setup.Obj("BlastLevels", panel, typeof(UIDraggablePanel));
+		GameObject grid = Setup.Obj("Grid", list.transform, typeof(UICenterOnChild));
+		for (int level = 1; level <= 2; level++) {
+			GameObject item = Setup.Obj("BlastLevel_" + level, grid.transform, typeof(UIMiniGameSelect), typeof(UIDragPanelContents));
+			item.transform.localPosition = new Vector3((level - 1) * 400, 0, 0);
+			item.GetComponent<UIMiniGameSelect>().levelID = level;
+			Setup.Button(item, item, "LoadRobotBlastGame");
+		}
 	}
 	
 	static GUIStateController Panel<T>() where T : GUIState

@@ -172,15 +172,51 @@ public class UICenterOnChild : MonoBehaviour
 		var panel = GetComponentInParent<UIDraggablePanel>();
 		if (panel != null) panel.MoveAbsolute(-centeredObject.transform.localPosition);
 	}
+
+	/// <summary>Once a drag of the panel ends: centres the child nearest the panel's centre and
+	/// tells it (CenterItemSelected).</summary>
+	public void CenterOnNearest()
+	{
+		Vector3 centre = GetComponentInParent<UIDraggablePanel>().transform.parent.position;
+		Transform nearest = null;
+		foreach (Transform child in transform)
+			if (child.gameObject.activeSelf && (nearest == null || Vector3.Distance(child.position, centre) < Vector3.Distance(nearest.position, centre)))
+				nearest = child;
+		if (nearest == null) return;
+		SetCenterObject(nearest.gameObject);
+		Recenter();
+		nearest.SendMessage("CenterItemSelected", SendMessageOptions.DontRequireReceiver);
+	}
 }
 
 public class UIDraggablePanel : MonoBehaviour
 {
-	public void MoveAbsolute(Vector3 absolute) { transform.localPosition += absolute; }
+	public void MoveAbsolute(Vector3 absolute) { transform.localPosition = absolute; }
 	public void ResetPosition() { }
 }
 
-public class UIDragPanelContents : MonoBehaviour { public UIDraggablePanel draggablePanel; }
+/// <summary>Contents that drag their panel; released after a drag, the panel recentres.</summary>
+public class UIDragPanelContents : MonoBehaviour
+{
+	public UIDraggablePanel draggablePanel;
+	bool dragged;
+
+	UIDraggablePanel Panel { get { return draggablePanel != null ? draggablePanel : GetComponentInParent<UIDraggablePanel>(); } }
+
+	void OnDrag(Vector2 delta)
+	{
+		Panel.transform.localPosition += (Vector3)delta;
+		dragged = true;
+	}
+
+	void OnPress(bool pressed)
+	{
+		if (pressed || !dragged) return;
+		dragged = false;
+		var center = Panel.GetComponentInChildren<UICenterOnChild>();
+		if (center != null) center.CenterOnNearest();
+	}
+}
 
 public class UIDragObject : MonoBehaviour
 {
