@@ -8,8 +8,8 @@ public class BonusIntroSS : GameState
 	}
 	
 	/// <summary>
-	/// Resets the round to 10 health and no money, then switches to the game sub-state 0.6 s after
-	/// the scene load starts.
+	/// Resets the round to 10 health, no money and nothing collected, as a Robot Blast level starts,
+	/// then switches to the game sub-state 0.6 s after the scene load starts.
 	/// </summary>
 	public override void OnActivate()
 	{
@@ -19,6 +19,11 @@ public class BonusIntroSS : GameState
 		
 		Globals.distanceTraveled = 0;
 		Globals.moneyEarnedThisRound = 0;
+		Globals.TotalCollectedRBStars.Clear();
+		Globals.TotalCollectedRBCoins.Clear();
+		CannonGameSS.didFinishLevel = false;
+		Globals.ResetStarCounts();
+		Globals.totalStarBits = Globals.livesUsed = 0;
 		Managers.Robot.Health = 10;
 		
 		StartCoroutine(DelayedSubStateChange(typeof(BonusGameSS), 0.6f));

@@ -19,10 +19,11 @@ public class BonusWinSS : GameState
 	public override void OnActivate()
 	{
 		print("WinState Active " + ID);
-		// Banked before the results screen, which recounts the round's money from its own lists.
-		Managers.MM.AddFunds(Globals.moneyEarnedThisRound, false);
+		// Kept before the results screen, which recounts the round's money from Robot Blast's lists.
+		int earned = Globals.moneyEarnedThisRound;
 		Managers.GUIM.SetState(typeof(BonusWinGUIState));
 		Managers.Game.State.gameObject.BroadcastMessage("SetCameraFollow",false);
+		Managers.MM.AddFunds(earned, false);
 		StartCoroutine(SetWinStarTransition());
 	}
 	

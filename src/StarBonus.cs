@@ -17,13 +17,12 @@ public class StarBonus : MonoBehaviour {
         if (!col)
             return;
 
-        // Only a gravity wheel or cube collects the star. The same 15 is added to the round total,
-        // sent to listeners and shown as flying text, so all three must be changed together.
+        // Only a gravity wheel or cube collects the star. The same 15 is sent to the sub-state,
+        // which adds it to the round total, and shown as flying text, so both must change together.
         if (col.gameObject.tag == "GravityWheel" || col.gameObject.tag == "GravityCube")
         {
             Vector3 pos = transform.position;
             pos.z -= 4;
-            Globals.moneyEarnedThisRound += 15;
             Managers.Game.SubState.BroadcastMessage("UpdateMoney", 15, SendMessageOptions.DontRequireReceiver);
 
             Managers.GUIM.ShowFlyingText("+ 15<");

@@ -4,32 +4,38 @@ using Xunit;
 public class RobotRunTests
 {
 	[Fact]
-	public void ARunEndedByLosingHealthPaysItsCoins()
+	public void ARunAfterARobotBlastWinPaysOnlyTheBitsItCollected()
 	{
 		using (var run = new GameRun())
 		{
-			Managers.Persistence.HasShownMovie1 = true;
-			run.Do("wait 3", "click OpenWorldSelectMenu", "wait 1", "drag WorldSelectGrid 100 0", "wait 1", "click LoadRobotRunMiniGame", "wait 3");
+			run.Do("wait 3");
+			Managers.Persistence.HasShownMovie1 = Managers.Persistence.HasShownMovie2 = true;
+			Managers.Game.SetState(typeof(CannonBlastControllerState));
+			run.Do("wait 5", "contact Robot Finish", "wait 5", "click LoadMainMenu", "wait 5", "click OpenWorldSelectMenu", "wait 1");
+			while (!(Managers.GUIM.State is RobotHubGUIState)) run.Do("drag WorldSelectGrid 100 0");
+			run.Do("wait 1", "click LoadRobotRunMiniGame", "wait 3");
 			Assert.IsType<BonusGameSS>(Managers.Game.SubState);
 			Assert.Null(GameObject.Find("ForwardButtonPressed") ?? GameObject.Find("WorldPages"));
-			run.Do("drag Turret 100 0", "wait 1", "contact Robot SpawnTrigger");
+			int money = Managers.MM.Money;
+			run.Do("drag Turret 100 0", "wait 1", "contact Robot SpawnTrigger", "contact Robot Bit1", "wait 0.1");
 			Assert.NotNull(GameObject.Find("NextTrigger"));
+			Assert.Equal("15*", Managers.GUIM.State.GUISC.mLabels["textMoney"].text);
 
 			run.Do("click PauseMainGame", "wait 1");
 			Assert.IsType<BonusPauseSS>(Managers.Game.SubState);
 			run.Do("click UnPauseMainGame", "wait 1");
 			Assert.IsType<BonusGameSS>(Managers.Game.SubState);
 
-			int earned = Globals.moneyEarnedThisRound;
 			for (int i = 0; i < 10; i++)
 				run.Do("contact Robot Obstacle");
 			Assert.IsType<BonusWinSS>(Managers.Game.SubState);
-			Assert.Equal(earned, Managers.MM.Money);
+			Assert.Equal(money + 15, Managers.MM.Money);
+			Assert.Equal("0 / 0", Managers.GUIM.State.GUISC.mLabels["GreenStars"].text);
 		}
 	}
 
 	[Fact]
-	public void TapsFlipGravityAndDistanceAndStarBitsAreCounted()
+	public void TapsFlipGravityAndDistanceIsCounted()
 	{
 		using (var run = new GameRun())
 		{
@@ -45,8 +51,6 @@ public class RobotRunTests
 			Managers.Robot.transform.position = Globals.robotStartPos + new Vector3(100, 0, 0);
 			run.Do("wait 0.1");
 			Assert.Equal("30 m", Managers.GUIM.State.GUISC.mLabels["textDistance"].text);
-			run.Do("contact Robot SpawnTrigger", "contact Robot Bit1");
-			Assert.True(Globals.moneyEarnedThisRound >= 15);
 		}
 	}
 }
