@@ -17,16 +17,13 @@ public class LEObjectMover : LEObject {
 	private bool startActive = true;
 	
 	void Start() {
-		// In the editor the mover only marks its target.
-		if (controller)
-			return;
-		
 		if (!moveObject && !string.IsNullOrEmpty(moveObjectName))
 			moveObject = GameObject.Find(moveObjectName);
 		
+		// In the editor the mover only marks its target.
 		if (moveObject) {
 			SetMoveObject(moveObject);
-			if (startActive)
+			if (startActive && !controller)
 				StartMoving();
 		}
 	}

@@ -817,7 +817,7 @@ public class _GameSaveLoad : MonoBehaviour
 
 				case "PORTAL":
 					pf = SpawnPrefab(Portal_PF);
-					pf.gameObject.BroadcastMessage("SetPortalID", _GameItems[i].Atr1);
+					pf.gameObject.BroadcastMessage("SetPortalID", (int)_GameItems[i].Atr1);
 					break;
 
 				case "WALL":

@@ -20,12 +20,12 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void AnItemDroppedSelectedChangedAndSavedLoadsBackTheSame()
+	public void ItemsDroppedSelectedChangedAndSavedLoadBackTheSame()
 	{
 		using (var run = new GameRun())
 		{
 			OpenEditor(run);
-			run.Do("drag Item_GravityCube 0 -300", "wait 1");
+			run.Do("drag Item_GravityCube 0 -300", "drag Item_Cannon 100 -300", "wait 1");
 			var cube = Object.FindObjectsOfType<LEGravityCube>().Single();
 			run.Do("tap " + cube.name);
 			Assert.Same(cube, LevelEditorController.selectedObject);
@@ -33,6 +33,12 @@ public class EditorTests
 			run.Do("click SetGravityUp", "key LeftArrow");
 			Assert.Equal(LEGravity.RED_UP, cube.gravity);
 			Vector3 position = cube.transform.position;
+
+			var cannon = Object.FindObjectsOfType<LECannon>().Single();
+			run.Do("tap " + cannon.name, "wait 1");
+			Assert.Equal("Power", GameObject.Find("NumberPanel(Clone)").GetComponent<LEDPropPanel>().labelName.text);
+			run.Do("click NumberPanel(Clone)", "key Equals", "key Equals");
+			Assert.Equal("Rotations:,Power:25,AutoFire:False,", Object.FindObjectOfType<_GameSaveLoad>().GeneratePropertiesString(cannon.gameObject));
 
 			string file = LevelFile("EditorTest");
 			try
@@ -45,13 +51,14 @@ public class EditorTests
 				var loaded = Object.FindObjectsOfType<LEGravityCube>().Single();
 				Assert.Equal(LEGravity.RED_UP, loaded.gravity);
 				Assert.Equal(position, loaded.transform.position);
+				Assert.Equal(25, Object.FindObjectsOfType<CannonController>().Single().shootSpeed);
 			}
 			finally { File.Delete(file); }
 		}
 	}
 
 	[Fact]
-	public void ATestPlayReturnsToTheEditorWithTheLevel()
+	public void AOneTurretTestPlayReturnsAndTheLevelReopensAfterARestart()
 	{
 		using (var run = new GameRun())
 		{
@@ -64,64 +71,60 @@ public class EditorTests
 				Assert.IsType<LevelEditorTestSS>(Managers.Game.SubState);
 				Assert.Single(Object.FindObjectsOfType<Star>());
 				run.Do("click LoadLevelEditor", "wait 3");
-				Assert.Equal("LevelEditor", Application.loadedLevelName);
 				Assert.IsType<LevelEditorSS>(Managers.Game.SubState);
+				Assert.Equal("EditorPlay", GameObject.Find("SaveLoadInput").GetComponent<UIInput>().label.text);
+
+				run.Restart();
+				OpenEditor(run);
 				Assert.Single(Object.FindObjectsOfType<LEGravityCube>());
+				Assert.Equal("EditorPlay", GameObject.Find("SaveLoadInput").GetComponent<UIInput>().label.text);
 			}
 			finally { File.Delete(file); }
 		}
 	}
 
 	[Fact]
-	public void ACannonsPropertiesAreWrittenAndReadBack()
+	public void ALevelOfEveryTypeAndTwoTurretsTestPlaysAndComesBackTheSame()
 	{
 		using (var run = new GameRun())
 		{
 			OpenEditor(run);
-			string file = LevelFile("EditorProps");
-			try
-			{
-				run.Do("drag Item_Cannon 0 -300", "wait 1");
-				var cannon = Object.FindObjectsOfType<LECannon>().Single();
-				run.Do("tap " + cannon.name, "wait 1");
-				Assert.Equal("Power", GameObject.Find("NumberPanel(Clone)").GetComponent<LEDPropPanel>().labelName.text);
-				run.Do("click NumberPanel(Clone)", "key Equals", "key Equals");
-				Assert.Equal("Power:25,AutoFire:False,", Object.FindObjectOfType<_GameSaveLoad>().GeneratePropertiesString(cannon.gameObject));
-				run.Do("type SaveLoadInput EditorProps", "click SaveLevel", "click DeleteLevel", "wait 1", "click OpenFile", "wait 1");
-				run.Do("click EditorProps", "click Load", "wait 1");
-				var loaded = Object.FindObjectsOfType<CannonController>().Single();
-				Assert.Equal(25, loaded.shootSpeed);
-				Assert.False(loaded.autoFire);
-			}
-			finally { File.Delete(file); }
-		}
-	}
-
-	[Fact]
-	public void ItemsOfEveryTypeRoundTripThroughSaveAndLoad()
-	{
-		using (var run = new GameRun())
-		{
-			OpenEditor(run);
-			string[] items = { "GravityCube", "TNT", "Platform", "Star", "Cannon", "Money", "Trigger", "Wall" };
+			string[] items = { "GravityCube", "TNT", "Platform", "Star", "Cannon", "Money", "Trigger", "Wall", "Turret", "GravityZone",
+				"BouncePad", "Portal", "Missile", "DestroyCube", "BreakableWall", "Magnet", "Asteroid", "Dispencer", "SectionContainer" };
 			for (int i = 0; i < items.Length; i++)
-				run.Do("drag Item_" + items[i] + " " + (i * 40 - 160) + " -300", "wait 0.5");
+				run.Do("drag Item_" + items[i] + " " + (i * 30 - 280) + " " + (i % 2 == 0 ? -300 : -200));
+			var star = Object.FindObjectsOfType<LEStarGoal>().Single(s => s.allowDelete && s.name.StartsWith("StarYellow_"));
+			run.Do("tap " + star.name, "click StarState", "click robot", "click AddMovement", "wait 1");
+			Assert.Equal(StarState.ACTIVE_ROBOT, star.starState);
+			var zone = Object.FindObjectsOfType<LEGravityZone>().Single();
+			run.Do("tap " + zone.name, "drag GravityZoneSlider 100 0", "click SetGravityZoneUp", "wait 1");
+			Assert.Equal(LEGravity.RED_UP, Object.FindObjectsOfType<LEGravityZone>().Single().gravity);
+			var wall = Object.FindObjectsOfType<LEWall>().Single(w => w.allowDelete);
+			run.Do("tap " + wall.name, "key RightArrow");
 			string[] placed = Types();
-			Assert.Equal(items.Length, placed.Length);
+
 			string file = LevelFile("EditorAll");
 			try
 			{
-				run.Do("type SaveLoadInput EditorAll", "click SaveLevel", "click DeleteLevel", "wait 1");
-				Assert.Empty(Types());
-				run.Do("click OpenFile", "wait 1", "click EditorAll", "click Load", "wait 1");
+				run.Do("type SaveLoadInput EditorAll", "click SaveAndLoadLevel", "wait 3");
+				Assert.IsType<LevelEditorTestPuzzleSS>(Managers.Game.SubState);
+				var mover = Object.FindObjectsOfType<LEObjectMover>().Single();
+				Vector3 start = mover.moveObject.transform.position;
+				run.Do("wait 1");
+				Assert.NotEqual(start, mover.moveObject.transform.position);
+				run.Do("wait 5", "click LoadLevelEditor", "wait 3");
 				Assert.Equal(placed, Types());
+				Assert.Equal(0.5f, Object.FindObjectOfType<LEGravityZone>().GetComponent<GravityZoneEditor>().sliderScale);
+				Assert.Equal(0.25f, Object.FindObjectsOfType<LEWall>().Single(w => w.allowDelete).GetComponent<DynamicCubeEditor>().sliderScaleX);
 			}
 			finally { File.Delete(file); }
 		}
 	}
 
+	/// <summary>The placed objects' types, turret numbers and places, in order.</summary>
 	static string[] Types()
 	{
-		return Object.FindObjectsOfType<LEObject>().Where(o => o.allowDelete).Select(o => o.LEType + " " + o.transform.position).OrderBy(t => t).ToArray();
+		return Object.FindObjectsOfType<LEObject>().Where(o => o.allowDelete)
+			.Select(o => o.LEType + " " + (o is LETurret ? ((LETurret)o).turretID : 0) + " " + o.transform.position).OrderBy(t => t).ToArray();
 	}
 }

@@ -23,25 +23,32 @@ public static class EditorScene
 		uiRoot.SetActive(true);
 		Transform ui = uiRoot.transform;
 		
+		GameObject turretPrefab = gsl.Turret;
 		GameObject turret = (GameObject)Object.Instantiate(gsl.Turret);
 		turret.name = "Turret";
 		turret.transform.parent = holder.transform;
-		turret.GetComponent<LETurret>().allowDelete = false;
 		gsl.Turret = turret;
 		
 		LevelEditorController c = Setup.Comp<LevelEditorController>("LevelEditorController", editor.transform);
 		GameObject ce = c.gameObject;
-		c.gravityPanel = Panel("GravityPanel", ui, ce, "SetGravityUp SetGravityDown SetGravityLeft SetGravityRight SetGravityNone SetToggleTNT AddMovement");
+		c.gravityPanel = Panel("GravityPanel", ui, ce, "SetGravityUp SetGravityDown SetGravityLeft SetGravityRight SetGravityNone SetToggleTNT");
 		c.levelSettingsPanel = Panel("LevelSettingsPanel", ui, ce, "SetScrollLeft SetScrollRight SetScrollTop SetScrollBot");
 		c.gravityZonePanel = Panel("GravityZonePanel", ui, ce, "SetGravityZoneUp SetGravityZoneDown SetGravityZoneLeft SetGravityZoneRight SetGravityZoneNone");
-		c.bouncePadPanel = Panel("BouncePadPanel", ui, ce, "");
-		c.PlatformPanel = Panel("PlatformPanel", ui, ce, "AddMovement");
-		c.portalPanel = Panel("PortalPanel", ui, ce, "");
 		c.starPanel = Panel("StarPanel", ui, ce, "AddMovement");
 		c.moverPanel = Panel("MoverPanel", ui, ce, "");
 		c.cannonPanel = Panel("CannonPanel", ui, ce, "AddMovement");
 		c.gzoneSlider = Setup.Comp<UISlider>("GravityZoneSlider", c.gravityZonePanel.transform);
 		c.gzoneSlider.eventReceiver = ce;
+		c.gzoneSlider.rawValue = 0;
+		// The star's state, chosen from a list that tells LEModifyStar.
+		UIPopupList starState = Setup.Comp<UIPopupList>("StarState", c.starPanel.transform);
+		starState.items.AddRange(new[] { "normal", "fail", "disabled", "robot" });
+		starState.eventReceiver = starState.gameObject;
+		starState.gameObject.AddComponent<LEModifyStar>();
+		starState.gameObject.AddComponent<BoxCollider>();
+		// Shown by the controller when an object of their type is selected.
+		foreach (GameObject panel in new[] { c.gravityPanel, c.levelSettingsPanel, c.gravityZonePanel, c.starPanel, c.moverPanel, c.cannonPanel })
+			panel.SetActive(false);
 		c.scrollObjectLeft = Setup.Obj("ScrollLeft", holder.transform);
 		c.scrollObjectRight = Setup.Obj("ScrollRight", holder.transform);
 		c.scrollObjectTop = Setup.Obj("ScrollTop", holder.transform);
@@ -73,6 +80,17 @@ public static class EditorScene
 		Item(palette, "Item_Money", gsl.Money_PF);
 		Item(palette, "Item_Trigger", gsl.Trigger_PF);
 		Item(palette, "Item_Wall", gsl.Wall_PF);
+		Item(palette, "Item_Turret", turretPrefab);
+		Item(palette, "Item_GravityZone", gsl.GravityZoneGreen_PF);
+		Item(palette, "Item_BouncePad", gsl.BouncePadSmall_PF);
+		Item(palette, "Item_Portal", LevelScene.PortalPair);
+		Item(palette, "Item_Missile", gsl.MissilePickup_PF);
+		Item(palette, "Item_DestroyCube", gsl.DestroyCubeZone_PF);
+		Item(palette, "Item_BreakableWall", gsl.BreakableWall_PF);
+		Item(palette, "Item_Magnet", gsl.Magnet_PF);
+		Item(palette, "Item_Asteroid", gsl.AsteroidHazard_PF);
+		Item(palette, "Item_Dispencer", gsl.CubeDispencer_PF);
+		Item(palette, "Item_SectionContainer", gsl.SectionContainer_PF);
 		
 		LEDynamicPropManager props = Setup.Comp<LEDynamicPropManager>("PropertyPanels", ui);
 		props.numberPanel = PropPanel("NumberPanel");
@@ -80,7 +98,9 @@ public static class EditorScene
 		props.listPanel = PropPanel("ListPanel");
 		props.buttons = Panel("PropertyButtons", ui, props.gameObject, "ToggleHide");
 		
+		// The loader wakes last, with every reference it reads set.
 		editor.SetActive(true);
+		gsl.transform.parent.gameObject.SetActive(true);
 	}
 	
 	static GameObject Panel(string name, Transform parent, GameObject target, string buttons)
@@ -132,8 +152,9 @@ public static class EditorScene
 	public static void TestLevel()
 	{
 		LevelScene.BaseLevel();
-		GameObject back = Setup.Obj("LoadLevelEditor", null);
-		Setup.Button(back, Managers.Game.State.gameObject, "LoadLevelEditor");
-		back.SetActive(true);
+		GameObject uiRoot = Setup.Obj("UI Root", null);
+		uiRoot.layer = Setup.LayerNGUI;
+		Setup.Button(Setup.Obj("LoadLevelEditor", uiRoot.transform), Managers.Game.State.gameObject, "LoadLevelEditor");
+		uiRoot.SetActive(true);
 	}
 }

@@ -21,7 +21,11 @@ public static class LevelScene
 	{
 		public GameObject Turret, CubeRed, CubeBlue, CubeGreen, CubeYellow, CubeWhite, CubeTNT, Platform, Star, StarGreen, StarRed;
 		public GameObject BouncePad, ZoneGreen, ZoneBlue, ZoneYellow, ZoneRed, ZoneWhite, Missile, Portal, DestroyCube, Cannon;
-		public GameObject Mover, BreakableWall, Wall, Money, Trigger, SectionContainer, Magnet, Asteroid, Dispencer, Section;
+		public GameObject Mover, BreakableWall, Wall, Money, Trigger, SectionContainer, Magnet, Asteroid, Dispencer;
+		/// <summary>
+		/// The palette's portal: two ends of one id.
+		/// </summary>
+		public GameObject PortalPair;
 		public Transform PathPoint;
 	}
 	
@@ -29,11 +33,12 @@ public static class LevelScene
 	{
 		if (LoadsBase())
 			return;
-		Build(true, false);
+		_GameSaveLoad gsl = Build(true, false);
 		PathRenderer path = Setup.Comp<PathRenderer>("PathRenderer", null);
 		path.lineModel = prefabs.PathPoint;
 		path.motionLineEnd = Setup.Obj("MotionLineEnd", path.transform).transform;
 		path.gameObject.SetActive(true);
+		gsl.transform.parent.gameObject.SetActive(true);
 	}
 	
 	/// <summary>
@@ -44,11 +49,12 @@ public static class LevelScene
 	{
 		if (LoadsBase())
 			return;
-		Build(true, false);
+		_GameSaveLoad gsl = Build(true, false);
 		GameObject floor = Setup.Obj("Floor", null, typeof(BoxCollider), typeof(MeshRenderer));
 		floor.tag = "Wall";
 		floor.transform.position = new Vector3(20, -10, 0);
 		floor.SetActive(true);
+		gsl.transform.parent.gameObject.SetActive(true);
 	}
 	
 	/// <summary>
@@ -82,7 +88,8 @@ public static class LevelScene
 	}
 	
 	/// <summary>
-	/// The level's holder, its loader with every prefab, the path marker and the background.
+	/// The level's holder, its loader with every prefab, the path marker and the background; the
+	/// caller wakes it once the rest of the scene is set.
 	/// </summary>
 	public static _GameSaveLoad Build(bool loadOnStart, bool editor)
 	{
@@ -142,11 +149,10 @@ public static class LevelScene
 		gsl.Magnet_PF = prefabs.Magnet;
 		gsl.AsteroidHazard_PF = prefabs.Asteroid;
 		gsl.CubeDispencer_PF = prefabs.Dispencer;
-		gsl.Section_PF = prefabs.Section;
-		
-		level.SetActive(true);
 		return gsl;
 	}
+	
+	public static GameObject PortalPair { get { return prefabs.PortalPair; } }
 	
 	/// <summary>
 	/// The play or the editor prefabs, made once per run.
@@ -249,14 +255,78 @@ public static class LevelScene
 	}
 	
 	/// <summary>
-	/// Gives a piece the arrows that show and set its size.
+	/// Gives a piece the arrows that show and set its size, and the pinch (or arrow keys) that
+	/// sets it.
 	/// </summary>
 	static GameObject Resizable(GameObject piece)
 	{
 		DynamicCubeEditor sizer = piece.AddComponent<DynamicCubeEditor>();
 		sizer.arrows = Setup.Obj("Arrows", piece.transform.Find("Model"));
 		sizer.boxCollider = piece.GetComponent<BoxCollider>();
+		LEPinchScaleDir pinch = piece.AddComponent<LEPinchScaleDir>();
+		pinch.functionCallX = "SetValueX";
+		pinch.functionCallY = "SetValueY";
 		return piece;
+	}
+	
+	/// <summary>
+	/// Gives a zone the parts its size stretches, and the pinch (or arrow keys) that sets it.
+	/// </summary>
+	static GameObject Scalable(GameObject piece)
+	{
+		GravityZoneEditor sizer = piece.AddComponent<GravityZoneEditor>();
+		sizer.top = Setup.Obj("Top", piece.transform);
+		sizer.center = piece.transform.Find("Model").gameObject;
+		sizer.bottom = Setup.Obj("Bottom", piece.transform);
+		sizer.arrows = Setup.Obj("Arrows", piece.transform);
+		piece.AddComponent<LEPinchScaleDir>();
+		piece.GetComponent<Collider>().isTrigger = true;
+		return piece;
+	}
+	
+	static GameObject Zone(string name, LEGravity gravity)
+	{
+		GameObject zone = Scalable(Piece(name, "GravityZone", LEObjectType.GRAVITY_ZONE, typeof(BoxCollider), typeof(LEGravityZone), typeof(GravityZone)));
+		zone.GetComponent<LEGravityZone>().gravity = gravity;
+		zone.GetComponent<GravityZone>().newGravity = Globals.GravityDir.ContainsKey(gravity) ? Globals.GravityDir[gravity] : Vector3.zero;
+		return zone;
+	}
+	
+	/// <summary>
+	/// A portal on go: its trigger, the point bodies leave it from and its coloured model.
+	/// </summary>
+	static GameObject Portal(GameObject go)
+	{
+		Setup.Obj("Model", go.transform, typeof(MeshRenderer));
+		if (forEditor)
+			go.AddComponent<TBFingerDown>();
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		LEPortal portal = go.AddComponent<LEPortal>();
+		portal.LEType = LEObjectType.PORTAL;
+		portal.exitPos = Setup.Obj("ExitPos", go.transform).transform;
+		portal.explosion = Setup.Obj("Explosion", go.transform).transform;
+		portal.colorObject = go.GetComponentInChildren<MeshRenderer>();
+		portal.blueMat = new Material();
+		portal.redMat = new Material();
+		return go;
+	}
+	
+	static T Prop<T>(GameObject piece, string name, LEPropType type) where T : LEProp
+	{
+		T prop = piece.AddComponent<T>();
+		prop.pType = type;
+		prop.propName = name;
+		return prop;
+	}
+	
+	static LEPropFloat FloatProp(GameObject piece, string name, float start, float min, float max, string message)
+	{
+		LEPropFloat prop = Prop<LEPropFloat>(piece, name, LEPropType.FLOAT);
+		prop.startValue = start;
+		prop.minFloat = min;
+		prop.maxFloat = max;
+		prop.functionMessage = message;
+		return prop;
 	}
 	
 	static GameObject Cube(string name, LEGravity gravity, bool tnt)
@@ -341,17 +411,12 @@ public static class LevelScene
 			cc.cannonImages[i].name = "cannon" + i;
 		}
 		cc.rotationList = new System.Collections.Generic.List<float>();
-		LEPropFloat power = root.AddComponent<LEPropFloat>();
-		power.pType = LEPropType.FLOAT;
-		power.propName = "Power";
-		power.startValue = 15;
-		power.minFloat = 10;
-		power.maxFloat = 60;
-		power.triggerChangeValue = 5;
-		power.functionMessage = "SetInitPower";
-		LEPropBool autoFire = root.AddComponent<LEPropBool>();
-		autoFire.pType = LEPropType.BOOL;
-		autoFire.propName = "AutoFire";
+		LEPropFloatList rotations = Prop<LEPropFloatList>(root, "Rotations", LEPropType.ROTATION_LIST);
+		rotations.floatList = new System.Collections.Generic.List<float>();
+		rotations.floatSource = cannon.transform;
+		FloatProp(root, "Power", 15, 10, 60, "SetInitPower").triggerChangeValue = 5;
+		Prop<LEPropBool>(root, "AutoFire", LEPropType.BOOL);
+		root.GetComponent<LECannon>().allowMove = true;
 		return root;
 	}
 	
@@ -378,7 +443,49 @@ public static class LevelScene
 		p.Trigger.GetComponent<BoxCollider>().isTrigger = true;
 		p.Wall = Resizable(Piece("Wall", "Wall", LEObjectType.WALL, typeof(BoxCollider), typeof(LEWall)));
 		p.Mover = Piece("Mover", "Untagged", LEObjectType.MOVER, typeof(BoxCollider), typeof(LEObjectMover));
+		FloatProp(p.Mover, "MoveTime", 2, 0.5f, 15, null);
+		Prop<LEPropBool>(p.Mover, "StartActive", LEPropType.BOOL).startValue = true;
+		p.Star.GetComponent<LEObject>().allowMove = true;
 		p.Platform.AddComponent<LERotateDrag>();
+		
+		p.ZoneRed = Zone("GravityZoneRed", LEGravity.RED_UP);
+		p.ZoneGreen = Zone("GravityZoneGreen", LEGravity.GREEN_DOWN);
+		p.ZoneBlue = Zone("GravityZoneBlue", LEGravity.BLUE_LEFT);
+		p.ZoneYellow = Zone("GravityZoneYellow", LEGravity.YELLOW_RIGHT);
+		p.ZoneWhite = Zone("GravityZoneWhite", LEGravity.WHITE_NONE);
+		p.BouncePad = Scalable(Piece("BouncePadSmall", "Untagged", LEObjectType.BOUNCE_PAD, typeof(BoxCollider), typeof(LEBouncePad), typeof(BouncePad), typeof(ParentController)));
+		p.BouncePad.GetComponent<BouncePad>().bounceModel = p.BouncePad.transform.Find("Model").gameObject;
+		p.BouncePad.GetComponent<BouncePad>().pc = p.BouncePad.GetComponent<ParentController>();
+		p.BouncePad.GetComponent<ParentController>().parentObj = p.BouncePad;
+		p.BouncePad.GetComponent<LEObject>().allowMove = true;
+		p.DestroyCube = Scalable(Piece("DestroyCubeZone", "Untagged", LEObjectType.DESTROY_CUBE, typeof(BoxCollider), typeof(LEDestroyCubeZone), typeof(DestroyCubeZone)));
+		p.DestroyCube.GetComponent<DestroyCubeZone>().centerModel = p.DestroyCube.transform.Find("Model").gameObject;
+		p.Portal = Portal(Setup.Prefab("Portal"));
+		p.PortalPair = Portal(Setup.Prefab("PortalPair"));
+		Portal(Setup.Obj("PortalExit", p.PortalPair.transform)).transform.localPosition = new Vector3(8, 0, 0);
+		p.Missile = Piece("MissilePickup", "Untagged", LEObjectType.MISSILE, typeof(SphereCollider), typeof(LEMisslePickup), typeof(BulletAmmo));
+		p.Missile.GetComponent<SphereCollider>().isTrigger = true;
+		p.BreakableWall = Piece("BreakableWall", "Untagged", LEObjectType.BREAKABLE_WALL, typeof(BoxCollider), typeof(LEBreakableWall));
+		p.BreakableWall.GetComponent<LEBreakableWall>().breakableTypes = new[] { p.BreakableWall.transform.Find("Model").gameObject };
+		FloatProp(p.BreakableWall, "TypeIndex", 0, 0, 0, "TypeChanged");
+		p.Magnet = Piece("Magnet", "Untagged", LEObjectType.MAGNET, typeof(SphereCollider), typeof(Rigidbody), typeof(LEMagnet), typeof(LEPlanetGravity));
+		p.Magnet.GetComponent<SphereCollider>().isTrigger = true;
+		LEPlanetGravity magnet = p.Magnet.GetComponent<LEPlanetGravity>();
+		magnet.line = Setup.Comp<LineRenderer>("Line", p.Magnet.transform);
+		magnet.rotateObject1 = Setup.Obj("Ring1", p.Magnet.transform);
+		magnet.rotateObject2 = Setup.Obj("Ring2", p.Magnet.transform);
+		magnet.robotParticle = Setup.Comp<ParticleSystem>("RobotParticle", p.Magnet.transform);
+		p.Asteroid = Piece("AsteroidHazard", "Untagged", LEObjectType.ASTEROID_HAZARD, typeof(BoxCollider), typeof(LEAsteroidHazard), typeof(AsteroidHazard));
+		p.Asteroid.GetComponent<AsteroidHazard>().hazard = Setup.Prefab("Asteroid", typeof(Rigidbody), typeof(SphereCollider));
+		p.Asteroid.GetComponent<AsteroidHazard>().spawnPos = p.Asteroid.transform.Find("Model").gameObject;
+		p.Dispencer = Piece("CubeDispencer", "Untagged", LEObjectType.CUBE_DISPENCER, typeof(BoxCollider), typeof(LECubeDispenser), typeof(CubeDispencer));
+		p.Dispencer.GetComponent<CubeDispencer>().hazard = p.CubeGreen;
+		p.Dispencer.GetComponent<CubeDispencer>().spawnPos = p.Dispencer.transform.Find("Model").gameObject;
+		FloatProp(p.Dispencer, "Speed", 5, 1, 20, "SetSpeed");
+		FloatProp(p.Dispencer, "SpawnTime", 3, 1, 10, "SetSpawnTime");
+		p.SectionContainer = Resizable(Piece("SectionContainer", "Untagged", LEObjectType.SECTION_CONTAINER, typeof(BoxCollider), typeof(Rigidbody), typeof(LESectionContainer)));
+		p.SectionContainer.GetComponent<BoxCollider>().isTrigger = true;
+		FloatProp(p.SectionContainer, "FunctionValue", 55, 10, 200, null);
 		return p;
 	}
 }

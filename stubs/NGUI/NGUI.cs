@@ -42,6 +42,8 @@ public class UISlider : MonoBehaviour
 	public float rawValue = 1f;
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
+	/// <summary>The slider's length in screen pixels: a drag along it moves the value by its share of it.</summary>
+	public Vector2 fullSize = new Vector2(200f, 20f);
 	public float sliderValue
 	{
 		get { return rawValue; }
@@ -50,6 +52,48 @@ public class UISlider : MonoBehaviour
 			rawValue = Mathf.Clamp01(value);
 			if (eventReceiver != null) eventReceiver.SendMessage(functionName, rawValue, SendMessageOptions.DontRequireReceiver);
 		}
+	}
+
+	void OnDrag(Vector2 delta) { sliderValue = rawValue + delta.x / fullSize.x; }
+}
+
+/// <summary>A list of choices: clicked, it shows an entry per item; the entry clicked becomes the
+/// selection, which is sent to the receiver.</summary>
+public class UIPopupList : MonoBehaviour
+{
+	public List<string> items = new List<string>();
+	public GameObject eventReceiver;
+	public string functionName = "OnSelectionChange";
+	public string mSelectedItem;
+
+	public string selection
+	{
+		get { return mSelectedItem; }
+		set
+		{
+			mSelectedItem = value;
+			var target = eventReceiver != null ? eventReceiver : gameObject;
+			target.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	void OnClick()
+	{
+		foreach (string item in items)
+		{
+			var entry = new GameObject(item, typeof(BoxCollider), typeof(UILabel), typeof(UIButtonMessage));
+			entry.layer = gameObject.layer;
+			entry.transform.SetParent(transform, false);
+			entry.GetComponent<UILabel>().text = item;
+			entry.GetComponent<UIButtonMessage>().target = gameObject;
+			entry.GetComponent<UIButtonMessage>().functionName = "Pick";
+		}
+	}
+
+	void Pick(GameObject entry)
+	{
+		foreach (Transform child in transform) Object.Destroy(child.gameObject);
+		selection = entry.name;
 	}
 }
 
