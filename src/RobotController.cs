@@ -47,6 +47,14 @@ public class RobotController : MonoBehaviour {
 		Eyes = GetComponent<RobotEyesController>();
 	}
 	
+	/// <summary>
+	/// The saved equipment goes back on, so the lives and the next save start from it.
+	/// </summary>
+	void Start() {
+		foreach (int id32 in Managers.Persistence.GetEquipedRobotItemIDs())
+			Managers.Global.equipment.Equip(new InvGameItem(id32));
+	}
+	
 	public void CalculateRobotHealth() {
 		totalHealth = baseHealth;
 		foreach (InvGameItem item in Managers.Global.equipment.equippedItems) {

@@ -42,6 +42,11 @@ public class ProgressTests
 			Assert.Equal(coins, Managers.MM.Money);
 			Assert.True(Managers.Persistence.IsItemPurchased(jet));
 			Assert.True(Managers.Persistence.IsRobotItemEquiped(jet));
+			Managers.Robot.CalculateRobotHealth();
+			Assert.Equal(3, Managers.Robot.totalHealth);
+			Managers.Global.equipment.EquipItem(1, 9);
+			Managers.Persistence.SaveEquipedRobotItems();
+			Assert.Equal(jet, PlayerPrefs.GetInt("slot_Rocket"));
 			Assert.Equal(0f, Managers.Audio.MusicVolume);
 
 			run.Do("click OpenOptionsMenu", "wait 1", "click ResetSaveData", "wait 1");

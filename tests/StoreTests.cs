@@ -16,7 +16,9 @@ public class StoreTests
 		using (var run = new GameRun())
 		{
 			OpenHub(run);
-			run.Do("click OpenRobotStore", "wait 2", "click Tab_Rocket", "wait 2", "click 1_Jet", "click SelectStoreItemButton");
+			run.Do("click OpenRobotStore", "wait 2", "click Tab_Head", "wait 2");
+			Assert.Null(GameObject.Find("14_BoltEars"));
+			run.Do("click Tab_Rocket", "wait 2", "click 1_Jet", "click SelectStoreItemButton");
 			Assert.Equal("buy coins", Managers.GUIM.yesNoPopUpHeader.text);
 			run.Do("click No_Button", "wait 1");
 			Managers.MM.AddFunds(500);

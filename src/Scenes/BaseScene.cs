@@ -117,9 +117,10 @@ public static class BaseScene
 		Item(heads, "BoltEars", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 300, 1);
 		Item(heads, "HornEars", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 700, 1);
 		Item(heads, "DishEars", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 1100, 2);
-		Item(heads, "BoxHead", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top, 900, 1);
+		// A whole head needs no head base: the store lists it under the head tab.
+		Item(heads, "BoxHead", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top, 900, 1).baseType = InvBaseItem.BaseModelType.Blank_Base;
 		Item(heads, "Ears", InvBaseItem.Slot.Head_Ears, InvBaseItem.SubSlot.Head_Ears, 0, 0);
-		Item(heads, "Head", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top | InvBaseItem.SubSlot.Head_Eyes | InvBaseItem.SubSlot.Head_Mouth, 0, 0).baseType = InvBaseItem.BaseModelType.Head_Base;
+		Item(heads, "Head", InvBaseItem.Slot.Head_Default, InvBaseItem.SubSlot.Head_Top | InvBaseItem.SubSlot.Head_Eyes | InvBaseItem.SubSlot.Head_Mouth, 0, 0);
 		return databases;
 	}
 	
@@ -132,7 +133,7 @@ public static class BaseScene
 		item.slot = slot;
 		item.subSlots = subSlots;
 		item.cost = cost;
-		item.baseType = InvBaseItem.BaseModelType.Blank_Base;
+		item.baseType = InvBaseItem.BaseModelType.Head_Base;
 		InvStat lifeStat = new InvStat();
 		lifeStat.amount = lives;
 		item.stats.Add(lifeStat);
@@ -584,12 +585,16 @@ public static class BaseScene
 	static void CoinsScreen(InAppPurchaseGUIState coins)
 	{
 		Transform buy = coins.GUISC.transform.Find("Tab_BuyCoins");
-		foreach (string id in new[] { "coins.small", "coins.medium", "coins.large", "coins.huge", "unlock.all", "coins.double" }) {
+		string[] names = { "coins.small=Bag of Coins", "coins.medium=Box of Coins", "coins.large=Chest of Coins", "coins.huge=Vault of Coins",
+			"unlock.all=Unlock All Labs", "coins.double=Double Coins" };
+		foreach (string idName in names) {
+			string id = idName.Split('=')[0];
 			GameObject go = Setup.Obj("BuyMoneyButton_" + id, buy, typeof(GUIWidget));
 			BuyMoneyButton button = go.AddComponent<BuyMoneyButton>();
 			button.itemID = id;
 			button.costLabel = Setup.Comp<UILabel>("Cost", go.transform);
 			button.headerLabel = Setup.Comp<UILabel>("Header", go.transform);
+			button.headerLabel.text = idName.Split('=')[1];
 			Setup.Button(go, go, "TryToBuy");
 		}
 		Setup.Buttons(coins.GUISC.transform.Find("Tab_EarnCoins"), coins.gameObject, "2_Item_facebook=OpenFacebookLike 3_Item_twitter=OpenTwitterFollow DoAdForCoin");
