@@ -30,7 +30,6 @@ public class MyAchievement {
 			if (Earned)
 				return;
 			storage.SaveAchievementProgress(this, Mathf.Clamp(value, 0, Goal));
-			AchievementManager.Instance.Progressed(this);
 			if (value >= Goal)
 				AchievementManager.Instance.Unlock(this);
 		}
@@ -92,9 +91,6 @@ public class AchievementManager : MonoBehaviour {
 	
 	public static AchievementManager Instance;
 	
-	public event AchievementUnlockedDelegate OnAchievementUnlocked;
-	public event AchievementProgressedDelegate OnAchievementProgressed;
-	
 	List<MyAchievement> achievements = new List<MyAchievement>();
 	AchievementProgressStorage storage;
 	
@@ -117,9 +113,7 @@ public class AchievementManager : MonoBehaviour {
 		achievements.Add(new MyAchievement(AchievementIDs.Facebook_Post, "Poster", "Share a picture on Facebook", 1, 300));
 		achievements.Add(new MyAchievement(AchievementIDs.Equip_Item, "Dressed Up", "Equip an item from the store", 1, 100));
 		
-		storage = GetComponent<AchievementProgressStorage>();
-		if (!storage)
-			storage = gameObject.AddComponent<PlayerPrefsAchievementStorage>();
+		storage = gameObject.AddComponent<PlayerPrefsAchievementStorage>();
 		storage.ConfigureLoadedAchievements(achievements);
 	}
 	
@@ -127,15 +121,8 @@ public class AchievementManager : MonoBehaviour {
 		return achievements.Find(a => a.ID == id);
 	}
 	
-	internal void Progressed(MyAchievement theAchievement) {
-		if (OnAchievementProgressed != null)
-			OnAchievementProgressed(theAchievement);
-	}
-	
 	internal void Unlock(MyAchievement theAchievement) {
 		storage.SaveUnlockedAchievement(theAchievement);
-		if (OnAchievementUnlocked != null)
-			OnAchievementUnlocked(theAchievement);
 		GameCenterSingleton.Instance.ReportAchievementProgress(theAchievement.ServerID, 100);
 		Managers.MM.AddFunds(theAchievement.MoneyValue);
 		

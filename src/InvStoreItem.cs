@@ -10,7 +10,6 @@ public class InvStoreItem : MonoBehaviour {
 	public int datatbaseID;
 	public int itemCost;
 	public GameObject visualObject;
-	public bool isSelected = false;
 	
 	InvBaseItem BaseItem {
 		get { return InvDatabase.FindByID(id32); }
@@ -50,7 +49,6 @@ public class InvStoreItem : MonoBehaviour {
 		RobotStoreGUIState store = Managers.GUIM.State as RobotStoreGUIState;
 		if (!store)
 			return;
-		isSelected = true;
 		store.SendMessage("SetCenterObject", gameObject);
 		store.ShowStoreItemInfo(new InvGameItem(id32));
 	}
@@ -63,13 +61,13 @@ public class InvStoreItem : MonoBehaviour {
 			Select();
 	}
 	
+	/// <summary>
+	/// Receivers of the store's unselect messages: a cell keeps no selection of its own.
+	/// </summary>
 	void UnSelectItem(int id) {
-		if (id == id32)
-			UnSelectSelf();
 	}
 	
 	void UnSelectSelf() {
-		isSelected = false;
 	}
 	
 	void ItemSelectedFromGUIState(int id) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// While enabled, a pinch on its object or the plus and minus keys send functionCall with a step.
+/// While enabled, a pinch on its object sends functionCall with a step.
 /// </summary>
 public class LEPinchFloat : MonoBehaviour {
 	
@@ -26,17 +26,6 @@ public class LEPinchFloat : MonoBehaviour {
 	void On_PinchOut(Gesture gesture) {
 		if (gesture.pickObject == gameObject)
 			Send(step);
-	}
-	
-	// Messages reach disabled components too, so the keys check enabled.
-	void PlusBtnUsed() {
-		if (enabled)
-			Send(step);
-	}
-	
-	void MinusBtnUsed() {
-		if (enabled)
-			Send(-step);
 	}
 	
 	void Send(float value) {

@@ -19,10 +19,8 @@ public class RobotEyes {
 public class RobotEyesController : MonoBehaviour {
 	
 	public Animator eyeAnimator;
-	public int currentAnim;
 	
 	public void PlayAnim(int anim) {
-		currentAnim = anim;
 		if (eyeAnimator)
 			eyeAnimator.Play(anim);
 	}

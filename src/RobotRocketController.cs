@@ -6,10 +6,8 @@ using UnityEngine;
 public class RobotRocketController : MonoBehaviour {
 	
 	public ParticleSystem flame;
-	public bool isHovering;
 	
 	public void StartHover() {
-		isHovering = true;
 		if (flame)
 			flame.enableEmission = true;
 	}

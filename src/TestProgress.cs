@@ -4,5 +4,4 @@ using UnityEngine;
 /// The turret's power bar.
 /// </summary>
 public class TestProgress : MonoBehaviour {
-	public float progress;
 }

@@ -49,7 +49,7 @@ public class BootTests
 	}
 
 	[Fact]
-	public void ALevelSceneOpenedAloneLoadsTheBaseSceneAndPlaysThatLevel()
+	public void ALevelSceneOpenedAloneLoadsTheBaseSceneAndGoesToThatLevel()
 	{
 		using (var run = new GameRun())
 		{
@@ -62,6 +62,10 @@ public class BootTests
 			Assert.Equal(0, Managers.Level.LevelIndex);
 			Assert.Equal("World2/W2_01", _GameSaveLoad.levelName);
 			Assert.Equal(string.Empty, PlayerPrefs.GetString("loadedFromLevel"));
+
+			run.Restart("CannonLevel");
+			run.Do("wait 1");
+			Assert.IsType<CannonBlastControllerState>(Managers.Game.State);
 		}
 	}
 }

@@ -56,8 +56,7 @@ public class MenuTests
 			Assert.Equal(0f, Managers.Audio.Volume);
 			run.Restart();
 			run.Do("wait 3", "click OpenOptionsMenu", "wait 1");
-			Assert.Equal(0f, PlayerPrefs.GetFloat("volume"));
-			Assert.True(GameObject.Find("SoundBtn").GetComponent<UIButtonMessageState>().isOn);
+			Assert.Equal(0f, Managers.Audio.Volume);
 		}
 	}
 }

@@ -30,7 +30,7 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void WithNoYellowStarTheCountdownRestartsTheLevel()
+	public void WithNoYellowStarTheLevelRestartsAndPauseLeadsToTheMainMenu()
 	{
 		using (var run = new GameRun())
 		{
@@ -38,11 +38,15 @@ public class PuzzleTests
 			run.Do("drag Turret 100 50", "wait 9");
 			Assert.Contains("GAME OVER SEQUENCE", run.Log);
 			Assert.IsType<GameSS>(Managers.Game.SubState);
+			run.Do("click PauseMainGame", "wait 1");
+			Assert.Equal("    ~1 - 2~    ", Managers.GUIM.State.GUISC.mLabels["LevelNumber"].text);
+			run.Do("click LoadMainMenu", "wait 4");
+			Assert.IsType<PlayMenuSS>(Managers.Game.SubState);
 		}
 	}
 
 	[Fact]
-	public void ARedStarRestartsAndPauseLeadsToTheMainMenu()
+	public void ARedStarRestartsTheLevel()
 	{
 		using (var run = new GameRun())
 		{
@@ -50,10 +54,6 @@ public class PuzzleTests
 			run.Do("drag Turret 100 50", "contact Cube1 RedStar", "wait 2");
 			Assert.Contains("-SetState IntroSS (IntroSS)", run.Log);
 			Assert.IsType<GameSS>(Managers.Game.SubState);
-			run.Do("click PauseMainGame", "wait 1");
-			Assert.Equal("    ~1 - 2~    ", Managers.GUIM.State.GUISC.mLabels["LevelNumber"].text);
-			run.Do("click LoadMainMenu", "wait 4");
-			Assert.IsType<PlayMenuSS>(Managers.Game.SubState);
 		}
 	}
 

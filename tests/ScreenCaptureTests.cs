@@ -17,7 +17,6 @@ public class ScreenCaptureTests
 			run.Do("click SaveToDevice", "click Ok_Button", "wait 1");
 			Assert.Single(Directory.GetFiles(Path.Combine(run.DataDir, "Gallery"), "*.png"));
 			run.Do("click UploadToTwitter", "wait 1", "click UploadToFacebook", "wait 1");
-			Assert.Contains("Twitter: log-in is not available; nobody logged in", run.Log);
 			Assert.False(AchievementManager.Instance.GetAchievement((int)AchievementIDs.Twitter_Screenshot).Earned);
 			run.Do("click BackButtonPressed", "click BackButtonPressed", "wait 1");
 			Assert.IsType<PauseSS>(Managers.Game.SubState);

@@ -381,7 +381,7 @@ public static class BaseScene
 		Gui<MovieGUIState>("", "");
 		Game<MovieSS>();
 		OptionsMenuSS options = Game<OptionsMenuSS>();
-		GUIStateController optionsPanel = Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", options,
+		GUIStateController optionsPanel = Gui<OptionsGUIState>("L:ControlsLabel S:ControlsIcon", "SoundBtn=ToggleVolume MusicSoundBtn=ToggleMusicVolume", options,
 			"OpenMovie OpenTutorialMenu OpenCreditsMenu ChangeControls ResetSaveData").GUISC;
 		// The scheme a new run starts with (TurretController.useTwoStepInput off), as ChangeControls shows it.
 		optionsPanel.transform.Find("ControlsLabel").GetComponent<UILabel>().text = "drag and release.";
@@ -421,7 +421,7 @@ public static class BaseScene
 		Game<TestIntroSS>();
 		Gui<GameHUDGUIState>("", "OpenStoreFromGame", Game<GameSS>(), "PauseMainGame");
 		Game<GamePuzzleSS>();
-		GamePauseGUIState pause = Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume",
+		GamePauseGUIState pause = Gui<GamePauseGUIState>("L:LevelNumber", "UnPauseMainGame SoundBtn=ToggleVolume MusicSoundBtn=ToggleMusicVolume",
 			Game<PauseSS>(), "OpenLevelSelectInGame OpenTutorial");
 		Setup.Buttons(pause.GUISC, game.gameObject, "RestartLevel LoadMainMenu OpenScreenCapture");
 		GameLevelSelectGUIState gameLevelSelect = Gui<GameLevelSelectGUIState>("", "OpenChallenges=OpenChallengeLevelSelect OpenNormal=OpenNormalLevelSelect");
@@ -459,7 +459,7 @@ public static class BaseScene
 		Gui<CannonDeathGUIState>("L:Lives W:ShapeObj", "", Game<CannonDeathSS>(), "");
 		Gui<CannonContinueGUIState>("L:Cost L:CountDown", "", Game<CannonContinueSS>(), "");
 		Setup.Buttons(Panel<CannonContinueGUIState>(), blast.gameObject, "Normal=PurchaseContinue Video=ContinueForVideo");
-		Gui<CannonPauseGUIState>("L:LevelNumber", "T:SoundBtn=ToggleVolume T:MusicSoundBtn=ToggleMusicVolume", Game<CannonPauseSS>(), "UnPauseMainGame LoadMainMenu");
+		Gui<CannonPauseGUIState>("L:LevelNumber", "SoundBtn=ToggleVolume MusicSoundBtn=ToggleMusicVolume", Game<CannonPauseSS>(), "UnPauseMainGame LoadMainMenu");
 		Setup.Buttons(Panel<CannonPauseGUIState>(), blast.gameObject, "RestartLevel");
 		Game<CannonWinSS>();
 		Gui<BonusWinGUIState>("L:CompletePercent L:GreenStars L:MoneyEarned L:Score L:Stat_Lives L:Stat_Secrets L:Stat_Time", "");

@@ -79,7 +79,7 @@ public static class Setup
 	
 	/// <summary>
 	/// Buttons on a panel sending their function to target: "Function" makes a button of that name,
-	/// "Name=Function" one the code looks up by another name, and "T:Name=Function" a toggle.
+	/// and "Name=Function" one the code looks up by another name.
 	/// </summary>
 	public static void Buttons(GUIStateController panel, GameObject target, string functions)
 	{
@@ -89,10 +89,8 @@ public static class Setup
 	public static void Buttons(Transform parent, GameObject target, string functions)
 	{
 		foreach (string spec in functions.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
-			bool toggle = spec.StartsWith("T:");
-			string[] nameFunction = (toggle ? spec.Substring(2) : spec).Split('=');
-			GameObject w = Widget(nameFunction[0], parent, 'W', target);
-			Button(w, target, nameFunction[nameFunction.Length - 1]).isToggle = toggle;
+			string[] nameFunction = spec.Split('=');
+			Button(Widget(nameFunction[0], parent, 'W', target), target, nameFunction[nameFunction.Length - 1]);
 		}
 	}
 	

@@ -51,7 +51,6 @@ public class AbstractGoTween
 	internal List<PropTween> tweens = new List<PropTween>();
 	Action<AbstractGoTween> completeHandler;
 
-	public bool isValid { get { return !dead; } }
 	public void play() { paused = false; }
 	public void pause() { paused = true; }
 	public void destroy() { dead = true; }

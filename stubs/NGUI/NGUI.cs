@@ -158,7 +158,6 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	public static int currentTouchID = -100;
 	public static GameObject hoveredObject, selectedObject;
-	public static Vector2 lastTouchPosition;
 
 	static void Point(GameObject go)
 	{

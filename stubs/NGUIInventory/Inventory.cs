@@ -32,7 +32,6 @@ public class InvBaseItem
 	public int cost;
 	public List<InvStat> stats = new List<InvStat>();
 	public GameObject attachment;
-	public string iconName = "";
 }
 
 public class InvGameItem
@@ -94,5 +93,4 @@ public class InvEquipment : MonoBehaviour
 		return id32;
 	}
 
-	public InvGameItem GetItem(InvBaseItem.Slot slot) { return slot == InvBaseItem.Slot.None ? null : mItems[(int)slot - 1]; }
 }

@@ -15,7 +15,6 @@ public class PurchasableItem
 {
 	public string Id { get; internal set; }
 	public string name { get; internal set; }
-	public string description { get; internal set; }
 	public PurchaseType PurchaseType { get; internal set; }
 	public string localizedPriceString { get; internal set; }
 }
@@ -39,7 +38,6 @@ public static class Unibiller
 			{
 				Id = e.GetProperty("id").GetString(),
 				name = e.GetProperty("name").GetString(),
-				description = e.TryGetProperty("description", out var d) ? d.GetString() : "",
 				PurchaseType = (PurchaseType)Enum.Parse(typeof(PurchaseType), e.GetProperty("purchaseType").GetString()),
 				localizedPriceString = e.GetProperty("price").GetString(),
 			}).ToArray();

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { StandIn.RequestLoad(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return StandIn.RequestLoadAsync(name); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
 		/// <summary>The renderer is not rebuilt: writes a blank PNG of the screen's size.</summary>
 		public static void CaptureScreenshot(string file)
 		{
@@ -52,10 +51,8 @@ namespace UnityEngine
 		static float scale = 1f;
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return StandIn.FrameTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get { return StandIn.frame; } }
 		internal static float levelStart;
 		public static float timeSinceLevelLoad { get { return time - levelStart; } }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
@@ -136,7 +133,6 @@ namespace UnityEngine
 		}
 		public static Object Load(string path, Type t) { var o = Load(path); return o != null && t.IsInstanceOfType(o) ? o : null; }
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	/// <summary>Reads file:// addresses from disk.</summary>
@@ -159,7 +155,6 @@ namespace UnityEngine
 			}
 			catch (Exception e) { error = e.Message; }
 		}
-		public Texture2D texture { get { return new Texture2D(4, 4); } }
 		public void Dispose() { }
 	}
 
@@ -173,20 +168,12 @@ namespace UnityEngine
 		public static void LogWarning(object m, Object context) { LogWarning(m); }
 		public static void LogError(object m) { Output("Error: " + m); }
 		public static void LogError(object m, Object context) { LogError(m); }
-		public static void LogException(Exception e) { StandIn.Report(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 b) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
-		public static void Break() { }
 	}
 
 	public static class Screen
 	{
 		public static int width { get { return 1024; } }
 		public static int height { get { return 768; } }
-		public static float dpi { get { return 132f; } }
-		public static bool sleepTimeout { get; set; }
 	}
 
 	public enum KeyCode
@@ -200,19 +187,15 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysHeld = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; set; }
 		public static bool GetMouseButton(int b) { return held[b]; }
 		public static bool GetMouseButtonDown(int b) { return down[b]; }
 		public static bool GetMouseButtonUp(int b) { return up[b]; }
 		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
-		public static bool GetKey(KeyCode k) { return keysHeld.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
-		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static bool anyKeyDown { get { return keysDown.Count > 0 || down.Any(b => b); } }
+		/// <summary>The host moves no axis.</summary>
+		public static float GetAxis(string name) { return 0f; }
 		public static int touchCount { get { return 0; } }
-		public static bool multiTouchEnabled { get; set; }
 
 		// Stand-in only: the host's part.
 		public static void SetButton(int b, bool pressed)
@@ -221,13 +204,11 @@ namespace UnityEngine
 			if (!pressed && held[b]) up[b] = true;
 			held[b] = pressed;
 		}
-		public static void PressKey(KeyCode k) { keysDown.Add(k); keysHeld.Add(k); }
-		public static void SetAxis(string name, float v) { axes[name] = v; }
+		public static void PressKey(KeyCode k) { keysDown.Add(k); }
 		internal static void EndFrame()
 		{
 			Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
-			keysHeld.ExceptWith(keysDown); keysDown.Clear();
-			axes.Clear();
+			keysDown.Clear();
 		}
 		internal static void Reset() { EndFrame(); Array.Clear(held, 0, 3); mousePosition = Vector3.zero; Physics.pointed = null; }
 	}
@@ -262,16 +243,12 @@ namespace UnityEngine
 			return Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
 				.Where(c => c.enabled && Vector3.Distance(c.transform.position, p) <= radius).ToArray();
 		}
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 
 	public static class QualitySettings
 	{
 		public static float shadowDistance { get; set; }
-		public static int GetQualityLevel() { return level; }
-		static int level;
-		public static void SetQualityLevel(int l, bool applyExpensiveChanges) { level = l; }
+		public static void SetQualityLevel(int l, bool applyExpensiveChanges) { }
 	}
 
 	public static class Gizmos

@@ -42,10 +42,6 @@ namespace UnityEngine
 			Vector3 d = position - pos;
 			if (d.magnitude <= radius) AddForce(d.normalized * force * (1f - d.magnitude / Math.Max(radius, 1e-4f)), ForceMode.Impulse);
 		}
-		public void MovePosition(Vector3 p) { position = p; }
-		public void MoveRotation(Quaternion q) { rotation = q; }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class Collider : Component
@@ -68,7 +64,6 @@ namespace UnityEngine
 		public Transform transform { get { return other.transform; } }
 		public Collider collider { get { return col; } }
 		public Rigidbody rigidbody { get { return other.GetComponent<Rigidbody>(); } }
-		public Vector3 relativeVelocity { get { return rigidbody != null ? rigidbody.velocity : Vector3.zero; } }
 	}
 
 	public class Renderer : Component
@@ -86,13 +81,9 @@ namespace UnityEngine
 			set { sharedMaterial = value; instanced = true; }
 		}
 		public Material[] materials { get { return new[] { material }; } set { if (value != null && value.Length > 0) material = value[0]; } }
-		public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
-		public bool isVisible { get { return enabled; } }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
@@ -102,10 +93,8 @@ namespace UnityEngine
 		public Vector3[] positions = new Vector3[2];
 		public Color startColor, endColor;
 		public bool useWorldSpace { get; set; } = true;
-		public void SetVertexCount(int n) { Array.Resize(ref positions, n); }
 		public void SetPosition(int i, Vector3 p) { if (i >= positions.Length) Array.Resize(ref positions, i + 1); positions[i] = p; }
 		public void SetColors(Color a, Color b) { startColor = a; endColor = b; }
-		public void SetWidth(float a, float b) { }
 	}
 
 	public class MeshFilter : Component
@@ -123,8 +112,6 @@ namespace UnityEngine
 		{
 			vertices = combine.Where(c => c.mesh != null).SelectMany(c => c.mesh.vertices.Select(v => c.transform.MultiplyPoint(v))).ToArray();
 		}
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
 	}
 	public struct CombineInstance
@@ -163,8 +150,6 @@ namespace UnityEngine
 		public Texture2D(int w, int h, int format, bool mipmap) : this(w, h) { }
 		public void ReadPixels(Rect r, int x, int y) { }
 		public void Apply() { }
-		public bool LoadImage(byte[] data) { return data != null; }
-		public byte[] EncodeToPNG() { return BlankPng(width, height); }
 
 		/// <summary>A blank (black) PNG image of the given size.</summary>
 		public static byte[] BlankPng(int w, int h)
@@ -209,7 +194,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
@@ -228,12 +212,8 @@ namespace UnityEngine
 		public bool orthographic { get; set; } = true;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public RenderTexture targetTexture { get; set; }
 		public TransparencySortMode transparencySortMode { get; set; }
-		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -241,7 +221,6 @@ namespace UnityEngine
 		{
 			get { return (Camera)Object.FindObjectsOfType(typeof(Camera)).FirstOrDefault(c => ((Camera)c).enabled && ((Camera)c).CompareTag("MainCamera")); }
 		}
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 		float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 s)
 		{
@@ -258,8 +237,6 @@ namespace UnityEngine
 			var s = WorldToScreenPoint(w);
 			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 		}
-		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), transform.forward); }
 		public void Render() { }
 	}
@@ -268,9 +245,7 @@ namespace UnityEngine
 	{
 		public bool enableEmission { get; set; } = true;
 		public bool isPlaying { get; private set; }
-		public bool playOnAwake { get; set; }
 		public bool loop { get; set; }
-		public float startSize { get; set; } = 1f;
 		public Color startColor { get; set; } = Color.white;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -352,7 +327,6 @@ namespace UnityEngine
 		public static void Box(Rect r, GUIContent c, GUIStyle s) { }
 		public static void Label(Rect r, GUIContent c, GUIStyle s) { }
 		public static bool Button(Rect r, string text) { return false; }
-		public static void DrawTexture(Rect r, Texture t) { }
 	}
 }
 namespace UnityEngine

@@ -106,7 +106,6 @@ namespace UnityEngine
 			}
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)
 		{
@@ -286,12 +285,10 @@ namespace UnityEngine
 				if (go != null && go.activeInHierarchy && awoken) StandIn.EnableChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && go != null && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
 		public static void print(object message) { Debug.Log(message); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -301,7 +298,6 @@ namespace UnityEngine
 			if (r == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return Coroutines.Start(this, r, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
 		public void StopAllCoroutines() { Coroutines.Stop(this, (string)null); }
@@ -372,7 +368,6 @@ namespace UnityEngine
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space s) { position += s == Space.Self ? TransformDirection(v) : v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
@@ -407,7 +402,6 @@ namespace UnityEngine
 		public Transform FindChild(string path) { return Find(path); }
 		public void DetachChildren() { foreach (var c in Children()) c.parent = null; }
 		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.par) if (t == p) return true; return false; }
-		public int GetSiblingIndex() { return par == null ? 0 : par.children.IndexOf(this); }
 	}
 
 	/// <summary>Messages by name through reflection, public or not, zero or one argument.</summary>

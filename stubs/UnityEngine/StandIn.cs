@@ -49,7 +49,6 @@ namespace UnityEngine
 			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
 			scenes[name] = setup;
 		}
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 		internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
 
 		/// <summary>Creates a prefab: an object kept outside the loaded scene, never woken or found,
@@ -334,7 +333,6 @@ namespace UnityEngine
 		internal bool done;
 		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0.9f; } }
-		public bool allowSceneActivation { get; set; } = true;
 		public int priority { get; set; }
 	}
 

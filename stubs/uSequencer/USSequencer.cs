@@ -4,8 +4,5 @@ using UnityEngine;
 
 public class USSequencer : MonoBehaviour
 {
-	public float Duration = 1f;
-	public bool IsPlaying { get; private set; }
-	public void Play() { IsPlaying = true; Debug.Log("USSequencer: play " + name); }
-	public void Stop() { IsPlaying = false; }
+	public void Play() { Debug.Log("USSequencer: play " + name); }
 }
