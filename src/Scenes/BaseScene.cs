@@ -587,14 +587,15 @@ public static class BaseScene
 		Transform buy = coins.GUISC.transform.Find("Tab_BuyCoins");
 		string[] names = { "coins.small=Bag of Coins", "coins.medium=Box of Coins", "coins.large=Chest of Coins", "coins.huge=Vault of Coins",
 			"unlock.all=Unlock All Labs", "coins.double=Double Coins" };
-		foreach (string idName in names) {
-			string id = idName.Split('=')[0];
+		foreach (string spec in names) {
+			string[] idName = spec.Split('=');
+			string id = idName[0];
 			GameObject go = Setup.Obj("BuyMoneyButton_" + id, buy, typeof(GUIWidget));
 			BuyMoneyButton button = go.AddComponent<BuyMoneyButton>();
 			button.itemID = id;
 			button.costLabel = Setup.Comp<UILabel>("Cost", go.transform);
 			button.headerLabel = Setup.Comp<UILabel>("Header", go.transform);
-			button.headerLabel.text = idName.Split('=')[1];
+			button.headerLabel.text = idName[1];
 			Setup.Button(go, go, "TryToBuy");
 		}
 		Setup.Buttons(coins.GUISC.transform.Find("Tab_EarnCoins"), coins.gameObject, "2_Item_facebook=OpenFacebookLike 3_Item_twitter=OpenTwitterFollow DoAdForCoin");

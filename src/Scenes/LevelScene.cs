@@ -182,7 +182,16 @@ public static class LevelScene
 	/// </summary>
 	static GameObject Piece(string name, string tag, LEObjectType type, params Type[] components)
 	{
-		GameObject go = Setup.Prefab(name, components);
+		return Part(Setup.Prefab(name), tag, type, components);
+	}
+	
+	/// <summary>
+	/// A level object on go, a prefab or a part of one.
+	/// </summary>
+	static GameObject Part(GameObject go, string tag, LEObjectType type, params Type[] components)
+	{
+		foreach (Type t in components)
+			go.AddComponent(t);
 		go.tag = tag;
 		Setup.Obj("Model", go.transform, typeof(MeshRenderer));
 		if (forEditor)
@@ -297,12 +306,9 @@ public static class LevelScene
 	/// </summary>
 	static GameObject Portal(GameObject go)
 	{
-		Setup.Obj("Model", go.transform, typeof(MeshRenderer));
-		if (forEditor)
-			go.AddComponent<TBFingerDown>();
-		go.AddComponent<BoxCollider>().isTrigger = true;
-		LEPortal portal = go.AddComponent<LEPortal>();
-		portal.LEType = LEObjectType.PORTAL;
+		Part(go, "Untagged", LEObjectType.PORTAL, typeof(BoxCollider), typeof(LEPortal));
+		go.GetComponent<BoxCollider>().isTrigger = true;
+		LEPortal portal = go.GetComponent<LEPortal>();
 		portal.exitPos = Setup.Obj("ExitPos", go.transform).transform;
 		portal.explosion = Setup.Obj("Explosion", go.transform).transform;
 		portal.colorObject = go.GetComponentInChildren<MeshRenderer>();
