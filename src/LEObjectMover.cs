@@ -47,6 +47,9 @@ public class LEObjectMover : LEObject {
 	public void SetMoveObject(GameObject target) {
 		moveObject = target;
 		moveObjectName = target.name;
+		// In the editor the mover belongs to its target's level, which clears and saves it with it.
+		if (controller)
+			transform.parent = target.transform.parent;
 		target.BroadcastMessage("SetMover", this, SendMessageOptions.DontRequireReceiver);
 	}
 	

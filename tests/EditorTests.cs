@@ -25,7 +25,7 @@ public class EditorTests
 		using (var run = new GameRun())
 		{
 			OpenEditor(run);
-			run.Do("drag Item_GravityCube 0 -300", "drag Item_Cannon 100 -300", "wait 1");
+			run.Do("drag Item_GravityCube 0 -300", "drag Item_Cannon 100 -300", "drag Item_Turret -100 -300", "wait 1");
 			var cube = Object.FindObjectsOfType<LEGravityCube>().Single();
 			run.Do("tap " + cube.name);
 			Assert.Same(cube, LevelEditorController.selectedObject);
@@ -39,12 +39,14 @@ public class EditorTests
 			Assert.Equal("Power", GameObject.Find("NumberPanel(Clone)").GetComponent<LEDPropPanel>().labelName.text);
 			run.Do("click NumberPanel(Clone)", "key Equals", "key Equals");
 			Assert.Equal("Rotations:,Power:25,AutoFire:False,", Object.FindObjectOfType<_GameSaveLoad>().GeneratePropertiesString(cannon.gameObject));
+			run.Do("click AddRotation", "key RightArrow", "click AddRotation");
 
 			string file = LevelFile("EditorTest");
 			try
 			{
 				run.Do("type SaveLoadInput EditorTest", "click SaveLevel", "wait 1");
 				Assert.True(File.Exists(file), string.Join("\n", run.Log.Skip(run.Log.Count - 20)));
+				Assert.Contains("<Atr2>0_345_</Atr2>", File.ReadAllText(file));
 				run.Do("click DeleteLevel", "wait 1");
 				Assert.Empty(Object.FindObjectsOfType<LEGravityCube>());
 				run.Do("click OpenFile", "wait 1", "click EditorTest", "click Load", "wait 1");
@@ -52,6 +54,7 @@ public class EditorTests
 				Assert.Equal(LEGravity.RED_UP, loaded.gravity);
 				Assert.Equal(position, loaded.transform.position);
 				Assert.Equal(25, Object.FindObjectsOfType<CannonController>().Single().shootSpeed);
+				Assert.Equal(new[] { 0, 1 }, Object.FindObjectsOfType<LETurret>().Select(t => t.turretID).OrderBy(id => id));
 			}
 			finally { File.Delete(file); }
 		}

@@ -26,7 +26,8 @@ public static class EditorScene
 		GameObject turretPrefab = gsl.Turret;
 		GameObject turret = (GameObject)Object.Instantiate(gsl.Turret);
 		turret.name = "Turret";
-		turret.transform.parent = holder.transform;
+		// Outside the holder, so that clearing the level keeps it; the copies a load makes go under the holder.
+		turret.transform.parent = holder.transform.parent;
 		gsl.Turret = turret;
 		
 		LevelEditorController c = Setup.Comp<LevelEditorController>("LevelEditorController", editor.transform);
@@ -37,6 +38,8 @@ public static class EditorScene
 		c.starPanel = Panel("StarPanel", ui, ce, "AddMovement");
 		c.moverPanel = Panel("MoverPanel", ui, ce, "");
 		c.cannonPanel = Panel("CannonPanel", ui, ce, "AddMovement");
+		c.cannonPanel.AddComponent<CannonModifier>();
+		Setup.Buttons(c.cannonPanel.transform, c.cannonPanel, "AddRotation ClearRotations ToggleInstantFire");
 		c.gzoneSlider = Setup.Comp<UISlider>("GravityZoneSlider", c.gravityZonePanel.transform);
 		c.gzoneSlider.eventReceiver = ce;
 		c.gzoneSlider.rawValue = 0;
@@ -60,7 +63,9 @@ public static class EditorScene
 		c.selectionMarker = Setup.Obj("SelectionMarker", editor.transform).transform;
 		c.theMenu = Panel("Menu", ui, ce, "DeleteSelection DeleteLevel ToggleMenu");
 		Setup.StateButton("DuplicateObject", c.theMenu.transform, "DuplicateObject", CurrentStateButton.Target.Selection);
-		Setup.Buttons(c.theMenu.transform, gsl.gameObject, "SaveLevel OpenFile SaveAndLoadLevel Dir_World1=SetDirectory Dir_World2=SetDirectory Dir_Bonus=SetDirectory Dir_Custom=SetDirectory");
+		Setup.Buttons(c.theMenu.transform, gsl.gameObject, "SaveLevel OpenFile SaveAndLoadLevel");
+		Transform dirs = Setup.Obj("Directories", c.theMenu.transform, typeof(UIDraggablePanel)).transform;
+		Setup.Buttons(dirs, gsl.gameObject, "Dir_World1=SetDirectory Dir_World2=SetDirectory Dir_Bonus=SetDirectory Dir_Custom=SetDirectory");
 		
 		GameObject input = Setup.Obj("SaveLoadInput", c.theMenu.transform, typeof(BoxCollider), typeof(UIInput));
 		UIInput saveLoadInput = input.GetComponent<UIInput>();

@@ -423,6 +423,7 @@ public static class LevelScene
 		FloatProp(root, "Power", 15, 10, 60, "SetInitPower").triggerChangeValue = 5;
 		Prop<LEPropBool>(root, "AutoFire", LEPropType.BOOL);
 		root.GetComponent<LECannon>().allowMove = true;
+		root.AddComponent<LERotateDrag>();
 		return root;
 	}
 	

@@ -234,8 +234,11 @@ public class UICenterOnChild : MonoBehaviour
 
 public class UIDraggablePanel : MonoBehaviour
 {
+	Vector3 start;
+	void Awake() { start = transform.localPosition; }
 	public void MoveAbsolute(Vector3 absolute) { transform.localPosition = absolute; }
-	public void ResetPosition() { }
+	/// <summary>The panel goes back to where it started.</summary>
+	public void ResetPosition() { transform.localPosition = start; }
 }
 
 /// <summary>Contents that drag their panel; released after a drag, the panel recentres.</summary>

@@ -214,15 +214,15 @@ namespace UnityEngine
 			ForEach("Update");
 			Coroutines.Step(Coroutines.Normal);
 			ForEach("LateUpdate");
-			inEndOfFrame = true;
-			Coroutines.Step(Coroutines.EndOfFrame);
-			inEndOfFrame = false;
 			foreach (var d in destroys.Where(d => d.due <= Time.time).ToArray())
 			{
 				destroys.Remove(d);
 				DestroyNow(d.obj);
 			}
 			objects.RemoveAll(g => g.destroyed);
+			inEndOfFrame = true;
+			Coroutines.Step(Coroutines.EndOfFrame);
+			inEndOfFrame = false;
 			if (pendingAsync != null && frame > pendingAsync.startFrame)
 			{
 				var a = pendingAsync;
