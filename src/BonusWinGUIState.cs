@@ -66,7 +66,8 @@ public class BonusWinGUIState : GUIState {
 		float normalTotal = Globals.moneyEarnedThisRound + starBitTotal;
 		float goldTotal = TOTAL_COINS + starTotal;
 		
-		percent = ((normalTotal) / (goldTotal));
+		// A round with nothing to collect (a Robot Run) scores 0 rather than 0/0.
+		percent = goldTotal > 0 ? normalTotal / goldTotal : 0;
 		
 		// make percent between 0-100
 		percent *= 100;

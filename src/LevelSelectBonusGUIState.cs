@@ -32,6 +32,7 @@ public class LevelSelectBonusGUIState : GUIState
 	public void UpdateSelectedStats(int lvl)
 	{
 		GUISC.mLabels["HS_RB_1"].text 		= Managers.Persistence.GetRobotBlastScore(lvl).ToString("n0");
+		GUISC.mLabels["Money_1"].text 		= Managers.Persistence.GetRobotBlastMoney(lvl).ToString("n0");
 		GUISC.mLabels["Percent_1"].text  	= "% " + Managers.Persistence.GetRobotBlastPercent(lvl).ToString("n0");
 		GUISC.mLabels["Stars_1"].text		= Managers.Persistence.GetRobotBlastStars(lvl);
 	}

@@ -85,6 +85,7 @@ public class PuzzleTests
 			Assert.IsType<ChallengeWinSS>(Managers.Game.SubState);
 			Assert.True(Managers.Persistence.GetIsChallengeComplete("W1_02C"));
 			Assert.Equal(260, Managers.MM.Money);
+			Assert.Equal("1/2", Managers.GUIM.State.GUISC.mLabels["StarCount"].text);
 		}
 	}
 

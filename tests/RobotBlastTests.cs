@@ -29,6 +29,7 @@ public class RobotBlastTests
 			Assert.Equal("0", Managers.GUIM.State.GUISC.mLabels["HS_RB_1"].text);
 			run.Do("drag BlastLevel_1 -300 0");
 			Assert.Equal("1,234", Managers.GUIM.State.GUISC.mLabels["HS_RB_1"].text);
+			Assert.Equal("5", Managers.GUIM.State.GUISC.mLabels["Money_1"].text);
 			run.Do("click BlastLevel_2", "wait 2");
 			Assert.Equal("Movie2", Application.loadedLevelName);
 			run.Do("click BackButtonPressed", "wait 5");

@@ -31,6 +31,8 @@ public class RobotRunTests
 			Assert.IsType<BonusWinSS>(Managers.Game.SubState);
 			Assert.Equal(money + 15, Managers.MM.Money);
 			Assert.Equal("0 / 0", Managers.GUIM.State.GUISC.mLabels["GreenStars"].text);
+			run.Do("wait 2");
+			Assert.Equal("0.00", Managers.GUIM.State.GUISC.mLabels["CompletePercent"].text);
 		}
 	}
 

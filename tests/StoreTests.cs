@@ -16,7 +16,9 @@ public class StoreTests
 		using (var run = new GameRun())
 		{
 			OpenHub(run);
-			run.Do("click OpenRobotStore", "wait 2", "click Tab_Head", "wait 2");
+			run.Do("click OpenRobotStore", "wait 2");
+			Assert.Equal("2", Managers.GUIM.State.GUISC.mLabels["StatMod_Total"].text);
+			run.Do("click Tab_Head", "wait 2");
 			Assert.Null(GameObject.Find("14_BoltEars"));
 			run.Do("click Tab_Rocket", "wait 2", "click 1_Jet", "click SelectStoreItemButton");
 			Assert.Equal("buy coins", Managers.GUIM.yesNoPopUpHeader.text);
@@ -30,6 +32,9 @@ public class StoreTests
 			Assert.Equal(jet, PlayerPrefs.GetInt("slot_Rocket"));
 			Assert.Equal("equiped!", ((RobotStoreGUIState)Managers.GUIM.State).itemPrice.text);
 			Assert.Equal("3", Managers.GUIM.State.GUISC.mLabels["StatMod_Total"].text);
+			run.Do("click ToggleOwnedItems", "wait 1");
+			Assert.NotNull(GameObject.Find("1_Jet"));
+			Assert.Null(GameObject.Find("2_Twin"));
 		}
 	}
 

@@ -223,6 +223,8 @@ public static class BaseScene
 			GameWorlds("Challenge", "C", new[] { 9, 15, 21 }),
 			GameWorlds("RobotBlast", string.Empty, new[] { 3 }),
 		};
+		// A challenge level gives one star.
+		level.gameWorlds[1].StarsPerLevel = 1;
 		level.gameWorlds[2].UseCustomeName = true;
 		level.gameWorlds[2].LevelNameMod = "RobotBlast";
 	}
@@ -495,6 +497,10 @@ public static class BaseScene
 	static void Store(RobotStoreGUIState store, RobotHubGUIState hub)
 	{
 		Transform panel = store.GUISC.transform;
+		// The store's controller holds its panel and the items list, which stays up for the hub.
+		store.GUISC = Setup.Obj("RobotStore", uiRoot, typeof(GUIStateController)).GetComponent<GUIStateController>();
+		store.GUISC.allowDisable = false;
+		panel.parent = store.GUISC.transform;
 		// The tabs act on press, as the store fakes a press to open one.
 		foreach (string tab in new[] { "Tab_Ear", "Tab_Mouth", "Tab_Head", "Tab_Face", "Tab_Rocket", "Tab_Body" })
 			panel.Find(tab).GetComponent<UIButtonMessageState>().trigger = UIButtonMessage.Trigger.OnPress;
@@ -511,7 +517,7 @@ public static class BaseScene
 		store.robotPlatform = Setup.Comp<UIAnimateObject>("RobotPlatform", uiRoot);
 		store.tabGO = new GameObject[0];
 		
-		GameObject items = Setup.Obj("StoreItems", uiRoot, typeof(UIAnimateObject), typeof(UIDraggablePanel));
+		GameObject items = Setup.Obj("StoreItems", store.GUISC.transform, typeof(UIAnimateObject), typeof(UIDraggablePanel));
 		// Hidden once the store has started it, until the hub or the store shows it.
 		items.GetComponent<UIAnimateObject>().hideAtStart = true;
 		GameObject grid = Setup.Obj("Grid", items.transform, typeof(UIGridStore), typeof(UICenterOnChild));
