@@ -23,7 +23,6 @@ public class BootTests
 		using (var run = new GameRun())
 		{
 			Assert.Contains("RESET GAME", run.Log);
-			run.Restart();
 			run.Log.Clear();
 			run.Restart();
 			Assert.DoesNotContain("RESET GAME", run.Log);

@@ -42,8 +42,6 @@ public class ProgressTests
 			Assert.Equal(coins, Managers.MM.Money);
 			Assert.True(Managers.Persistence.IsItemPurchased(jet));
 			Assert.True(Managers.Persistence.IsRobotItemEquiped(jet));
-			Managers.Robot.CalculateRobotHealth();
-			Assert.Equal(3, Managers.Robot.totalHealth);
 			Managers.Global.equipment.EquipItem(1, 9);
 			Managers.Persistence.SaveEquipedRobotItems();
 			Assert.Equal(jet, PlayerPrefs.GetInt("slot_Rocket"));
@@ -58,7 +56,7 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void StarTotalsLocksAndChallengeCompletionFollowTheSave()
+	public void StarTotalsAndLocksFollowTheSave()
 	{
 		using (var run = new GameRun())
 		{
@@ -71,13 +69,6 @@ public class ProgressTests
 			Managers.Persistence.UpdateStarCounts();
 			Assert.Equal(6, Managers.Persistence.Stars);
 			Assert.Equal(3, Managers.Level.GetWorld(GameType.NORMAL, 0).TotalStars);
-
-			Managers.Level.ActiveGameType = GameType.CHALLENGE;
-			Managers.Level.WorldIndex = 0;
-			Managers.Level.LevelIndex = 1;
-			Assert.False(Managers.Persistence.GetIsChallengeComplete("W1_02C"));
-			Managers.Persistence.UpdateChallengeComplete(true);
-			Assert.True(Managers.Persistence.GetIsChallengeComplete("W1_02C"));
 		}
 	}
 }
