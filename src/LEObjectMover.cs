@@ -47,7 +47,7 @@ public class LEObjectMover : LEObject {
 	public void SetMoveObject(GameObject target) {
 		moveObject = target;
 		moveObjectName = target.name;
-		// In the editor the mover belongs to its target's level, which clears and saves it with it.
+		// In the editor the mover belongs to its target's level, so clearing the level removes it too.
 		if (controller)
 			transform.parent = target.transform.parent;
 		target.BroadcastMessage("SetMover", this, SendMessageOptions.DontRequireReceiver);
