@@ -77,8 +77,8 @@ public class AudioManager : MonoBehaviour {
 	
 	[HideInInspector]
 	public float Volume {
-		// Returns 0 when the key was never saved, so a fresh install starts muted and toggleVol
-		// starts on.
+		// Returns 0 when the key was never saved; a fresh install has 1 saved by ResetGame before
+		// Start reads it.
 		get { return PlayerPrefs.GetFloat("volume"); }
 		set {										
 			// Applies the level to the mixer and saves it, so the setting survives restarts.

@@ -225,8 +225,8 @@ public class BonusGameSS : GameState
 		
 	}
 	/// <summary>
-	/// Called every frame while a finger is held; vel keeps the value set at touch-down, adding a
-	/// fifth of it to velocity each frame.
+	/// Called every frame while a finger is held; adds a fifth of the frame's time-scaled boost to
+	/// velocity.
 	/// </summary>
 	public void UpdateRobotControl()
 	{
@@ -247,6 +247,7 @@ public class BonusGameSS : GameState
 		}
 		
 		// add velocity
+		vel.y = velAdd;
 		followObject.rigidbody.velocity += vel * 0.2f;
 		
 	}

@@ -97,7 +97,7 @@ public class BonusWinGUIState : GUIState {
 		
 		float secs = Time.timeSinceLevelLoad;
 		System.TimeSpan t = System.TimeSpan.FromSeconds(secs);
-		string time = t.Minutes + ":" + t.Seconds;
+		string time = t.Minutes + ":" + t.Seconds.ToString("00");
         GUISC.mLabels["Stat_Time"].text = 		"" + time;
         GUISC.mLabels["Stat_Secrets"].text =	"" + Globals.secretsFound + " / " + Globals.totalSecrets;
 		

@@ -200,7 +200,7 @@ public class GUIManager : MonoBehaviour
 				);
 			
 		}
-		else if (isLoadingScreenActive)
+		else if (!show && isLoadingScreenActive)
 		{
 			// Must be active again before the grow tween, because ShowLoadingComplete disabled it.
 			loadingSController.mWidgets["ShapeObj"].gameObject.SetActive(true);
@@ -291,7 +291,7 @@ public class GUIManager : MonoBehaviour
 	/// </summary>
 	public void HideTimer()
 	{
-		Go.killAllTweensWithTarget(timerText.transform);
+		Go.killAllTweensWithTarget(timerText.transform.parent);
 		timerPanel.gameObject.SetActive(false);
 	}
 
@@ -303,7 +303,7 @@ public class GUIManager : MonoBehaviour
 			timerText.text = ""+val;
 			// Stops any running tween and resets the scale, so each new value punches from rest
 			// instead of stacking.
-			Go.killAllTweensWithTarget(timerText.transform);
+			Go.killAllTweensWithTarget(timerText.transform.parent);
 			timerText.transform.parent.transform.localScale = Vector3.one;
 			//NOTE THIS IS HACKED FOR THE TIMER TO WORK AS A PARENT!
 			Go.to(timerText.transform.parent,0.9f,new GoTweenConfig()
@@ -313,7 +313,7 @@ public class GUIManager : MonoBehaviour
 		}
 		else
 		{
-			Go.killAllTweensWithTarget(timerText.transform);
+			Go.killAllTweensWithTarget(timerText.transform.parent);
 			// Shrinks to 0.3 over 0.3s, then TimerOutroComplete disables the panel.
 			Go.to(timerText.transform.parent,0.3f,new GoTweenConfig()
 					.scale(new Vector3(0.3f,0.3f,0.3f),false)

@@ -183,12 +183,10 @@ public class GameControllerState : GameState {
 	}
 	
 	public void StartGameWinSequence() {
-		Managers.GUIM.State.SendMessage("StartGUIOutro");
-        // The GUI outro is sent before the guard, so it fires even on a repeated or restarting
-        // call.
         if(Globals.hasWinSequenceStarted || Globals.isLevelRestarting) {
 			return;
 		}
+		Managers.GUIM.State.SendMessage("StartGUIOutro");
 		
 		Globals.hasWinSequenceStarted = true;
 		

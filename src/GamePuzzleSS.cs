@@ -104,9 +104,8 @@ public class GamePuzzleSS : GameState {
 	}
 	
 	private void CallEndGameTick() {
-		// Started by reference, so the string-based StopCoroutine calls cannot stop this chain;
-		// the hasWinSequenceStarted check is what ends it.
-		StartCoroutine(EndGameTick());
+		// Started by name, so the StopCoroutine("EndGameTick") calls also end this chain.
+		StartCoroutine("EndGameTick");
 	}
 	
 	private void OnLevelWasLoaded(int level)

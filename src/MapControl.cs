@@ -52,13 +52,12 @@ public class MapControl : MonoBehaviour {
 		//Zooming
 			
 	    if (Input.GetAxis ("Mouse ScrollWheel") > 0f && Camera.main.orthographicSize > minZoom) {
-			// The limit is checked before the 0.5 step, so the size can end past it. With minZoom
-			// at 0, a size of 0.3 becomes -0.2.
-			Camera.main.orthographicSize = Camera.main.orthographicSize - 0.5f;
+			// Steps of 0.5, the last one stopping at minZoom.
+			Camera.main.orthographicSize = Mathf.Max(minZoom, Camera.main.orthographicSize - 0.5f);
 		}
 		
 		if (Input.GetAxis ("Mouse ScrollWheel") < 0f && Camera.main.orthographicSize < maxZoom) {
-			Camera.main.orthographicSize = Camera.main.orthographicSize + 0.5f;
+			Camera.main.orthographicSize = Mathf.Min(maxZoom, Camera.main.orthographicSize + 0.5f);
 		}
 		
 		//Bound Pan

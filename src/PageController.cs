@@ -27,8 +27,8 @@ public class PageController : MonoBehaviour {
 	public void GoToNextPage(){
 		Pages[index].SetActive(false);
 		index ++;
-		// endIndex is inclusive when set via SetPagesEndIndex, but InitPages sets it to
-		// Pages.Length, so that cap then relies on the second check.
+		// endIndex is inclusive when set via SetPagesEndIndex; InitPages sets it to Pages.Length,
+		// so the second check caps it then.
 		if(index > endIndex || index >= Pages.Length){
             Managers.Game.gameObject.BroadcastMessage(OnFinish, SendMessageOptions.DontRequireReceiver);
 		}else{
@@ -38,7 +38,7 @@ public class PageController : MonoBehaviour {
 	}
 	
 	public void EndPageView(){
-		if(index < endIndex){
+		if(index <= endIndex && index < Pages.Length){
 			Pages[index].SetActive(false);
 		}
 	}

@@ -34,7 +34,7 @@ public class PlayMenuGUIState : GUIState
 		
 		logo = Managers.GUIM.mainMenuLogo.gameObject;
 		
-		Vector3 newPos = logo.transform.position;
+		Vector3 newPos = logo.transform.localPosition;
 		// The logo moves 20.05 units per world page, for example world 3 gives logoBaseX plus
 		// 40.1.
 		newPos.x = logoBaseX + (Managers.Level.MenuWorldIndex_X - 1) * 20.05f;

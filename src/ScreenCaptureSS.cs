@@ -207,13 +207,13 @@ public class ScreenCaptureSS : GameState {
 		bool isLoggedIn = TwitterAndroid.isLoggedIn();
 
 		print("POST TO TWIT " + isLoggedIn);
-		// Any case other than logged in and idle opens the login dialog; OnTwitterLoginIOS then
-		// posts the image.
+		// Logged in and idle posts; not logged in opens the login dialog, and OnTwitterLoginIOS
+		// then posts the image; an upload still pending does nothing.
 		if( isLoggedIn && !isUploading )
 		{
 			PostImageToTwitter();
 		}
-		else 
+		else if( !isLoggedIn )
 		{
 			hasAuthenticated = true;
 			print("TRY LOGIN");

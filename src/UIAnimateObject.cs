@@ -105,9 +105,9 @@ public class UIAnimateObject : MonoBehaviour {
 		
 		if (useFade) {
 			fadeValue = 0f;
-			// Assumes fadePanel is set when useFade is on; the sprite path in Awake does not cover
-			// this.
-			fadePanel.alpha = 0f;
+			if (fadePanel) {
+				fadePanel.alpha = 0f;
+			}
 			HOTween.To(this, duration,
 			       new TweenParms().Prop("fadeValue", 1f).OnUpdate(new TweenDelegate.TweenCallback(UpdateFade)).UpdateType(UpdateType.TimeScaleIndependentUpdate).TimeScale(1.0f)
 			       );
@@ -126,7 +126,6 @@ public class UIAnimateObject : MonoBehaviour {
 					.setDelay(delay)
 					.setEaseType(easeTypeIntro)
 				);
-			// With both position and scale on, IntroComplete runs twice, once for each tween.
 			pos.setOnCompleteHandler((c) => IntroComplete());
 		}
 		
@@ -136,7 +135,7 @@ public class UIAnimateObject : MonoBehaviour {
 				new GoTweenConfig()
 					.scale(startScale, false)
 					.setUpdateType(GoUpdateType.TimeScaleIndependentUpdate)
-					.onComplete(c => IntroComplete())
+					.onComplete(c => { if (!animatePosition) IntroComplete(); })
 					.setDelay(delay)
 					.setEaseType(easeTypeIntro)
 				);
@@ -197,6 +196,11 @@ public class UIAnimateObject : MonoBehaviour {
 	void UpdateFade() {
 		if (fadePanel != null) {
 			fadePanel.alpha = fadeValue;	
+		} else if (fadeBG != null) {
+			// Without a panel the sprite fades back up to the alpha Awake read from it.
+			Color color = fadeBG.color;
+			color.a = fadeValue * startFade;
+			fadeBG.color = color;
 		}
 	}
 	

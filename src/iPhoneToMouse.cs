@@ -31,6 +31,10 @@ public class iPhoneToMouse
 		pos p;
 		p = new pos();
 		p.position = Input.mousePosition;
+		// touchCount counts either button as the one touch, so touch 0 is the right button when
+		// the left one is not in use.
+		if(ID == 0 && !Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0))
+			ID = 1;
 
 		if(Input.GetMouseButtonDown(ID))
 		{
