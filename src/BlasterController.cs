@@ -28,6 +28,7 @@ public class BlasterController : MonoBehaviour
     {
         // Stopping the time-scale ramp by name only works because it was started by string name.
         StopCoroutine("ResetTimeScaleDlayed");
+        StopCoroutine("DeactivateTimer");
         blasterActive = false;
         DisableBlasterInput();
         DeactivateBlaster();
@@ -148,7 +149,7 @@ public class BlasterController : MonoBehaviour
         }
 
         Managers.Robot.Eyes.PlayAnim(RobotEyes.Aim);
-        tBlaster.BroadcastMessage("StartUpdate", 0f);
+        tBlaster.BroadcastMessage("StartUpdate", 0, SendMessageOptions.RequireReceiver);
     }
 
     void UpdateBlasterControls()

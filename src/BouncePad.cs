@@ -45,12 +45,13 @@ public class BouncePad : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Pool spawn hook. Restores the model's y scale in case a squash tween was killed partway, and
-	/// clears the shared streak.
+	/// Pool spawn hook. Restores the model's x and y scale in case a squash tween was killed
+	/// partway, and clears the shared streak.
 	/// </summary>
 	public void OnSpawned(){
 		
 		Vector3 tempScale = bounceModel.transform.localScale;
+		tempScale.x = 1;
 		tempScale.y = 1;
 		bounceModel.transform.localScale = tempScale;
 		
@@ -165,6 +166,7 @@ public class BouncePad : MonoBehaviour {
 	
 	private void BounceEffectComplete(){
 		Vector3 tempScaleCompelte = bounceModel.transform.localScale;
+		tempScaleCompelte.x = 1;
 		tempScaleCompelte.y = 1;
 		bounceModel.transform.localScale = tempScaleCompelte;
 		allowBounceEffect = true;

@@ -153,7 +153,7 @@ public class CameraStopScrollTrigger : MonoBehaviour {
 		{
 			//fix boss man screw up
 			float leftDistance = Mathf.Abs(robot.position.x - prevPos.x);
-			if(leftDistance <= horizontalOffset - camRotX + 1.5f)
+			if(leftDistance <= Mathf.Abs(offset) + 1.5f)
 			{
 				newPos.x = prevPos.x;
 			}

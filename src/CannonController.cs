@@ -312,8 +312,9 @@ public class CannonController : MonoBehaviour {
 	//shoot is same as eject acts like a shoot - only eject vs shoot
 	void Shoot()
 	{
-		// allowFire stays false until rotation has settled, which blocks shots mid-turn.
-		if(isEditorObject || !allowFire) return;
+		// allowFire stays false until rotation has settled, which blocks shots mid-turn; an empty
+		// cannon has nothing to shoot.
+		if(isEditorObject || !allowFire || !isCannonActive) return;
 
 		isCannonActive = false;
 		if(gameObject)

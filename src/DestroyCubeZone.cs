@@ -39,6 +39,7 @@ public class DestroyCubeZone : MonoBehaviour {
 		else {
 			newRot.x = 360;
 		}
+		centerModel.transform.localEulerAngles = newRot;
 	}
 
 	void OnTriggerEnter(Collider col){

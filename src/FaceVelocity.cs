@@ -35,7 +35,7 @@ public class FaceVelocity : MonoBehaviour
 		}
 		else
 		{
-			transform.rotation = Quaternion.Euler(new Vector3(0, 0, -transform.rotation.eulerAngles.z));			
+			transform.rotation = Quaternion.Euler(new Vector3(0, 0, transform.rotation.eulerAngles.z - 360));			
 		}
 		
 		// Clears spin so physics does not rotate the body back away from its heading.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Start re-activates this object; Update asks for z to be set to 0.
+/// Start re-activates this object; Update sets z to 0.
 /// </summary>
 public class ForceZPos : MonoBehaviour {
 	// Use this for initialization
@@ -11,7 +11,6 @@ public class ForceZPos : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The result is not assigned back to the transform.
-		PritavikUtils.SetVectorZ(transform.position, 0f);
+		transform.position = PritavikUtils.SetVectorZ(transform.position, 0f);
 	}
 }

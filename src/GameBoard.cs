@@ -153,9 +153,8 @@ public class GameBoard : MonoBehaviour {
 		FillMatchedCells();
 
 
-		// didFindMatch holds only the result of the last CheckForMatches call, which is the end
-		// cell.
-		if(!didFindMatch){
+		// mMatchCount counts the runs that either swapped cell completed.
+		if(mMatchCount == 0){
 			BoardInput.allowBoardInput = true;
 			yield break;
 		}

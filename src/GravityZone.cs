@@ -148,16 +148,17 @@ public class GravityZone : MonoBehaviour
 				
 				ApplyParticleEffect(col_gravity.gameObject);
 
-				Managers.Audio.Play(Managers.Audio.enterGravityZoneSFX);
+				if (allowAudio && Managers.Audio.allowInGameSounds)
+					Managers.Audio.Play(Managers.Audio.enterGravityZoneSFX);
 			}
 			
 			// This runs even when the gravity already matches. Only the damping, burst and sound
 			// need an actual change.
 			col_gravity.SetGravity2(newGravity);
-			col.gameObject.BroadcastMessage("FindObjectColor", newGravity, SendMessageOptions.DontRequireReceiver);
+			col_gravity.gameObject.BroadcastMessage("FindObjectColor", newGravity, SendMessageOptions.DontRequireReceiver);
 			
-			if (col_gravity.GetIsOn() && instantChange && col.rigidbody)
-				col.rigidbody.velocity = Vector3.zero;
+			if (col_gravity.GetIsOn() && instantChange && col_body)
+				col_body.velocity = Vector3.zero;
 			
 		}
 	}

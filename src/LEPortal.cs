@@ -51,7 +51,8 @@ public class LEPortal : LEObject {
 	Transform prevParent;
 	void TransportObject(Rigidbody rb)
 	{
-		if(!rb)
+		// A portal with no partner of its ID has nowhere to send the body.
+		if(!rb || !portalExit)
 			return;
 		
 		float yDif = 0;
@@ -72,10 +73,10 @@ public class LEPortal : LEObject {
 		
 		
 		// Difference of local z angles, truncated to int, decides whether the vertical offset is
-		// mirrored on exit.
+		// mirrored on exit; 270 and -270 are the same turns as -90 and 90.
 		int portalFaceDir = (int)(portalExit.transform.localEulerAngles.z - this.transform.localEulerAngles.z);
 		
-		if(Mathf.Abs(portalFaceDir) < 179 || portalFaceDir < -180)   
+		if(Mathf.Abs(portalFaceDir) < 179 || portalFaceDir < -180 || portalFaceDir > 180)   
 		{
 			yDif = (exitPos.localPosition.y - rb.transform.localPosition.y);
 		}

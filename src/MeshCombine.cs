@@ -43,11 +43,13 @@ public class MeshCombine : MonoBehaviour {
 		        if (!meshFilters[i].Equals(theMeshFilter))
 		        {
 		            combine[a].mesh = meshFilters[i].sharedMesh;
-		            combine[a++].transform = meshFilters[i].transform.localToWorldMatrix;
+		            // Into the parent's local space, where its own filter draws the result.
+		            combine[a++].transform = parent.transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
 		            meshFilters[i].renderer.enabled = false;
 		        }
 		    }
 		    theMeshFilter.mesh.CombineMeshes(combine);
-		    theMeshFilter.renderer.material = meshFilters[first].renderer.material;
+		    if (first != -1)
+		        theMeshFilter.renderer.material = meshFilters[first].renderer.material;
 	}
 }

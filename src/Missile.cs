@@ -35,8 +35,7 @@ public class Missile : MonoBehaviour
         }
         else
         {
-            // Assumes the hit collider has a parent; a root-level collider would throw here.
-            if (Globals.gameMode == GameMode.CANNONBLAST && !col.transform.parent.CompareTag("ShatterObject"))
+            if (Globals.gameMode == GameMode.CANNONBLAST && (!col.transform.parent || !col.transform.parent.CompareTag("ShatterObject")))
             {
                 ammoObject.SendMessage("StartRespawn");
             }
@@ -57,7 +56,7 @@ public class Missile : MonoBehaviour
         if (col.gameObject.tag == "Star")
         {
             hasCollided = true;
-            if (Globals.gameMode == GameMode.CANNONBLAST && !col.transform.parent.CompareTag("ShatterObject"))
+            if (Globals.gameMode == GameMode.CANNONBLAST && (!col.transform.parent || !col.transform.parent.CompareTag("ShatterObject")))
             {
                 ammoObject.SendMessage("StartRespawn");
             }
@@ -74,8 +73,9 @@ public class Missile : MonoBehaviour
     void FixedUpdate()
     {
         if (isPickup) return;
-        if(sfxSource == null)
+        if(!hasStarted)
         {
+            hasStarted = true;
             MasterAudio.PlaySound3DFollowTransformAndForget(Managers.Audio.missileMoving.name, transform);
         }
         if (rigidbody.velocity != Vector3.zero && !hasCollided)
@@ -102,6 +102,7 @@ public class Missile : MonoBehaviour
         gravity.SetGravity2(Vector3.zero);
         pSystem.ClearParticles();
         Managers.Audio.Stop(Managers.Audio.missileMoving);
+        hasStarted = false;
         
 
         rigidbody.velocity = Vector3.zero;

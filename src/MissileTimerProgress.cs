@@ -37,7 +37,9 @@ public class MissileTimerProgress : MonoBehaviour {
 		if(prog > 360f)
 			return;
 
-		if(startAngleInsteadOfEndAngle)
+		if(startAngleInsteadOfEndAngle || bothAngles)
 			circle.startAngle = prog;
+		if(!startAngleInsteadOfEndAngle || bothAngles)
+			circle.endAngle = prog;
 	}
 }

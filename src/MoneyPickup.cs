@@ -80,6 +80,7 @@ public class MoneyPickup : MonoBehaviour
 		// Respawning takes this coin back off the round's total.
 		Globals.moneyEarnedThisRound--;
 		visuals.SetActive(true);
+		UnPauseSection();
 		Managers.Game.SubState.SendMessage("UpdateHeader",SendMessageOptions.DontRequireReceiver);
 	}
 

@@ -330,6 +330,7 @@ public class RobotAnimation : MonoBehaviour {
 		SetAnimationTrigger(RobotState.WinIntro);
 		avatarAnimator.SetFloat("WinFloat", animFloat);
 		eyeAnim.PlayAnim(RobotEyes.Idle);
+		didLose = false;
 		StartCoroutine(StartRobotBlastEndSequence(new Vector3(0, -1, 0)));
 	}
 						
@@ -400,8 +401,6 @@ public class RobotAnimation : MonoBehaviour {
 		Go.killAllTweensWithTarget(Camera.main.transform);
 		
 		yield return new WaitForSeconds(moveTime - 0.4f);
-		// didLose is never set in the cannon path itself; it keeps whatever the last DoToWin or
-		// DoToLose left there.
 		if(didLose){
 			Managers.Robot.robotSFX.PlayLose();
 		}else{

@@ -218,6 +218,7 @@ public class RobotBlaster : MonoBehaviour {
 					lastUsedIndex = i;
 					guideLine[i].lastIndex = true;
 				}else{
+					guideLine[i].endPos = shootRays[i].GetPoint(hit.distance - reflectRadiusOffset);
 					guideLine[i].lastIndex = false;
 				}
 				

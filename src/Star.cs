@@ -127,6 +127,7 @@ public class Star : MonoBehaviour
 		
 		triggeredObjs.Clear();
 		
+		baseParticleEmitter = gameObject.GetComponentInChildren<ParticleEmitter>();
 		SetParticle(25f);
 		
 		transform.localPosition = Vector3.zero;
@@ -143,8 +144,6 @@ public class Star : MonoBehaviour
 		numBlocksTriggered = 0;
 		
 		mover = null;
-		
-		baseParticleEmitter = gameObject.GetComponentInChildren<ParticleEmitter>();
 			
 		StartCoroutine("StartBounce");
 		
@@ -905,7 +904,7 @@ public class Star : MonoBehaviour
 	void TurnOffParticles()
 	{
 		ParticleEmitter pe = gameObject.GetComponentInChildren<ParticleEmitter>();
-		pe.emit = true;
+		pe.emit = false;
 	}
 
 }

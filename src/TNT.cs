@@ -47,11 +47,6 @@ public class TNT : MonoBehaviour
 		{
 			Collider[] colliders = Physics.OverlapSphere(rigidbody.position, explodeRadius);
 
-            // Restores the base power and radius after the sphere query, so a BulletBomb override
-            // reaches only the query; the force uses the base values.
-            explodePower = basePower;
-            explodeRadius = baseRadius;
-
             foreach(Collider col in colliders)
             {
                 if(!col) continue;
@@ -61,6 +56,10 @@ public class TNT : MonoBehaviour
                     col.rigidbody.AddExplosionForce(explodePower, explodePoint.position, explodeRadius, explodeUpPower);
                 }
             }
+
+            // Restores the base power and radius once the blast has used a BulletBomb override.
+            explodePower = basePower;
+            explodeRadius = baseRadius;
 
             // Pitch varies within plus or minus 0.1 so repeated blasts sound different.
             float pitchV = 1f + Random.Range(-0.1f, 0.1f);

@@ -124,6 +124,36 @@ public class EditorTests
 		}
 	}
 
+	[Fact]
+	public void InATestPlayAPadBouncesAPortalTurnsTheRobotAndAPickedMissileFires()
+	{
+		using (var run = new GameRun())
+		{
+			OpenEditor(run);
+			string file = LevelFile("EditorPieces");
+			try
+			{
+				run.Do("drag Item_BouncePad 0 -300", "drag Item_Portal 100 -300", "drag Item_Missile -100 -300", "drag Item_Star -200 -300",
+					"type SaveLoadInput EditorPieces", "click SaveAndLoadLevel", "wait 3");
+				var pad = Object.FindObjectsOfType<BouncePad>().Single();
+				run.Do("contact Robot " + pad.name, "wait 1", "contact Robot " + pad.name, "wait 1");
+				Assert.Equal(Vector3.one, pad.bounceModel.transform.localScale);
+
+				var portal = Object.FindObjectsOfType<LEPortal>().First(p => p.portalExit);
+				Managers.Robot.rigidbody.velocity = new Vector3(-1, -1, 0);
+				run.Do("contact Robot " + portal.name, "leave Robot " + portal.portalExit.name);
+				Assert.True(Vector3.Angle(Managers.Robot.rigidbody.velocity, Managers.Robot.transform.up) < 1);
+
+				run.Do("contact Robot " + Object.FindObjectOfType<BulletAmmo>().name, "wait 0.5");
+				Assert.InRange(Managers.GUIM.missileTimer.GetComponent<MissileTimerProgress>().circle.endAngle, 1f, 359f);
+				run.Do("drag Robot 50 50", "wait 1");
+				Assert.NotEqual(Vector3.zero, Object.FindObjectOfType<Missile>().rigidbody.velocity);
+				Assert.Single(run.Log, line => line.Contains("missileMoving"));
+			}
+			finally { File.Delete(file); }
+		}
+	}
+
 	/// <summary>The placed objects' types, turret numbers and places, in order.</summary>
 	static string[] Types()
 	{

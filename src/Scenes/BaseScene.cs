@@ -152,6 +152,13 @@ public static class BaseScene
 		GameObject wheel = Setup.Obj("Wheel", go.transform, typeof(SphereCollider));
 		wheel.tag = "GravityWheel";
 		wheel.GetComponent<SphereCollider>().isTrigger = true;
+		// The missile blaster, shown only while a picked-up missile is aimed
+		GameObject gun = Setup.Obj("Blaster", go.transform, typeof(RobotBlaster));
+		Setup.Obj("BulletSpawn", gun.transform);
+		gun.GetComponent<RobotBlaster>().endIcon = Setup.Obj("EndIcon", gun.transform).transform;
+		gun.GetComponent<RobotBlaster>().linePF = Setup.Prefab("GuideLine", typeof(LineRenderer)).GetComponent<LineRenderer>();
+		gun.SetActive(false);
+		go.AddComponent<BlasterController>().tBlaster = gun.transform;
 		RobotSFX sfx = go.GetComponent<RobotSFX>();
 		foreach (var f in typeof(RobotSFX).GetFields())
 			if (f.FieldType == typeof(AudioClip[]))
@@ -199,6 +206,9 @@ public static class BaseScene
 		PrefabManager prefabs = manager.GetComponent<PrefabManager>();
 		prefabs.theRobot = robot;
 		prefabs.Manager = manager.transform;
+		Missile missile = Setup.Prefab("robotBomb", typeof(Rigidbody), typeof(SphereCollider), typeof(Gravity), typeof(ParticleEmitter), typeof(Missile)).GetComponent<Missile>();
+		missile.pSystem = missile.GetComponent<ParticleEmitter>();
+		prefabs.robotBomb = missile.transform;
 		foreach (var f in typeof(PrefabManager).GetFields())
 			if (f.FieldType == typeof(Transform) && f.GetValue(prefabs) == null)
 				f.SetValue(prefabs, Setup.Prefab(f.Name, typeof(TransformConstraint)).transform);
@@ -287,6 +297,8 @@ public static class BaseScene
 			gui.unlockSprites[i].name = unlockNames[i];
 		}
 		gui.missileTimer = Setup.Panel("MissileTimer", uiRoot, null, "");
+		gui.missileTimer.disableOnStart = false;
+		gui.missileTimer.gameObject.AddComponent<MissileTimerProgress>().circle = Setup.Comp<BuildCircleMesh>("Dial", gui.missileTimer.transform);
 		gui.acheivementPanel = Setup.Panel("AchievementPanel", uiRoot, null, "");
 		
 		gui.timerPanel = Setup.Obj("TimerPanel", uiRoot).transform;

@@ -223,12 +223,18 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
+	/// <summary>A transform of points, kept as the mapping and its undoing.</summary>
 	public struct Matrix4x4
 	{
-		public Quaternion rotation;
-		public Vector3 position, scale;
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) { return new Matrix4x4 { position = pos, rotation = q, scale = s }; }
-		public Vector3 MultiplyPoint(Vector3 p) { return position + rotation * Vector3.Scale(scale, p); }
+		Func<Vector3, Vector3> map, unmap;
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+		{
+			Quaternion back = Quaternion.Inverse(q);
+			return new Matrix4x4 { map = p => pos + q * Vector3.Scale(s, p), unmap = p => Vector3.Scale(new Vector3(1 / s.x, 1 / s.y, 1 / s.z), back * (p - pos)) };
+		}
+		public Vector3 MultiplyPoint(Vector3 p) { return map(p); }
+		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) { return new Matrix4x4 { map = p => a.map(b.map(p)), unmap = p => b.unmap(a.unmap(p)) }; }
+		internal Matrix4x4 Inverse() { return new Matrix4x4 { map = unmap, unmap = map }; }
 	}
 
 	public struct Color
