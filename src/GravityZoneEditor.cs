@@ -34,7 +34,8 @@ public class GravityZoneEditor : MonoBehaviour {
 	{
 		gameObject.SendMessage("SetStartScale", val, SendMessageOptions.DontRequireReceiver);
 		OnSliderChange(val);
-		arrows.SendMessage("UpdateTextureScale", SendMessageOptions.DontRequireReceiver);
+		if(arrows)
+			arrows.SendMessage("UpdateTextureScale", SendMessageOptions.DontRequireReceiver);
 	}
 	void OnSliderChange(float val)
 	{

@@ -118,7 +118,7 @@ public class LEBackgroundGenerator : MonoBehaviour {
         newPos.y = LPSpawner.position.y;
 
         Instantiate(LPSpawner,
-        	path[pointCount-2],
+        	newPos,
                 LPSpawner.rotation);
     }
 

@@ -104,6 +104,8 @@ public class LEPropFloat : LEProp
 	
 	public override void ActivateProp ()
 	{	
+		isActive = true;
+		
 		// With a floatSource the value comes from that transform's z rotation instead of from
 		// pinch input.
 		if(floatSource)
@@ -114,8 +116,6 @@ public class LEPropFloat : LEProp
 		{
 			ActivatePanelInput();
 		}
-		
-		isActive = true;
 	}
 	
 	public override void DeactivateProp ()

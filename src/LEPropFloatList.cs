@@ -33,9 +33,9 @@ public class LEPropFloatList : LEProp
 	
 	public override void ActivateProp ()
 	{
-		AddFloat();
-		
 		isActive = true;
+		
+		AddFloat();
 	}
 	
 	public override void DeactivateProp ()
@@ -52,9 +52,8 @@ public class LEPropFloatList : LEProp
 	
 	void AddFloat () 
 	{
-		// Adding stops only once the list holds more than maxValues. With the default 3 it can
-		// reach four entries.
-		if(LevelEditorController.selectedObject == null || floatList.Count > maxValues || !isActive)
+		// Adding stops once the list holds maxValues entries.
+		if(LevelEditorController.selectedObject == null || floatList.Count >= maxValues || !isActive)
 			return;
 		
 		floatList.Add(floatSource.eulerAngles.z);

@@ -68,7 +68,7 @@ public class LESectionContainer : LEObject {
 	}
 	public IEnumerator CheckForDisable()
 	{	
-		timeSinceActive = Time.time;
+		timeSinceActive = Time.realtimeSinceStartup;
 		while(true)
 		{	
 			float dis = Mathf.Abs(Vector3.Distance(target.position, transform.position));

@@ -139,5 +139,6 @@ public class LevelEditorTestPuzzleSS : GameState {
 	void OnLevelWasLoaded(int level){
 
 		StopCoroutine("EndGameTick");
+		OnLevelWasLoaded();
 	}
 }

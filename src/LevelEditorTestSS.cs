@@ -56,6 +56,7 @@ public class LevelEditorTestSS : GameState {
 	
 	public override void OnDeactivate(){
 		hasEndStarted = true;
+		StopAllCoroutines();
 	
 		Globals.collectedStars = 0;
 		Globals.collectedGreenStars = 0;

@@ -392,6 +392,9 @@ public class _GameSaveLoad : MonoBehaviour
 			// Nothing is cleared or deleted when the file text is empty. The previous level stays
 			// as it was.
 			TOTAL_SECTIONS = 0;
+			// The star counters count this load's stars only, as after Init.
+			Globals.numStarsToWin = STARS_TOTAL;
+			Globals.numStarsToActivateSlow = (STARS_TOTAL - 1);
 			changeParent = true;
 			_GameItems = (List<GameItems>)DeserializeObject(_info);
 			_LoadLateGameItems.Clear();
@@ -651,8 +654,8 @@ public class _GameSaveLoad : MonoBehaviour
 					{
 						ms.cameraZoom = -20.5f;
 					}
-					
-					ms.cameraZoom = Zoom1;
+					else
+						ms.cameraZoom = Zoom1;
 					SetFloatPropertyValue(fProps2, "Zoom", Zoom1);
 					break;
 					
@@ -771,7 +774,8 @@ public class _GameSaveLoad : MonoBehaviour
 						{
 							cc.cameraZoom = -20.5f;
 						}
-						cc.cameraZoom = Zoom;
+						else
+							cc.cameraZoom = Zoom;
 						SetFloatPropertyValue(fProps, "Zoom", Zoom);
 
 						float rotTime = FindFloatFromProperties(savedProps, "RotateTime");
@@ -1750,7 +1754,7 @@ public class _GameSaveLoad : MonoBehaviour
 		fileStrings = new List<string>();
 		
 		if(isIPhone) {
-			DirectoryInfo info = new DirectoryInfo(_FileLocation+"/");
+			DirectoryInfo info = new DirectoryInfo(_FileBaseLocation+"/");
 			
 			if(_CurrentDir == "MyLevels") {
 				info = new DirectoryInfo(_IOS_SaveLocation+"/");

@@ -183,9 +183,8 @@ public class _LevelConverter : MonoBehaviour {
 					item.rotz = tempPlat.transform.eulerAngles.z;
 						
 					print(tempPlat.transform.eulerAngles.z);
-					// The cast truncates, so 89.9 counts as 89 and takes the x branch. Only an
-					// angle in [90, 91) shifts along y; 270 also shifts along x.
-					if( (int)tempPlat.transform.eulerAngles.z == 90) {
+					// A platform standing upright (90 or 270, rounded) shifts along y.
+					if( (int)Mathf.Round(tempPlat.transform.eulerAngles.z) % 180 == 90) {
 						item.posy = tempPlat.transform.position.y + 2.1f;
 					} else {
 						item.posx = tempPlat.transform.position.x + 2.1f;
@@ -207,7 +206,7 @@ public class _LevelConverter : MonoBehaviour {
 						
 					
 					
-					if( (int)tempPlat.transform.eulerAngles.z == 90) {
+					if( (int)Mathf.Round(tempPlat.transform.eulerAngles.z) % 180 == 90) {
 						item.posy = tempPlat.transform.position.y - 2.1f;
 					} else {
 						item.posx = tempPlat.transform.position.x - 2.1f;
@@ -498,7 +497,7 @@ public class _LevelConverter : MonoBehaviour {
 			// For a level named "3..." Atr1 is 2 and currentWorld becomes "World3".
 			item.Atr1 = float.Parse(Application.loadedLevelName.Substring(0,1)) - 1;
 			item.posx = 0;
-			currentWorld += int.Parse(Application.loadedLevelName.Substring(0,1));
+			currentWorld = "World" + int.Parse(Application.loadedLevelName.Substring(0,1));
 			
 			_GameItems.Add(item);
 			

@@ -73,7 +73,7 @@ public class EditorTests
 				Assert.Equal("TestLevel", Application.loadedLevelName);
 				Assert.IsType<LevelEditorTestSS>(Managers.Game.SubState);
 				Assert.Single(Object.FindObjectsOfType<Star>());
-				run.Do("click LoadLevelEditor", "wait 3");
+				run.Do("drag Turret 100 50", "wait 1", "click LoadLevelEditor", "wait 7");
 				Assert.IsType<LevelEditorSS>(Managers.Game.SubState);
 				Assert.Equal("EditorPlay", GameObject.Find("SaveLoadInput").GetComponent<UIInput>().label.text);
 
@@ -125,7 +125,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void InATestPlayAPadBouncesAPortalTurnsTheRobotAndAPickedMissileFires()
+	public void InATestPlayACannonShootsOnceAPadBouncesAPortalTurnsTheRobotAndAPickedMissileFires()
 	{
 		using (var run = new GameRun())
 		{
@@ -133,8 +133,18 @@ public class EditorTests
 			string file = LevelFile("EditorPieces");
 			try
 			{
-				run.Do("drag Item_BouncePad 0 -300", "drag Item_Portal 100 -300", "drag Item_Missile -100 -300", "drag Item_Star -200 -300",
-					"type SaveLoadInput EditorPieces", "click SaveAndLoadLevel", "wait 3");
+				run.Do("drag Item_BouncePad 0 -300", "drag Item_Portal 100 -300", "drag Item_Missile -100 -300", "drag Item_Star -200 -300", "drag Item_Cannon 200 -300");
+				run.Do("tap " + Object.FindObjectOfType<LECannon>().name, "wait 1", "click BoolPanel(Clone)", "click ListPanel(Clone)", "key RightArrow", "click ListPanel(Clone)");
+				run.Do("type SaveLoadInput EditorPieces", "click SaveAndLoadLevel", "wait 3");
+				var cannon = Object.FindObjectOfType<CannonController>();
+				Assert.Equal(new[] { 0f, 345f }, cannon.rotations);
+				Assert.Equal(-20.5f, cannon.cameraZoom);
+				Assert.Equal(-20.5f, Object.FindObjectOfType<BulletAmmo>().cameraZoom);
+				run.Do("contact Robot " + cannon.name, "wait 1");
+				Managers.Robot.rigidbody.velocity = Vector3.zero;
+				run.Do("wait 2");
+				Assert.Equal(Vector3.zero, Managers.Robot.rigidbody.velocity);
+
 				var pad = Object.FindObjectsOfType<BouncePad>().Single();
 				run.Do("contact Robot " + pad.name, "wait 1", "contact Robot " + pad.name, "wait 1");
 				Assert.Equal(Vector3.one, pad.bounceModel.transform.localScale);
