@@ -172,8 +172,8 @@ public class AchievementTracker : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reports only the highest challenge world reached. There is no Earned check here, so it
-	/// reports again on every call once a threshold is met.
+	/// Reports the highest challenge world reached and not yet earned, so a jump past several
+	/// thresholds is reported over later calls.
 	/// </summary>
 	public void CheckChallengeUnlocks() {
 		int totalStars = Managers.Persistence.Stars;
@@ -183,17 +183,17 @@ public class AchievementTracker : MonoBehaviour {
 		MyAchievement worldTwo = AchievementManager.Instance.GetAchievement(10); 
 		MyAchievement worldThree = AchievementManager.Instance.GetAchievement(11); 
 		
-		if(totalStars >= challengeWorld[2].NumToUnlock) {
+		if(totalStars >= challengeWorld[2].NumToUnlock && !worldThree.Earned) {
 			worldThree.Progress = worldThree.Goal;
 			worldThree.IncrementProgress();			
 			GameCenterSingleton.Instance.ReportAchievementProgress(worldThree.ServerID, 100);
 		}
-		else if(totalStars >= challengeWorld[1].NumToUnlock) {
+		else if(totalStars >= challengeWorld[1].NumToUnlock && !worldTwo.Earned) {
 			worldTwo.Progress = worldTwo.Goal;
 			worldTwo.IncrementProgress();			
 			GameCenterSingleton.Instance.ReportAchievementProgress(worldTwo.ServerID, 100);
 		}
-		else if(totalStars >= challengeWorld[0].NumToUnlock) {
+		else if(totalStars >= challengeWorld[0].NumToUnlock && !worldOne.Earned) {
 			worldOne.Progress = worldOne.Goal;
 			worldOne.IncrementProgress();			
 			GameCenterSingleton.Instance.ReportAchievementProgress(worldOne.ServerID, 100);

@@ -545,10 +545,11 @@ public class MonetizeManager : MonoBehaviour
 	
 	public void UnlockChallengeForCoin (string level)
 	{
-		Managers.MM.SubtractFunds(Managers.Persistence.ChallengesSkipped * Globals.UNLOCK_CHALLENGE_COST);		
+		int cost = Managers.Persistence.ChallengesSkipped * Globals.UNLOCK_CHALLENGE_COST;
+		Managers.MM.SubtractFunds(cost);		
 		Managers.Persistence.ChallengesSkipped++;
 		Managers.Persistence.UnlockLevel(level);
-		GA.API.Business.NewEvent("Buy:UnlockChallenge:" +  Managers.Persistence.ChallengesSkipped, "COIN", Managers.Persistence.ChallengesSkipped * Globals.UNLOCK_CHALLENGE_COST);		
+		GA.API.Business.NewEvent("Buy:UnlockChallenge:" +  Managers.Persistence.ChallengesSkipped, "COIN", cost);		
 	}
 	
 	public void TestConnectionInstant ()

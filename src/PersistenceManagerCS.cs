@@ -606,8 +606,7 @@ public class PersistenceManagerCS : MonoBehaviour {
 		
         for (int i = 0; i < worlds.Length; i++)
 		{
-            // Uses <=, so it also queries one index past the last level of each world.
-            for (int j = 0; j <= worlds[i].Levels.Length; j++)
+            for (int j = 0; j < worlds[i].Levels.Length; j++)
 			{
 				string challengeName = Managers.Level.GetLevelChallengeName( i, j );
 

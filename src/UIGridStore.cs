@@ -74,7 +74,7 @@ public class UIGridStore : MonoBehaviour
 			gameObject.SetActive (true);
 		} else {
 			gameObject.SetActive (false);
-			gameObject.active = true;
+			gameObject.active = false;
 		}
 		items = transform.GetComponentsInChildren<InvStoreItem> ();
 	}
@@ -154,6 +154,8 @@ public class UIGridStore : MonoBehaviour
 				}
 			}		
 		}
+		// The filters read the new cells, not the destroyed ones.
+		items = transform.GetComponentsInChildren<InvStoreItem> ();
 	}
 	
 	public void ShowOwnedItems ()
@@ -180,7 +182,8 @@ public class UIGridStore : MonoBehaviour
 	{
 		activeItems.Clear ();
 		int num = 0;
-		items = transform.GetComponentsInChildren<InvStoreItem> ();
+		// Inactive cells too, since an earlier filter may have hidden them.
+		items = transform.GetComponentsInChildren<InvStoreItem> (true);
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
 			if (!obj.IsPurchased ()) {
@@ -320,8 +323,8 @@ public class UIGridStore : MonoBehaviour
 	
 	void DeactivateStoreTab (int id)
 	{
-		// After CreateGrid this holds the id of the last database in itemDatabaseProps.
-		if (ItemDatabaseID == id) {
+		// The tab belongs to the first configured database, as in ActivateStoreTab.
+		if (itemDatabaseProps[0].id == id) {
 			gameObject.SetActive (false);
 		}
 	}
