@@ -153,11 +153,11 @@ public static class BaseScene
 		wheel.tag = "GravityWheel";
 		wheel.GetComponent<SphereCollider>().isTrigger = true;
 		// The missile blaster, shown only while a picked-up missile is aimed
-		GameObject gun = Setup.Obj("Blaster", go.transform, typeof(RobotBlaster));
+		RobotBlaster gun = Setup.Comp<RobotBlaster>("Blaster", go.transform);
 		Setup.Obj("BulletSpawn", gun.transform);
-		gun.GetComponent<RobotBlaster>().endIcon = Setup.Obj("EndIcon", gun.transform).transform;
-		gun.GetComponent<RobotBlaster>().linePF = Setup.Prefab("GuideLine", typeof(LineRenderer)).GetComponent<LineRenderer>();
-		gun.SetActive(false);
+		gun.endIcon = Setup.Obj("EndIcon", gun.transform).transform;
+		gun.linePF = Setup.Prefab("GuideLine", typeof(LineRenderer)).GetComponent<LineRenderer>();
+		gun.gameObject.SetActive(false);
 		go.AddComponent<BlasterController>().tBlaster = gun.transform;
 		RobotSFX sfx = go.GetComponent<RobotSFX>();
 		foreach (var f in typeof(RobotSFX).GetFields())
