@@ -33,11 +33,11 @@ public class BonusGameSS : GameState
 		Globals.gameMode = GameMode.BONUS;
 		
 		// follow the robot
-		if (!(bool)followObject)
+		if (!followObject)
 		{
 			followObject = Managers.Robot.transform;
 		}
-		if (!(bool)psUp)
+		if (!psUp)
 		{
 			psUp = (ParticleEmitter)Instantiate(Managers.PFM.psGravityUp);
 			psDown = (ParticleEmitter)Instantiate(Managers.PFM.psGravityDown);
@@ -51,7 +51,6 @@ public class BonusGameSS : GameState
 		Managers.Game.State.gameObject.BroadcastMessage("SetCameraFollow",true);
 
 		Globals.allowGameInput = true;
-		Globals.distanceTraveled = 0;
 		
 		// Reset stats
 		Globals.distanceTraveled = 0;

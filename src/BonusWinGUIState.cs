@@ -41,7 +41,7 @@ public class BonusWinGUIState : GUIState {
 		
 		finishBonus = 0;
 		if(CannonGameSS.didFinishLevel) {
-			finishBonus = (finishBonusBase) - (Globals.livesUsed * 25);
+			finishBonus = finishBonusBase - (Globals.livesUsed * 25);
 			finishBonus += 50;
 			
 			if(Globals.concecutiveContinues == 0) {
@@ -53,7 +53,7 @@ public class BonusWinGUIState : GUIState {
 		}
 		
 		// update gui display text
-		GUISC.mLabels["GreenStars"].text =  	"" + 0 + " / " + TOTAL_STARS;
+		GUISC.mLabels["GreenStars"].text =  	"0 / " + TOTAL_STARS;
 		GUISC.mLabels["Stat_Lives"].text = 		"" + Globals.livesUsed;
 		GUISC.mLabels["Score"].text =			"";
 		
@@ -75,12 +75,12 @@ public class BonusWinGUIState : GUIState {
 		float bitsPretotal = Globals.moneyEarnedThisRound * 25f;
 		float starsPretotal = Globals.collectedGreenStars * (starValue * 5);
 		float finishBonusPretotal = finishBonus * 10f;
-		float timePretotal = (Time.timeSinceLevelLoad) * (Globals.livesUsed * Globals.livesUsed);
+		float timePretotal = Time.timeSinceLevelLoad * (Globals.livesUsed * Globals.livesUsed);
 		float livesPretotal = Globals.livesUsed * Globals.livesUsed * 250;
 		float secretPretotal = Globals.secretsFound * Globals.secretsFound * 2500;
 		float percentPretotal = (percent * percent) * (Globals.collectedGreenStars * Globals.secretsFound);
 		
-		score = (int)(starsPretotal + (bitsPretotal + finishBonusPretotal + percentPretotal + secretPretotal - ((timePretotal) + livesPretotal)));
+		score = (int)(starsPretotal + (bitsPretotal + finishBonusPretotal + percentPretotal + secretPretotal - (timePretotal + livesPretotal)));
 		
 		// don't allow negative score
 		if(score <= 0)
@@ -177,7 +177,7 @@ public class BonusWinGUIState : GUIState {
 		 GUISC.mLabels["MoneyEarned"].text =	"+" + tweenMoney.ToString ("n0");
 		 GUISC.mLabels["GreenStars"].text =  	"" + tweenGreenStars + "/" + TOTAL_STARS;
 		 
-		 GUISC.mLabels["CompletePercent"].text ="" + tweenPercent.ToString ("F2") + "";
+		 GUISC.mLabels["CompletePercent"].text = tweenPercent.ToString ("F2");
 		 GUISC.mLabels["Score"].text =			"" + tweenScore.ToString ("n0");
 	 }
 	

@@ -69,7 +69,7 @@ public class CannonBlastControllerState : GameState {
 			ContinueLevel();
 			// The event name embeds the sub-level and a two-digit continue count, e.g. sub-level 1
 			// with 3 continues gives "RobotBlast:01:Continue:03".
-			GA.API.Design.NewEvent(string.Concat("RobotBlast:0", Globals.robotBlastSubLevel, ":Continue:", Globals.concecutiveContinues.ToString("D2")), (float) cost);
+			GA.API.Design.NewEvent(string.Concat("RobotBlast:0", Globals.robotBlastSubLevel, ":Continue:", Globals.concecutiveContinues.ToString("D2")), cost);
 			GA.API.Business.NewEvent("Buy:Continue:", "COIN", cost);
 		}
 	}

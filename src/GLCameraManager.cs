@@ -142,7 +142,7 @@ public class GLCameraManager : MonoBehaviour {
 			// itself still takes 1.2 real seconds.
 			Time.timeScale = .2f;
 			
-			float x = targetZoom.position.x/1;
+			float x = targetZoom.position.x;
 			float y = targetZoom.position.y + 1.0f;
 			int rot = 12;
 			// Yaws the camera toward the level's start side. For example, a target right of
@@ -203,7 +203,6 @@ public class GLCameraManager : MonoBehaviour {
 		
 		Rigidbody followObject = Managers.Robot.rigidbody;
 		Vector3 pos = Cam3d.transform.position;
-		Vector3 startVel = followObject.velocity;
 		vel = Vector3.zero;
 		float smoothTime = 0.2f;
 		
@@ -380,10 +379,10 @@ public class GLCameraManager : MonoBehaviour {
 	}
 	
 	public void RotateCameraToMod() {
-		lastCameraRot = Cam3d.gameObject.transform.eulerAngles;
+		lastCameraRot = Cam3d.transform.eulerAngles;
 		// Bigger rotation changes take longer. For example, going from magnitude 0 to 15 gives 0.8
 		// + 1.5 = 2.3 seconds.
-		float time = .8f+Mathf.Abs((prevRotationMod.magnitude-rotationMod.magnitude))*0.1f;		
+		float time = .8f+Mathf.Abs(prevRotationMod.magnitude-rotationMod.magnitude)*0.1f;		
 		Go.killAllTweensWithTarget(Cam3d.transform);			
 		Go.to(Cam3d.transform, time, new GoTweenConfig()
 	              .rotation( new Vector3(rotationMod.x, rotationMod.y, 0) ,false)     
@@ -409,7 +408,7 @@ public class GLCameraManager : MonoBehaviour {
 	/// </summary>
 	public void MoveToCameraMods(Vector3 mods) {
 		Go.killAllTweensWithTarget(Cam3d.transform);	
-		lastCameraPos = Cam3d.gameObject.transform.position;
+		lastCameraPos = Cam3d.transform.position;
 		Rigidbody followObject = Managers.Robot.rigidbody;
 		float x = followObject.transform.position.x + mods.x+baseScrollMod.x;
 		float y = followObject.transform.position.y + mods.y+baseScrollMod.y;

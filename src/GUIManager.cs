@@ -96,8 +96,7 @@ public class GUIManager : MonoBehaviour
 			gainMoneyPitch = 1.0f + Mathf.Abs(value-Managers.MM.PreviousMoney)*0.0008f;
 			MasterAudio.PlaySoundAndForget(Managers.Audio.getCoinSFX.name, 0.2f,gainMoneyPitch);
 			
-			moneyPanel.mLabels["Money"].text = ""+
-			_updateMoney.ToString("n0");
+			moneyPanel.mLabels["Money"].text = _updateMoney.ToString("n0");
 	  }
 	}
 	
@@ -304,7 +303,7 @@ public class GUIManager : MonoBehaviour
 			// Stops any running tween and resets the scale, so each new value punches from rest
 			// instead of stacking.
 			Go.killAllTweensWithTarget(timerText.transform.parent);
-			timerText.transform.parent.transform.localScale = Vector3.one;
+			timerText.transform.parent.localScale = Vector3.one;
 			//NOTE THIS IS HACKED FOR THE TIMER TO WORK AS A PARENT!
 			Go.to(timerText.transform.parent,0.9f,new GoTweenConfig()
 				.scale(new Vector3(1.4f,1.3f,1.3f),false)
@@ -380,8 +379,7 @@ public class GUIManager : MonoBehaviour
 	{
 		if (moneyPanel.mLabels["Money"])
 		{
-			string monVal = Managers.MM.Money.ToString("n0");
-			moneyPanel.mLabels["Money"].text = ""+monVal;
+			moneyPanel.mLabels["Money"].text = Managers.MM.Money.ToString("n0");
 		}
 
 	}
@@ -682,9 +680,9 @@ public class GUIManager : MonoBehaviour
 		
 		newScoreIncr.text = text;
 		newScoreIncr.transform.parent = Camera2D.transform;
-		(newScoreIncr.transform).localPosition = 
+		newScoreIncr.transform.localPosition = 
 			   Managers.PFM.spriteText.transform.localPosition;
-		(newScoreIncr.transform).localScale = Vector3.one*5.0f;
+		newScoreIncr.transform.localScale = Vector3.one*5.0f;
 		
 		iTween.ScaleTo(newScoreIncr.gameObject,
 					iTween.Hash("x",85f,

@@ -126,8 +126,8 @@ public class GameManager : MonoBehaviour {
 	void Awake(){
 		// Two instances of the same component on one object; each keeps its own current and
 		// previous state.
-		stateController = (StateController)gameObject.AddComponent<StateController>();
-		substateController = (StateController)gameObject.AddComponent<StateController>();
+		stateController = gameObject.AddComponent<StateController>();
+		substateController = gameObject.AddComponent<StateController>();
 	}
 	
 	void Update () {

@@ -86,7 +86,7 @@ public class GamePuzzleSS : GameState {
 		{
 			// Pitch rises each tick: 0.9 at tick 0, 1.85 at tick 1, 2.8 at tick 2.
 			Managers.Audio.Play(Managers.Audio.countDownSFX, 0.9f + (endGameTimer * 0.95f) ); // play sound effect
-			Managers.GUIM.ShowFlyingText(string.Empty + timeLeft);
+			Managers.GUIM.ShowFlyingText(timeLeft.ToString());
 			
 		}
 		

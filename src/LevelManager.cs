@@ -157,7 +157,7 @@ public class LevelManager : MonoBehaviour
 	{
 		GameObject theController = GameObject.FindWithTag("LevelController");
 		
-		saveLoad = (_GameSaveLoad)FindObjectOfType(typeof(_GameSaveLoad)) as _GameSaveLoad;
+		saveLoad = (_GameSaveLoad)FindObjectOfType(typeof(_GameSaveLoad));
 		
 		if(theController)
 		{
@@ -473,7 +473,7 @@ public class LevelManager : MonoBehaviour
     }
     public string GetStarCountText()
     {
-        return string.Empty + ActiveWorld.TotalStars + "/" + ActiveWorld.MaxStars + string.Empty;
+        return ActiveWorld.TotalStars + "/" + ActiveWorld.MaxStars;
     }
     public string GetWorldStarCountAllText()
     {
@@ -492,7 +492,7 @@ public class LevelManager : MonoBehaviour
             totalStars += challengeWorlds[WorldIndex].TotalStars;
         }
 
-        return string.Empty + totalStars + "/" + maxStars;
+        return totalStars + "/" + maxStars;
     }
     public string GetLevelNameText()
     {

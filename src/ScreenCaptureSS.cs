@@ -387,7 +387,7 @@ public class ScreenCaptureSS : GameState {
 		
 		// The display quad is scaled to the screen aspect, e.g. 1280x720 gives 1.78, so with
 		// height 1 the width becomes 1.78.
-		float aspect = (float)Screen.width / (float)Screen.height; // get aspect ratio
+		float aspect = (float)Screen.width / Screen.height; // get aspect ratio
 		print("ASPECT " + aspect);
 		
 		Vector3 tempScale = screenshotDisplay.transform.localScale;
@@ -418,7 +418,6 @@ public class ScreenCaptureSS : GameState {
 		}
         else 
 		{
-			GamePauseGUIState state = Managers.GUIM.State.GetComponent<GamePauseGUIState>();
 			Managers.Game.SetSubState(typeof(PauseSS));
 		}
     }
