@@ -49,7 +49,7 @@ public class CannonContinueGUIState : GUIState {
 		}
 		
 		// Keeps the cost within 250 to 50000 whatever path set it.
-		currentCost = Mathf.Clamp(currentCost, 250, 50000);
+		currentCost = Mathf.Clamp(currentCost, baseCost, 50000);
 		
 		print("CURRENT COST " + currentCost);
 		

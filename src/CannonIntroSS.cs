@@ -30,7 +30,7 @@ public class CannonIntroSS : GameState {
 		
 		Managers.Robot.ResetRobot(true);
 		Managers.Robot.SendMessage("StopTransition");
-		Managers.Cam.RestCameraScrolling();
+		Managers.Cam.ResetCameraScrolling();
 		
 		// allow buttons/
 		Globals.allowButtonInput 		   = false;
@@ -54,7 +54,7 @@ public class CannonIntroSS : GameState {
 			
 		// Reads single digits from the name's tail, e.g. "RobotBlast_2_3" gives level 2 and
 		// sub-level 3; multi-digit numbers would not parse this way.
-		if (Managers.Game && Managers.Game.PrevousState && Managers.Game.PrevousState.GetType() == typeof (LevelEditorState)) {
+		if (Managers.Game && Managers.Game.PrevState && Managers.Game.PrevState.GetType() == typeof (LevelEditorState)) {
 			//If we are coming from the level editor, then set the sub level and root levels back to what they were
 			string subLevel = _GameSaveLoad.levelName.Substring(_GameSaveLoad.levelName.Length-1,1);
 			int.TryParse(subLevel, out Globals.robotBlastSubLevel);

@@ -294,7 +294,7 @@ public class GLCameraManager : MonoBehaviour {
 		StopCoroutine("CameraAutoScrollUpdate");
 	}
 
-	public void RestCameraScrolling() {
+	public void ResetCameraScrolling() {
 		scrollVerticle = false;
 		scrollHorizontal = false;
 		

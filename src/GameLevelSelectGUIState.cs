@@ -67,11 +67,11 @@ public class GameLevelSelectGUIState : GUIState {
 		
 		ResetScrolling();
 		
-		int worldsUntilUnlocked = Managers.Level.GetWorld(GameType.CHALLENGE, Managers.Level.MenuWorldIndex_X - 1).NumToUnlock;
+		int starsToUnlock = Managers.Level.GetWorld(GameType.CHALLENGE, Managers.Level.MenuWorldIndex_X - 1).NumToUnlock;
 		
 		// Players without the unlock-all purchase need the world's star count before entering.
-		if(!Managers.Persistence.HasPurchasedUnlockAll && Managers.Persistence.Stars < worldsUntilUnlocked) {
-			Managers.Level.AskToPurchaseWorld(worldsUntilUnlocked);
+		if(!Managers.Persistence.HasPurchasedUnlockAll && Managers.Persistence.Stars < starsToUnlock) {
+			Managers.Level.AskToPurchaseWorld(starsToUnlock);
 			return;
 		}
 		

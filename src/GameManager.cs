@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 	
-	public GameState PrevousState {
+	public GameState PrevState {
 		get {
 			return stateController.PrevState as GameState;
 		}

@@ -44,7 +44,7 @@ public class IntroSS : GameState {
 		
 		Managers.Robot.SendMessage("StopTransition");
 		
-		Managers.Cam.RestCameraScrolling();
+		Managers.Cam.ResetCameraScrolling();
 		Managers.Cam.CameraScrollToHorizontal(false);
 		Managers.Cam.CameraScrollToVerticle(false);
 		

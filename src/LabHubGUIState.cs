@@ -101,7 +101,7 @@ public class LabHubGUIState : GUIState
 	
 	public void LockButtonPressed()
 	{
-		int int2Unlock = 0;
+		int starsToUnlock;
 		
 		print("Managers.Level.MenuWorldIndex_X" + isBonusHub);
 		
@@ -109,16 +109,16 @@ public class LabHubGUIState : GUIState
 		// comes from the first ROBOTBLAST world.
 		if(Managers.Level.WorldIndex == Managers.Level.GetWorldLength(GameType.NORMAL))
 		{
-			int2Unlock = Managers.Level.GetWorld(GameType.ROBOTBLAST, 0).NumToUnlock;
+			starsToUnlock = Managers.Level.GetWorld(GameType.ROBOTBLAST, 0).NumToUnlock;
 		}
 		else
 		{
-			int2Unlock = Managers.Level.GetWorld(GameType.NORMAL, Managers.Level.MenuWorldIndex_X- 1).NumToUnlock;
+			starsToUnlock = Managers.Level.GetWorld(GameType.NORMAL, Managers.Level.MenuWorldIndex_X- 1).NumToUnlock;
 		}
 		
 		// The dialog sends its yes and no answers by method name, so renaming
 		// PurchaseUnlockAllLevels breaks the yes button.
-		Managers.GUIM.SetShowYesNoDialog(true, "levels locked", int2Unlock + "~ required.\nunlock all levels for $3.99?", "PurchaseUnlockAllLevels", "NoButtonPressed");
+		Managers.GUIM.SetShowYesNoDialog(true, "levels locked", starsToUnlock + "~ required.\nunlock all levels for $3.99?", "PurchaseUnlockAllLevels", "NoButtonPressed");
 	}
 	
 	public void PurchaseUnlockAllLevels()

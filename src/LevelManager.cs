@@ -356,9 +356,9 @@ public class LevelManager : MonoBehaviour
             {
                 newWorldIndex = 0;
                 gtypeIndex++;
-                if (gtypeIndex > 1)
+                if (gtypeIndex > (int)GameType.CHALLENGE)
                 {
-                    gtypeIndex = 0;
+                    gtypeIndex = (int)GameType.NORMAL;
                 }
             }
         }
@@ -429,9 +429,9 @@ public class LevelManager : MonoBehaviour
             {
                 newWorldIndex = 0;
                 gtypeIndex++;
-                if (gtypeIndex > 1)
+                if (gtypeIndex > (int)GameType.CHALLENGE)
                 {
-                    gtypeIndex = 0;
+                    gtypeIndex = (int)GameType.NORMAL;
                 }
             }
         }
@@ -445,7 +445,7 @@ public class LevelManager : MonoBehaviour
                 AskToPurchaseWorld(GetWorld(gtypeIndex, newWorldIndex).NumToUnlock);
                 return LevelStatus.WORLD_LOCKED;
             }
-            else if (gtypeIndex == 1 && Managers.Persistence.GetIsLevelLocked(GetLevel(GameType.CHALLENGE, newWorldIndex, newLevelIndex).Name) == true)
+            else if (gtypeIndex == (int)GameType.CHALLENGE && Managers.Persistence.GetIsLevelLocked(GetLevel(GameType.CHALLENGE, newWorldIndex, newLevelIndex).Name) == true)
             {
                 AskToUnlockNextChallengeForCoin();
                 return LevelStatus.CHALLENGE_LOCKED;
@@ -477,8 +477,8 @@ public class LevelManager : MonoBehaviour
     }
     public string GetWorldStarCountAllText()
     {
-        World[] normalWorlds = gameWorlds[0].Worlds;
-        World[] challengeWorlds = gameWorlds[1].Worlds;
+        World[] normalWorlds = GetWorlds(GameType.NORMAL).Worlds;
+        World[] challengeWorlds = GetWorlds(GameType.CHALLENGE).Worlds;
 
         // Normal levels are worth 3 stars each and challenge levels 1 each. Example: 10 normal and
         // 5 challenge levels give a maximum of 35.

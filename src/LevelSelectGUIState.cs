@@ -108,14 +108,14 @@ public class LevelSelectGUIState : GUIState
 		
 		ResetScrolling();
 
-		int int2Unlock = Managers.Level.GetWorld(GameType.CHALLENGE, Managers.Level.MenuWorldIndex_X - 1).NumToUnlock;
+		int starsToUnlock = Managers.Level.GetWorld(GameType.CHALLENGE, Managers.Level.MenuWorldIndex_X - 1).NumToUnlock;
 
 		// Locked challenge levels offer a purchase and revert to the normal tab.
-		if(!Managers.Persistence.HasPurchasedUnlockAll && Managers.Persistence.Stars < int2Unlock)
+		if(!Managers.Persistence.HasPurchasedUnlockAll && Managers.Persistence.Stars < starsToUnlock)
 		{
 			GUISC.mWidgets["OpenNormal"].SendMessage("OnClick");
 			
-			Managers.Level.AskToPurchaseWorld(int2Unlock);
+			Managers.Level.AskToPurchaseWorld(starsToUnlock);
 			 StartCoroutine(DelaySetNormalLevels());
 
 			return;

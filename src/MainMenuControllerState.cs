@@ -75,7 +75,7 @@ public class MainMenuControllerState : GameState {
 			gridWorldSelect = (UIGridWorldSelect)FindObjectOfType(typeof(UIGridWorldSelect));
 		}
 		
-		Managers.Cam.RestCameraScrolling();
+		Managers.Cam.ResetCameraScrolling();
 		
 		// GoToLab is set by the game controller's lab shortcuts. It is cleared only at the end of
 		// TransitionToLab, after the 2 second wait.

@@ -23,7 +23,7 @@ public class TestIntroSS : GameState {
 		Managers.Robot.gameObject.SetActive(true);
 		Managers.Robot.ResetRobot(true);
 		Managers.Robot.SendMessage("StopTransition");
-		Managers.Cam.RestCameraScrolling();
+		Managers.Cam.ResetCameraScrolling();
 		Managers.Cam.CameraScrollToHorizontal(false);
 		Managers.Cam.CameraScrollToVerticle(false);
 		

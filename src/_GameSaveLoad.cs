@@ -414,7 +414,7 @@ public class _GameSaveLoad : MonoBehaviour
 			
 			if(Application.isPlaying)
 			{
-				Managers.Cam.RestCameraScrolling();
+				Managers.Cam.ResetCameraScrolling();
 			}
 			
 			spawnedStars = 0;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class iPhoneToMouse
 {
-	public struct pos
+	public struct MouseTouch
 	{
 		public Vector2 position;
 		public iPhoneTouchPhase phase;
@@ -26,10 +26,9 @@ public class iPhoneToMouse
 		}
 	}
 	
-	public pos GetTouch(int ID)
+	public MouseTouch GetTouch(int ID)
 	{
-		pos p;
-		p = new pos();
+		MouseTouch p = new MouseTouch();
 		p.position = Input.mousePosition;
 		// touchCount counts either button as the one touch, so touch 0 is the right button when
 		// the left one is not in use.
