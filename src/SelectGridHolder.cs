@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class SelectGridHolder : MonoBehaviour {
 
-	public int activeateSlot_X;
-	public int activeateSlot_Y;
+	public int activateSlot_X;
+	public int activateSlot_Y;
 	
 	public float	alwaysActivateForX = -1.0f;
 	
@@ -18,7 +18,7 @@ public class SelectGridHolder : MonoBehaviour {
 	}
 	
 	private void ActivateGridSlot(Vector2 slot){
-		if(activeateSlot_X == slot.x && activeateSlot_Y == slot.y){
+		if(activateSlot_X == slot.x && activateSlot_Y == slot.y){
 			Managers.GUIM.SetState(newGUIState);
 		}
 		else if(alwaysActivateForX == slot.x){

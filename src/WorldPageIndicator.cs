@@ -34,7 +34,6 @@ public class WorldPageIndicator : MonoBehaviour {
 			return;
 		
 		World[] worlds = Managers.Level.GetWorlds(GameType.NORMAL).Worlds;
-		World[] challengeWorlds = Managers.Level.GetWorlds(GameType.CHALLENGE).Worlds;
 		World[] robotBlastLevels = Managers.Level.GetWorlds(GameType.ROBOTBLAST).Worlds;
 		
 		// Menu page 0 is the store, pages 1 to N are normal worlds, and page N+1 is robot blast.
