@@ -26,7 +26,7 @@ public class CannonController : MonoBehaviour {
 
 	//vars
 	public bool freeRotate = false;
-	bool pinpPongRotation = true;
+	bool pingPongRotation = true;
 	public float[] rotations;
 	public System.Collections.Generic.List<float> rotationList;
 	public float shootSpeed = 15;
@@ -110,7 +110,7 @@ public class CannonController : MonoBehaviour {
 		mover = null;
 		shootObject = null;
 		exaustPS.enableEmission = false;
-		pinpPongRotation = true;
+		pingPongRotation = true;
 		rotations = null;
 		rotationList.Clear();
 		StopCoroutine("DoUpdate");
@@ -212,7 +212,7 @@ public class CannonController : MonoBehaviour {
 		rotations = rotationList.ToArray();
 		if(rotations.Length == 1)
 		{
-			pinpPongRotation = false;
+			pingPongRotation = false;
 		}
 	}
 
@@ -411,8 +411,7 @@ public class CannonController : MonoBehaviour {
 			if(rotations != null && freeRotate && rotations.Length == 0)
 			{
 				float rotAmt = 90;
-				GoLoopType loopType;
-				loopType = GoLoopType.PingPong;
+				GoLoopType loopType = GoLoopType.PingPong;
 				
 				bool shortest = false;
 
@@ -547,7 +546,7 @@ public class CannonController : MonoBehaviour {
 			if(rotations.Length == 1)
 			{
 				freeRotate = true;
-				pinpPongRotation = false;
+				pingPongRotation = false;
 			}
 			
 			isRotateOnTimerRunning = true;
@@ -639,7 +638,7 @@ public class CannonController : MonoBehaviour {
 		
 		if(rotationIndex == rotations.Length)
 		{
-			if(pinpPongRotation)
+			if(pingPongRotation)
 			{
 				rotIndexMod = -1;
 				rotationIndex -= 2;
@@ -649,7 +648,7 @@ public class CannonController : MonoBehaviour {
 				rotationIndex = 0;
 			}
 		}
-		else if(pinpPongRotation && rotationIndex < 0)
+		else if(pingPongRotation && rotationIndex < 0)
 		{
 			rotIndexMod = 1;
 			rotationIndex = 1;

@@ -39,9 +39,7 @@ public class FadeOut : MonoBehaviour {
 	
 	void SetColor(){
 		if(fadeSprite){
-			Color temp = fadeSprite.color;
-			temp = Color.gray;
-			fadeSprite.color = temp;
+			fadeSprite.color = Color.gray;
 		}
 	}
 }

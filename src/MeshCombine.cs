@@ -7,16 +7,14 @@ using UnityEngine;
 public class MeshCombine : MonoBehaviour {
 	public void combineMeshes(GameObject parent)
 	{
-	        MeshFilter theMeshFilter = null;
-	        theMeshFilter = parent.GetComponent("MeshFilter") as MeshFilter;
+	        MeshFilter theMeshFilter = parent.GetComponent("MeshFilter") as MeshFilter;
 	
 	        if (theMeshFilter == null)
 	        {
 	            theMeshFilter = parent.AddComponent("MeshFilter") as MeshFilter;
 	        }
 	
-	        MeshRenderer theMeshRenderer = null;
-	        theMeshRenderer = parent.GetComponent("MeshRenderer") as MeshRenderer;
+	        MeshRenderer theMeshRenderer = parent.GetComponent("MeshRenderer") as MeshRenderer;
 	
 	        if (theMeshRenderer == null)
 	        {

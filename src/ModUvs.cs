@@ -15,7 +15,6 @@ public class ModUvs : MonoBehaviour
 	{
 		Mesh mesh = GetComponent<MeshFilter>().mesh;
 		
-		Vector3[] verts = mesh.vertices;
 		uvOffset.x = .5f;
 
 		// The offset is only pushed while the renderer is enabled, so a renderer enabled later

@@ -121,8 +121,7 @@ public class Star : MonoBehaviour
 		
 		gameObject.transform.localScale = Vector3.one;
 		
-		float s = 1.0f;
-		starOutline.localScale = new Vector3(s, s, s);
+		starOutline.localScale = Vector3.one;
 		
 		
 		triggeredObjs.Clear();
@@ -478,7 +477,7 @@ public class Star : MonoBehaviour
 		Vector3 p = Managers.Cam.startPosition;
 		p.y-=290;
 		p.z-=40;
-		modelAnim.transform.position = p;
+		modelAnim.position = p;
 	}
 	
 	public void HideStar()
@@ -603,7 +602,7 @@ public class Star : MonoBehaviour
 			Vector3 p2 = Managers.Cam.startPosition;
 			p2.y-=290;
 			p2.z-=40;
-			modelAnim.transform.position = p2;
+			modelAnim.position = p2;
 			
 			
 			if (Globals.totalCollectedStars == Globals.numStarsToWin)
@@ -726,10 +725,8 @@ public class Star : MonoBehaviour
 		newPos.z += 5.2f;
 		newPos.y += 8.4f;
 		
-		float delay = 0f;
+		float delay = 0.1f;
 		float aniXOffset = 2.8f;
-		
-		delay = 0.1f;
 		
 		if (StarID == 2)
 		{
@@ -808,11 +805,8 @@ public class Star : MonoBehaviour
 		newPos.z += 5.8f;
 		newPos.y += 8.4f;
 		
-		float delay = 0f;
+		float delay = 0.1f;
 		float aniXOffset = 3f;
-		
-		
-		delay = 0.1f;
 		
 		if (StarID == 2)
 		{

@@ -84,7 +84,7 @@ public class TurretController : MonoBehaviour
             // This is the same backed-up pipe depth used after a shot. ActivateTurret moves the
             // pipe forward to 1.32 while aiming.
             newPos.z = 3.82016f;
-            Go.to(turretPipe.gameObject.transform, 0.6f, new GoTweenConfig().position(newPos).setDelay(.3f).setEaseType(GoEaseType.ElasticOut));
+            Go.to(turretPipe, 0.6f, new GoTweenConfig().position(newPos).setDelay(.3f).setEaseType(GoEaseType.ElasticOut));
 
             SpawnShootObject();
             // Only the finger-down handler is attached here. The move and up handlers are attached
@@ -138,7 +138,7 @@ public class TurretController : MonoBehaviour
             Ray ray = Managers.Cam.Cam3d.ScreenPointToRay(fingerPos);
             RaycastHit hitInfo;
             // on raycast hit
-            if (Physics.Raycast(ray, out hitInfo, float.MaxValue, 65536))
+            if (Physics.Raycast(ray, out hitInfo, float.MaxValue, 1 << 16))
             {
                 LETurret hitT = hitInfo.transform.GetComponent<LETurret>();
                 LETurret thisTurret = transform.GetComponent<LETurret>();
@@ -160,7 +160,7 @@ public class TurretController : MonoBehaviour
         {
             Ray ray = Managers.Cam.Cam3d.ScreenPointToRay(fingerPos);
             RaycastHit hitInfo;
-            if (Physics.Raycast(ray, out hitInfo, float.MaxValue, 65536))
+            if (Physics.Raycast(ray, out hitInfo, float.MaxValue, 1 << 16))
             {
                 EndTurretControls();
             }
@@ -198,8 +198,8 @@ public class TurretController : MonoBehaviour
 
         Vector3 newPos = turretPipe.position;
         newPos.z = 1.321617f;
-        Go.killAllTweensWithTarget(turretPipe.gameObject.transform);
-        Go.to(turretPipe.gameObject.transform, 0.8f, new GoTweenConfig().position(newPos).setDelay(0.01f).setEaseType(GoEaseType.ElasticOut));
+        Go.killAllTweensWithTarget(turretPipe);
+        Go.to(turretPipe, 0.8f, new GoTweenConfig().position(newPos).setDelay(0.01f).setEaseType(GoEaseType.ElasticOut));
         ActivateTurretInput();
     }
 
@@ -309,9 +309,7 @@ public class TurretController : MonoBehaviour
     {
         Vector3 pos = Managers.Cam.Cam3d.WorldToScreenPoint(transform.position);
         Vector3 dir = localFingerPos - pos;
-        Vector3 from;
-        from = new Vector3();
-        from = Vector3.Normalize(dir);
+        Vector3 from = Vector3.Normalize(dir);
 
 
         // Atan2(x, y) measures clockwise from screen up. The result is negated when applied, so z
@@ -346,7 +344,7 @@ public class TurretController : MonoBehaviour
 
         Vector3 newPos = turretPipe.position;
         newPos.z = 3.82016f;
-        Go.to((turretPipe.gameObject.transform), 0.9f, new GoTweenConfig().position(newPos).setDelay(.2f).setEaseType(GoEaseType.ElasticInOut));
+        Go.to(turretPipe, 0.9f, new GoTweenConfig().position(newPos).setDelay(.2f).setEaseType(GoEaseType.ElasticInOut));
 
         // The robot is launched along its own up axis, which UpdateTurretRotation has already
         // aligned with the aim.
@@ -366,8 +364,7 @@ public class TurretController : MonoBehaviour
     {
         while (!hasShotObject)
         {
-            float time = (0.13f);
-            yield return new WaitForSeconds(time);
+            yield return new WaitForSeconds(0.13f);
             // Pitch rises with charge. For example, speed 42 plays at 0.52.
             Managers.Audio.Play(Managers.Audio.warmUpBeforeShootSFX, 0.1f + (currentSpeed * 0.01f));
         }
