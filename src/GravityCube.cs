@@ -54,9 +54,6 @@ public class GravityCube : MonoBehaviour {
 		allowContactSound = false;
 		
 		theBaseCollider = transform.GetComponent<Collider>();
-		if(!theBaseCollider){
-			theBaseCollider = transform.GetComponent<Collider>();
-		}
 		
 		gravityCtrl = gameObject.GetComponent<Gravity>();
 		
@@ -125,8 +122,7 @@ public class GravityCube : MonoBehaviour {
 	public void SetStartGravity(LEGravity gravity){
 		
 		
-		Vector3 tempG = Globals.GravityDir[gravity];
-		startGrav = tempG;
+		startGrav = Globals.GravityDir[gravity];
 		gravityCtrl = gameObject.GetComponent<Gravity>();
 		
 		if(!startWithGrav){

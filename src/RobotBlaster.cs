@@ -14,7 +14,7 @@ public class RobotBlaster : MonoBehaviour {
 	
 	bool allowRotateUpdate = false;
 	public Transform bulletSpawn;
-	Ray ray1;
+	Ray aimRay;
 	Vector3 mousePos;
 	Vector3 worldPos;
 	Vector3 velNorm;
@@ -57,7 +57,7 @@ public class RobotBlaster : MonoBehaviour {
 	Transform _trans;
 	GameObject ammoObject;
 	void Awake(){
-		_parentTrans = transform.parent.transform;
+		_parentTrans = transform.parent;
 		_trans = transform;
 		shootRays = new Ray[MAX_RAYS];
 		rayHits = new RaycastHit[MAX_RAYS];
@@ -252,8 +252,8 @@ public class RobotBlaster : MonoBehaviour {
 		_trans.eulerAngles = new Vector3(0, 0, -baseAngle);
 		Vector3 spawnPos = bulletSpawn.position;
 		spawnPos.z = 0;
-		ray1 = new Ray(spawnPos, _trans.up);
-		ShootRay(ray1, MAX_RAYS);
+		aimRay = new Ray(spawnPos, _trans.up);
+		ShootRay(aimRay, MAX_RAYS);
 		
 		// Restarts itself each frame while allowRotateUpdate holds, so every frame re-aims and
 		// re-traces the guide.
@@ -272,17 +272,17 @@ public class RobotBlaster : MonoBehaviour {
 	void ShootBombBullet(){
 		float baseAngle = Mathf.Atan2(velNorm.x, velNorm.y) * Mathf.Rad2Deg;
 
-		Vector3 bSpawnPos = bulletSpawn.transform.position;
-		Transform bomb2 = PathologicalGames.PoolManager.Pools[_GameSaveLoad.poolName].Spawn(Managers.PFM.robotBomb);
-		bomb2.position = bSpawnPos;
-		bomb2.SendMessage("SetAmmoObject", ammoObject);
-		bomb2.name = "bullet";
-		bomb2.transform.eulerAngles = PritavikUtils.SetVectorZ(bomb2.transform.eulerAngles,
+		Vector3 bSpawnPos = bulletSpawn.position;
+		Transform bomb = PathologicalGames.PoolManager.Pools[_GameSaveLoad.poolName].Spawn(Managers.PFM.robotBomb);
+		bomb.position = bSpawnPos;
+		bomb.SendMessage("SetAmmoObject", ammoObject);
+		bomb.name = "bullet";
+		bomb.eulerAngles = PritavikUtils.SetVectorZ(bomb.eulerAngles,
 			-baseAngle);
 		
 		// The bomb flies 30 units per second along its local up, which matches the aim angle.
 		int speed = 30;
-		bomb2.rigidbody.velocity = bomb2.transform.TransformDirection(Vector3.up * speed);
+		bomb.rigidbody.velocity = bomb.TransformDirection(Vector3.up * speed);
 	}
 	
 	
