@@ -27,7 +27,7 @@ public class BlasterController : MonoBehaviour
     void ResetLevel()
     {
         // Stopping the time-scale ramp by name only works because it was started by string name.
-        StopCoroutine("ResetTimeScaleDlayed");
+        StopCoroutine("ResetTimeScaleDelayed");
         StopCoroutine("DeactivateTimer");
         blasterActive = false;
         DisableBlasterInput();
@@ -42,7 +42,7 @@ public class BlasterController : MonoBehaviour
     void ActivateBlasterInput(GameObject ammoObj)
     {
         print("ACTIVATE BLASETER INPUT");
-        StopCoroutine("ResetTimeScaleDlayed");
+        StopCoroutine("ResetTimeScaleDelayed");
         StartCoroutine("DeactivateTimer");
         ammoObject = ammoObj;
         hasSpawnedMissile = false;
@@ -137,7 +137,7 @@ public class BlasterController : MonoBehaviour
         deactivateTime = startTime;
         Managers.GUIM.ResetMissileTimer();
 
-        StopCoroutine("ResetTimeScaleDlayed");
+        StopCoroutine("ResetTimeScaleDelayed");
         blasterActive = true;
         if (!bulletSpawnPos)
         {
@@ -164,7 +164,7 @@ public class BlasterController : MonoBehaviour
         if(tBlaster.gameObject.activeSelf)
         {
             // The ammo object is sent before EndUpdate so the fired missile knows what to respawn.
-            tBlaster.BroadcastMessage("SetAmmoObject", ammoObject.gameObject);
+            tBlaster.BroadcastMessage("SetAmmoObject", ammoObject);
             tBlaster.BroadcastMessage("EndUpdate");
             DeactivateBlaster();
             CallResetTimeScale();
@@ -189,7 +189,7 @@ public class BlasterController : MonoBehaviour
         blasterActive = false;
     }
 
-    IEnumerator ResetTimeScaleDlayed()
+    IEnumerator ResetTimeScaleDelayed()
     {
         if (!blasterActive && Time.timeScale != 0)
         {
@@ -206,14 +206,14 @@ public class BlasterController : MonoBehaviour
                 yield return new WaitForSeconds(0.01f);
             // This restarts itself by name so CallResetTimeScale and ResetLevel can stop the
             // chain.
-            StartCoroutine("ResetTimeScaleDlayed");
+            StartCoroutine("ResetTimeScaleDelayed");
             }
         }
     }
 
     void CallResetTimeScale()
     {
-        StopCoroutine("ResetTimeScaleDlayed");
-        StartCoroutine("ResetTimeScaleDlayed");
+        StopCoroutine("ResetTimeScaleDelayed");
+        StartCoroutine("ResetTimeScaleDelayed");
     }
 }

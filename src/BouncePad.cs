@@ -120,26 +120,26 @@ public class BouncePad : MonoBehaviour {
 		
 		
 		// Kinematic bodies get no velocity change, sound or effect.
-		if(rigid.rigidbody.isKinematic) {
+		if(rigid.isKinematic) {
 			return;
 		}
-		rigid.rigidbody.velocity = newSpeed;
+		rigid.velocity = newSpeed;
 		
-		float tempVelocity = 1.0f;
+		float pitch = 1.0f;
 		if(col.CompareTag("Robot")){
 			// Robot pitch rises 0.1 per consecutive hit, from 1.1 up to 2.1 on the 11th, then the
 			// count wraps to 0.
-			tempVelocity = 1.1f + bouncesThisRound * 0.1f;
+			pitch = 1.1f + bouncesThisRound * 0.1f;
 			bouncesThisRound++;
 			if(bouncesThisRound > 10) bouncesThisRound = 0;
 		}
 		else {
 			// Any non-robot hit ends the robot's shared streak.
 			bouncesThisRound = 0;
-			tempVelocity = Random.Range(1.1f,1.31f);
+			pitch = Random.Range(1.1f,1.31f);
 		}
 		
-		Managers.Audio.Play(Managers.Audio.bouncePadSFX, transform.position, tempVelocity);
+		Managers.Audio.Play(Managers.Audio.bouncePadSFX, transform.position, pitch);
 		
 		if(Managers.Effects){
 			Managers.Effects.SpawnEffect(Managers.Effects.bouncePadEffect, col.transform.position, Vector3.zero);
@@ -165,10 +165,10 @@ public class BouncePad : MonoBehaviour {
 	}
 	
 	private void BounceEffectComplete(){
-		Vector3 tempScaleCompelte = bounceModel.transform.localScale;
-		tempScaleCompelte.x = 1;
-		tempScaleCompelte.y = 1;
-		bounceModel.transform.localScale = tempScaleCompelte;
+		Vector3 tempScale = bounceModel.transform.localScale;
+		tempScale.x = 1;
+		tempScale.y = 1;
+		bounceModel.transform.localScale = tempScale;
 		allowBounceEffect = true;
 	}
 	

@@ -143,7 +143,7 @@ public class BulletAmmo : MonoBehaviour {
 					for(int i = 0; i < pe.Length; i++){
 						
 						if(pe[i]){
-							pe[i].GetComponent<ParticleEmitter>().emit = false;
+							pe[i].emit = false;
 							// Unparented so particles already emitted stay where they are while
 							// the pickup is hidden.
 							pe[i].transform.parent = null;
@@ -168,7 +168,7 @@ public class BulletAmmo : MonoBehaviour {
 				for(int i = 0; i < pe.Length; i++){ 
 					
 					if(pe[i]){
-						pe[i].GetComponent<ParticleEmitter>().emit = false;
+						pe[i].emit = false;
 						pe[i].transform.parent = null;
 					}
 				}
@@ -184,7 +184,7 @@ public class BulletAmmo : MonoBehaviour {
 			
 			
 			Managers.Audio.Play(Managers.Audio.pickUpMissile);
-			col.transform.gameObject.BroadcastMessage("ActivateBlasterInput", gameObject);
+			col.gameObject.BroadcastMessage("ActivateBlasterInput", gameObject);
 			// Slows time to 1/200 of normal speed. This class never sets it back.
 			Time.timeScale = 0.005f;
 		}
@@ -215,7 +215,7 @@ public class BulletAmmo : MonoBehaviour {
 		collider.enabled = true;
 		if(pe == null) pe = gameObject.GetComponentsInChildren<ParticleEmitter>();
 		for(int i = 0; i < pe.Length; i++){ 
-			pe[i].GetComponent<ParticleEmitter>().emit = true;
+			pe[i].emit = true;
 			pe[i].transform.parent = transform;
 			pe[i].transform.localPosition = Vector3.zero;
 		}

@@ -122,7 +122,7 @@ public class GravityZone : MonoBehaviour
 		// A child collider with no Gravity of its own uses its parent's Gravity and Rigidbody.
 		if (col && !col_gravity && col.transform.parent) {
 			col_gravity = col.transform.parent.GetComponent<Gravity>();
-			col_body = (col.transform.parent.rigidbody);
+			col_body = col.transform.parent.rigidbody;
 		}
 		
 		if (col_gravity) {			

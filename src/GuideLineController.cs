@@ -82,8 +82,6 @@ public class GuideLineController : MonoBehaviour {
 		line.SetPosition(0, robotPos);
 		
 		endSprite.transform.LookAt(robotPos, Vector3.back);
-		Vector3 endSpriteRot = endSprite.transform.eulerAngles;
-		endSprite.transform.eulerAngles = endSpriteRot;
 		
 		endSprite.transform.position = end;
 

@@ -123,7 +123,7 @@ public class RobotAnimation : MonoBehaviour {
 		
 	}
 	
-	public void EndTrasitions(){
+	public void EndTransitions(){
 		isMenuWindowIndex = 0;
 		isMenuWindow = false;
 		StopCoroutine("DoToMenuWindow");
@@ -136,7 +136,7 @@ public class RobotAnimation : MonoBehaviour {
 	/// and the end-of-level sequences.
 	/// </summary>
 	private void OnLevelWasLoaded(){
-		EndTrasitions();
+		EndTransitions();
 		StopAllCoroutines();
 	}
 	
@@ -200,7 +200,7 @@ public class RobotAnimation : MonoBehaviour {
 	}
 		
 	IEnumerator DoToMenuWindow(){
-		// Each call takes a new index; a later call or EndTrasitions changes it, and the checks
+		// Each call takes a new index; a later call or EndTransitions changes it, and the checks
 		// after each wait make the older coroutine quit.
 		isMenuWindowIndex++;
 		isMenuWindow = true;

@@ -84,7 +84,7 @@ public class RobotStoreGUIState : GUIState
 		collisionFG.SetActive(false);
 				
 		// Sent by name, so a misspelt receiver method on the robot fails silently at runtime.
-		Managers.Robot.SendMessage("EndTrasitions");
+		Managers.Robot.SendMessage("EndTransitions");
 		
 		Managers.GUIM.UpdateHeaderStats();
 		

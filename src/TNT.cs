@@ -72,7 +72,7 @@ public class TNT : MonoBehaviour
             {
                 startFuse = false;
                 timePassed = 0;
-				PoolManager.Pools[_GameSaveLoad.poolName].Despawn(gameObject.transform);
+				PoolManager.Pools[_GameSaveLoad.poolName].Despawn(transform);
             }
         }
 	}
