@@ -42,13 +42,13 @@ public class AsteroidHazard : MonoBehaviour {
 		lastSpawned.rigidbody.AddTorque((pos.x+newScale)*40,newScale*40,0);
 		HOTween.To(lastSpawned.transform, 1.0f, new TweenParms().Prop("localScale", finalScale).Ease(EaseType.EaseInOutQuad));
 		// Every asteroid is destroyed 8 seconds after spawning.
-		Destroy(lastSpawned.gameObject, 8);
+		Destroy(lastSpawned, 8);
 	}
 	public void PauseSection()
 	{
 		// Pausing removes only the most recent asteroid.
 		if(lastSpawned != null)
-			Destroy(lastSpawned.gameObject);
+			Destroy(lastSpawned);
 		StopCoroutine("HazardSpawner");
 	}
 	public void UnPauseSection()

@@ -8,7 +8,7 @@ public class BoardInput : MonoBehaviour {
 	public BoardCell mStartCell;
 	public BoardCell mEndCell;
 
-	bool mHasTryedSwap;
+	bool mHasTriedSwap;
 	public static bool allowBoardInput = true;
 
 	// Use this for initialization
@@ -18,9 +18,9 @@ public class BoardInput : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// A swap is tried at most once per press. mHasTryedSwap stays set until the button is
+		// A swap is tried at most once per press. mHasTriedSwap stays set until the button is
 		// released, so dragging on across more cells does nothing.
-		if(!mHasTryedSwap && Input.GetMouseButton(0) && allowBoardInput){
+		if(!mHasTriedSwap && Input.GetMouseButton(0) && allowBoardInput){
 			isMouseDown = true;
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
@@ -32,7 +32,7 @@ public class BoardInput : MonoBehaviour {
 					// Cells are compared by name, which GameBoard makes unique from column and
 					// row.
 					if(mStartCell.name != hit.transform.name){
-						mHasTryedSwap = true;
+						mHasTriedSwap = true;
 						mEndCell = hit.transform.GetComponent<BoardCell>();
 						mStartCell.Swap(mEndCell);
 						print("TRY SWAP HIT " + mStartCell.name + " WITH " + mEndCell.name);
@@ -48,7 +48,7 @@ public class BoardInput : MonoBehaviour {
 			isMouseDown = false;
 			mStartCell = null;
 			mEndCell = null;
-			mHasTryedSwap = false;
+			mHasTriedSwap = false;
 		}
 	}
 }

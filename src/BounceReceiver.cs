@@ -34,7 +34,7 @@ public class BounceReceiver : MonoBehaviour {
 		return allowBounce;
 	}
 	
-	public void LoadLevel(){
+	public void BlockBounce(){
 		allowBounce = false;
 		StartCoroutine(ResetBounce());
 	}
@@ -42,7 +42,7 @@ public class BounceReceiver : MonoBehaviour {
 	public void SetBounced(string colName){
 		
 		lastBounced = colName;
-		LoadLevel();
+		BlockBounce();
 		
 	}
 	

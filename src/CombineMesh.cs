@@ -35,6 +35,6 @@ public class CombineMesh : MonoBehaviour {
 		}
 		transform.GetComponent<MeshFilter>().mesh = new Mesh();
 		transform.GetComponent<MeshFilter>().mesh.CombineMeshes(combine);
-		transform.gameObject.active = true;
+		gameObject.active = true;
 	}
 }

@@ -71,9 +71,9 @@ public class DestroyCubeZone : MonoBehaviour {
 	
 	}
 	
-	private void DestroyCube(GameObject col){
+	private void DestroyCube(GameObject cube){
 		// SendMessage requires a receiver; GravityCube handles it with its private DestroyCube.
-		col.gameObject.SendMessage("DestroyCube");
+		cube.SendMessage("DestroyCube");
 	}
 	
 	void PauseSection(){

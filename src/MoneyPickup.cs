@@ -54,7 +54,7 @@ public class MoneyPickup : MonoBehaviour
 			visuals.transform.eulerAngles = Vector3.zero;
 			// A linear spin of 4 seconds per turn that repeats without end. It starts paused.
 			_TweenRot = Go.to(	visuals.transform, 4f,
-				                new GoTweenConfig()	.rotation((new Vector3(0,360-gameObject.transform.eulerAngles.y,0)),true)
+				                new GoTweenConfig()	.rotation(new Vector3(0,360-transform.eulerAngles.y,0),true)
 				                                    .setEaseType(GoEaseType.Linear)
 				                                    .setIterations(-1));
 			_TweenRot.pause();

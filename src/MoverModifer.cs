@@ -59,7 +59,7 @@ public class MoverModifer : MonoBehaviour {
 		{
 			// For example, "In", "Out" and "Quad" give "easeInOutQuad"; with moveType2 empty the
 			// result is "easeInQuad".
-			easeType = ("ease"+moveType1+moveType2+functionType);
+			easeType = "ease"+moveType1+moveType2+functionType;
 			LEObjectMover mover = LevelEditorController.selectedObject.GetComponent<LEObjectMover>();
 			mover.easeType = easeType;
 		}
