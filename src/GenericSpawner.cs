@@ -23,9 +23,9 @@ public class GenericSpawner : MonoBehaviour {
         pos.x += UnityEngine.Random.Range(-SpawnRange.x, SpawnRange.x);
         pos.y += UnityEngine.Random.Range(-SpawnRange.y, SpawnRange.y);
 
-        Transform peice = Instantiate(SpawnObject) as Transform;
-        peice.parent = transform.parent;
-        peice.localPosition = pos;
+        Transform piece = Instantiate(SpawnObject) as Transform;
+        piece.parent = transform.parent;
+        piece.localPosition = pos;
     }
 
 }

@@ -27,10 +27,10 @@ public class StarBonus : MonoBehaviour {
 
             Managers.GUIM.ShowFlyingText("+ 15<");
 
-            Transform go = (Transform)Instantiate(Managers.PFM.goldTrail,
-                col.gameObject.transform.position, col.gameObject.transform.rotation);
+            Transform trail = (Transform)Instantiate(Managers.PFM.goldTrail,
+                col.transform.position, col.transform.rotation);
             // The trail is parented to the collector so it follows it after the star is destroyed.
-            go.parent = col.transform;
+            trail.parent = col.transform;
 
             Destroy(gameObject);
         }
