@@ -456,27 +456,27 @@ public class _GameSaveLoad : MonoBehaviour
 					break;
 
 				case "RED_UP_TNT":
-					pf = SpawnPrefab(GravityCubeTNT) as GameObject;
+					pf = SpawnPrefab(GravityCubeTNT);
 					pf.SendMessage("SetStartGravity", LEGravity.RED_UP);
 					break;
 
 				case "GREEN_DOWN_TNT":
-					pf = SpawnPrefab(GravityCubeTNT) as GameObject;
+					pf = SpawnPrefab(GravityCubeTNT);
 					pf.SendMessage("SetStartGravity", LEGravity.GREEN_DOWN);
 					break;
 
 				case "BLUE_LEFT_TNT":
-					pf = SpawnPrefab(GravityCubeTNT) as GameObject;
+					pf = SpawnPrefab(GravityCubeTNT);
 					pf.SendMessage("SetStartGravity", LEGravity.BLUE_LEFT);
 					break;
 
 				case "YELLOW_RIGHT_TNT":
-					pf = SpawnPrefab(GravityCubeTNT) as GameObject;
+					pf = SpawnPrefab(GravityCubeTNT);
 					pf.SendMessage("SetStartGravity", LEGravity.YELLOW_RIGHT);
 					break;
 
 				case "WHITE_NONE_TNT":
-					pf = SpawnPrefab(GravityCubeTNT) as GameObject;
+					pf = SpawnPrefab(GravityCubeTNT);
 					pf.SendMessage("SetStartGravity", LEGravity.WHITE_NONE);
 					break;
 
@@ -568,21 +568,21 @@ public class _GameSaveLoad : MonoBehaviour
 
 				case "BOUNCE_PAD_SMALL":
 					pf = SpawnPrefab(BouncePadSmall_PF);
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 					
 				case "DESTROY_CUBE":
-					pf = SpawnPrefab(DestroyCubeZone_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf = SpawnPrefab(DestroyCubeZone_PF);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 					
 				case "BREAKABLE_WALL":
-					string[] savedProps1 = _GameItems[i].Properties.Split(',');
+					string[] breakableProps = _GameItems[i].Properties.Split(',');
 					// TypeIndex is stored as a float and truncated to an index into
 					// BreakableWalls_PF. For example, 2.0 selects the third prefab. In the editor
 					// the first prefab is always used and then switched by the TypeChanged
 					// message.
-					val = FindFloatFromProperties(savedProps1, "TypeIndex");
+					val = FindFloatFromProperties(breakableProps, "TypeIndex");
 					if(isLevelEditor) {
 						pf = Instantiate(BreakableWalls_PF[0]) as GameObject;
 						pf.SendMessage("TypeChanged", val);
@@ -590,73 +590,71 @@ public class _GameSaveLoad : MonoBehaviour
 						pf = Instantiate(BreakableWalls_PF[(int)val]) as GameObject;
 					}
 					
-					LEPropFloat[] fProps10 = pf.gameObject.GetComponents<LEPropFloat>();
-					SetFloatPropertyValue(fProps10, "TypeIndex", val);
+					LEPropFloat[] breakableFloatProps = pf.GetComponents<LEPropFloat>();
+					SetFloatPropertyValue(breakableFloatProps, "TypeIndex", val);
 					break;
 
 				case "ASTEROID_HAZARD":
 					pf = Instantiate(AsteroidHazard_PF) as GameObject;
-					string[] savedProps9 = _GameItems[i].Properties.Split(',');
-					LEPropFloat[] fProps9 = pf.gameObject.GetComponents<LEPropFloat>();
 
 					break;
 
 				case "CUBE_DISPENCER":
 					pf = Instantiate(CubeDispencer_PF) as GameObject;
 
-					string[] savedProps8 = _GameItems[i].Properties.Split(',');
-					LEPropFloat[] fProps8 = pf.gameObject.GetComponents<LEPropFloat>();
+					string[] dispenserProps = _GameItems[i].Properties.Split(',');
+					LEPropFloat[] dispenserFloatProps = pf.GetComponents<LEPropFloat>();
 					
-					val = FindFloatFromProperties(savedProps8, "Speed");
+					val = FindFloatFromProperties(dispenserProps, "Speed");
 					pf.BroadcastMessage("SetSpeed", val, SendMessageOptions.DontRequireReceiver);
-					SetFloatPropertyValue(fProps8, "Speed", val);
+					SetFloatPropertyValue(dispenserFloatProps, "Speed", val);
 
-					val = FindFloatFromProperties(savedProps8, "SpawnTime");
+					val = FindFloatFromProperties(dispenserProps, "SpawnTime");
 					pf.BroadcastMessage("SetSpawnTime", val, SendMessageOptions.DontRequireReceiver);
-					SetFloatPropertyValue(fProps8, "SpawnTime", val);
+					SetFloatPropertyValue(dispenserFloatProps, "SpawnTime", val);
 
 					break;
 
 				case "MISSILE":
 					pf = SpawnPrefab(MissilePickup_PF);
 
-					string[] savedProps2 = _GameItems[i].Properties.Split(',');
-					LEPropFloat[] fProps2 = pf.gameObject.GetComponents<LEPropFloat>();
+					string[] missileProps = _GameItems[i].Properties.Split(',');
+					LEPropFloat[] missileFloatProps = pf.GetComponents<LEPropFloat>();
 					BulletAmmo ms = pf.GetComponent<BulletAmmo>();
 					
 					if(_GameItems[i].Properties.Contains("OffsetX"))
 					{
-						float camX = FindFloatFromProperties(savedProps2, "OffsetX");
-						float camY = FindFloatFromProperties(savedProps2, "OffsetY");
+						float camX = FindFloatFromProperties(missileProps, "OffsetX");
+						float camY = FindFloatFromProperties(missileProps, "OffsetY");
 						
 						ms.camOffsetX = camX;
 						ms.camOffsetY = camY;
 						
-						SetFloatPropertyValue(fProps2, "OffsetX", camX);
-						SetFloatPropertyValue(fProps2, "OffsetY", camY);
+						SetFloatPropertyValue(missileFloatProps, "OffsetX", camX);
+						SetFloatPropertyValue(missileFloatProps, "OffsetY", camY);
 					}
 					
 					if(_GameItems[i].Properties.Contains("RotationX"))
 					{
-						float camX = FindFloatFromProperties(savedProps2, "RotationX");
-						float camY = FindFloatFromProperties(savedProps2, "RotationY");
+						float camX = FindFloatFromProperties(missileProps, "RotationX");
+						float camY = FindFloatFromProperties(missileProps, "RotationY");
 						
 						ms.camRotationX = camX;
 						ms.camRotationY = camY;
 						
-						SetFloatPropertyValue(fProps2, "RotationX", camX);
-						SetFloatPropertyValue(fProps2, "RotationY", camY);
+						SetFloatPropertyValue(missileFloatProps, "RotationX", camX);
+						SetFloatPropertyValue(missileFloatProps, "RotationY", camY);
 					}
 
-					float Zoom1 = FindFloatFromProperties(savedProps2, "Zoom");
+					float missileZoom = FindFloatFromProperties(missileProps, "Zoom");
 
-					if(Zoom1 == 0)
+					if(missileZoom == 0)
 					{
 						ms.cameraZoom = -20.5f;
 					}
 					else
-						ms.cameraZoom = Zoom1;
-					SetFloatPropertyValue(fProps2, "Zoom", Zoom1);
+						ms.cameraZoom = missileZoom;
+					SetFloatPropertyValue(missileFloatProps, "Zoom", missileZoom);
 					break;
 					
 				case "MAGNET":
@@ -683,7 +681,7 @@ public class _GameSaveLoad : MonoBehaviour
 					if(cc)
 					{
 						string[] savedProps = _GameItems[i].Properties.Split(',');
-						LEPropFloat[] fProps = pf.gameObject.GetComponents<LEPropFloat>();
+						LEPropFloat[] fProps = pf.GetComponents<LEPropFloat>();
 
 						if(_GameItems[i].Properties.Contains("Rotations"))
 						{
@@ -703,10 +701,10 @@ public class _GameSaveLoad : MonoBehaviour
 
 								int result = 0;
 								int.TryParse(tStr, out result);
-								rots.Add((float)result);
+								rots.Add(result);
 							}
 
-							LEPropFloatList[] fl = pf.gameObject.GetComponents<LEPropFloatList>();
+							LEPropFloatList[] fl = pf.GetComponents<LEPropFloatList>();
 
 							foreach(LEPropFloatList prop in fl)
 							{
@@ -721,30 +719,30 @@ public class _GameSaveLoad : MonoBehaviour
 						}
 
 						bool SmoothRotate = FindBoolFromProperties(savedProps, "SmoothRotate");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "SmoothRotate", SmoothRotate);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "SmoothRotate", SmoothRotate);
 						cc.freeRotate = SmoothRotate;
 
 						bool StopMoveOnFire = FindBoolFromProperties(savedProps, "StopMoveOnFire");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "StopMoveOnFire", StopMoveOnFire);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "StopMoveOnFire", StopMoveOnFire);
 						cc.stopMoveOnFire = StopMoveOnFire;
 
 						bool StopRotOnFire = FindBoolFromProperties(savedProps, "StopRotOnFire");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "StopRotOnFire", StopRotOnFire);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "StopRotOnFire", StopRotOnFire);
 						cc.stopRotOnFire = StopRotOnFire;
 
 						bool followPlayer = FindBoolFromProperties(savedProps, "FollowPlayer");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "FollowPlayer", followPlayer);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "FollowPlayer", followPlayer);
 						cc.followPlayer = followPlayer;
 						
 						bool allowCamMods = FindBoolFromProperties(savedProps, "AllowCameraMods");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "AllowCameraMods", allowCamMods);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "AllowCameraMods", allowCamMods);
 						cc.AllowCameraMods = allowCamMods;
 						
 						bool autoFire = FindBoolFromProperties(savedProps, "AutoFire");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "AutoFire", autoFire);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "AutoFire", autoFire);
 						cc.autoFire = autoFire;
 
-						LoadBoolPref(pf.gameObject, savedProps, "AllowSave", ref cc.allowSave);
+						LoadBoolPref(pf, savedProps, "AllowSave", ref cc.allowSave);
 
 						float camX = FindFloatFromProperties(savedProps, "OffsetX");
 						{
@@ -795,33 +793,33 @@ public class _GameSaveLoad : MonoBehaviour
 					break;
 
 				case "GRAVITY_ZONE_RED_UP":
-					pf = SpawnPrefab(GravityZoneRed_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf = SpawnPrefab(GravityZoneRed_PF);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 
 				case "GRAVITY_ZONE_GREEN_DOWN":
-					pf = SpawnPrefab(GravityZoneGreen_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf = SpawnPrefab(GravityZoneGreen_PF);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 
 				case "GRAVITY_ZONE_BLUE_LEFT":
-					pf = SpawnPrefab(GravityZoneBlue_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf = SpawnPrefab(GravityZoneBlue_PF);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 
 				case "GRAVITY_ZONE_YELLOW_RIGHT":
-					pf = SpawnPrefab(GravityZoneYellow_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf = SpawnPrefab(GravityZoneYellow_PF);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 
 				case "GRAVITY_ZONE_WHITE_NONE":
-					pf = SpawnPrefab(GravityZoneWhite_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+					pf = SpawnPrefab(GravityZoneWhite_PF);
+					pf.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
 					break;
 
 				case "PORTAL":
 					pf = SpawnPrefab(Portal_PF);
-					pf.gameObject.BroadcastMessage("SetPortalID", (int)_GameItems[i].Atr1);
+					pf.BroadcastMessage("SetPortalID", (int)_GameItems[i].Atr1);
 					break;
 
 				case "WALL":
@@ -832,17 +830,17 @@ public class _GameSaveLoad : MonoBehaviour
 						break;
 					}
 					pf = Instantiate(Wall_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetValueY", _GameItems[i].Atr1);
-					float resultY = 0;
-					float.TryParse(_GameItems[i].Atr2, out resultY);
-					pf.gameObject.BroadcastMessage("SetValueX", resultY);
+					pf.BroadcastMessage("SetValueY", _GameItems[i].Atr1);
+					float valueX = 0;
+					float.TryParse(_GameItems[i].Atr2, out valueX);
+					pf.BroadcastMessage("SetValueX", valueX);
 
-					string[] savedProps3 = _GameItems[i].Properties.Split(',');
+					string[] wallProps = _GameItems[i].Properties.Split(',');
 
 					if(_GameItems[i].Properties.Contains("ScrollCollision"))
 					{
-						bool ScrollCollision = FindBoolFromProperties(savedProps3, "ScrollCollision");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "ScrollCollision", ScrollCollision);
+						bool ScrollCollision = FindBoolFromProperties(wallProps, "ScrollCollision");
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "ScrollCollision", ScrollCollision);
 
 						// ScrollCollision decides the tag: "Wall" when true and "Platform" when
 						// false. When the property is absent, the prefab's own tag is kept.
@@ -856,20 +854,20 @@ public class _GameSaveLoad : MonoBehaviour
 
 				case "TRIGGER":
 					pf = Instantiate(Trigger_PF) as GameObject;
-					pf.gameObject.BroadcastMessage("SetValueY", _GameItems[i].Atr1);
-					float resultY1 = 0f;
-					float.TryParse(_GameItems[i].Atr2, out resultY1);
-					pf.gameObject.BroadcastMessage("SetValueX", resultY1);
+					pf.BroadcastMessage("SetValueY", _GameItems[i].Atr1);
+					float triggerValueX = 0f;
+					float.TryParse(_GameItems[i].Atr2, out triggerValueX);
+					pf.BroadcastMessage("SetValueX", triggerValueX);
 
-					string[] savedProps5 = _GameItems[i].Properties.Split(',');
+					string[] triggerProps = _GameItems[i].Properties.Split(',');
 					LETrigger trigger = pf.GetComponent<LETrigger>();
 
-					float val2 = FindFloatFromProperties(savedProps5, "FunctionValue");
-					LEPropFloat[] fProps5 = pf.gameObject.GetComponents<LEPropFloat>();
-					trigger.functionValue = val2;
-					SetFloatPropertyValue(fProps5, "FunctionValue", val2);
+					float functionValue = FindFloatFromProperties(triggerProps, "FunctionValue");
+					LEPropFloat[] triggerFloatProps = pf.GetComponents<LEPropFloat>();
+					trigger.functionValue = functionValue;
+					SetFloatPropertyValue(triggerFloatProps, "FunctionValue", functionValue);
 
-					string funcName = FindFloatListStringFromProperties(savedProps5, "FunctionName");
+					string funcName = FindFloatListStringFromProperties(triggerProps, "FunctionName");
 
 					// An empty function name defaults to "TriggerRobot".
 					if(funcName == string.Empty)
@@ -881,9 +879,9 @@ public class _GameSaveLoad : MonoBehaviour
 
 					// TOTAL_SECTIONS ends up as the largest FunctionValue among TriggerRobot
 					// triggers. For example, values 1, 3 and 2 leave it at 3.
-					if(funcName == "TriggerRobot" && val2 > TOTAL_SECTIONS)
+					if(funcName == "TriggerRobot" && functionValue > TOTAL_SECTIONS)
 					{
-						TOTAL_SECTIONS = (int)val2;
+						TOTAL_SECTIONS = (int)functionValue;
 					}
 					break;
 
@@ -909,8 +907,8 @@ public class _GameSaveLoad : MonoBehaviour
 						_GameItems[i].Properties = newProperties;
 					}
 
-					string[] savedProps7 = _GameItems[i].Properties.Split(',');
-					Globals.endGameTimeMod = (int)FindFloatFromProperties(savedProps7, "EndTime");
+					string[] infoProps = _GameItems[i].Properties.Split(',');
+					Globals.endGameTimeMod = (int)FindFloatFromProperties(infoProps, "EndTime");
 
 					LEPropFloat propF = levelHolder.gameObject.GetComponent<LEPropFloat>();
 					if(propF)
@@ -962,8 +960,8 @@ public class _GameSaveLoad : MonoBehaviour
 						_GameItems[i].Properties = newProperties;
 					}
 
-					string[] props2 = _GameItems[i].Properties.Split(',');
-					Globals.allowScrollingVerticle = FindBoolFromProperties(props2, "ScrollVerticle");
+					string[] verticalProps = _GameItems[i].Properties.Split(',');
+					Globals.allowScrollingVerticle = FindBoolFromProperties(verticalProps, "ScrollVerticle");
 
 					if(levelInfo)
 					{
@@ -1036,16 +1034,15 @@ public class _GameSaveLoad : MonoBehaviour
 						pf.GetComponent<LEObjectMover>().easeType = _LoadLateGameItems[i].Atr3;
 						
 						string[] savedProps = _LoadLateGameItems[i].Properties.Split(',');
-						LEPropFloat[] fProps = pf.gameObject.GetComponents<LEPropFloat>();
+						LEPropFloat[] fProps = pf.GetComponents<LEPropFloat>();
 						float MoveTime = FindFloatFromProperties(savedProps, "MoveTime");
 
 						LEObjectMover mover = pf.GetComponent<LEObjectMover>();
 						SetFloatPropertyValue(fProps, "MoveTime", MoveTime);
 						mover.time = MoveTime;
 
-						bool startActive = true;
-						startActive = FindBoolFromProperties(savedProps,"StartActive");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(),"StartActive", startActive);
+						bool startActive = FindBoolFromProperties(savedProps,"StartActive");
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(),"StartActive", startActive);
 						pf.GetComponent<LEObjectMover>().SetStartActive(startActive);
 
 						string easeType = FindFloatListStringFromProperties(savedProps, "EaseType");
@@ -1054,7 +1051,7 @@ public class _GameSaveLoad : MonoBehaviour
 						SetSelectListPropertyValue(pSelects, "EaseType", easeType);
 
 						bool centerCannon = FindBoolFromProperties(savedProps, "StartCenter");
-						SetBoolPropertyValue(pf.gameObject.GetComponents<LEPropBool>(), "StartCenter", centerCannon);
+						SetBoolPropertyValue(pf.GetComponents<LEPropBool>(), "StartCenter", centerCannon);
 						pf.GetComponent<LEObjectMover>().startFromCenter = centerCannon;
 						
 						float rot = FindFloatFromProperties(savedProps,"Rotation");
@@ -1069,16 +1066,16 @@ public class _GameSaveLoad : MonoBehaviour
 						
 					case "SECTION_CONTAINER":
 						pf = Instantiate(SectionContainer_PF) as GameObject;
-						pf.gameObject.BroadcastMessage("SetValueY", _LoadLateGameItems[i].Atr1);
-						float resultY = 0;
-						float.TryParse(_LoadLateGameItems[i].Atr2, out resultY);
-						pf.gameObject.BroadcastMessage("SetValueX", resultY);
+						pf.BroadcastMessage("SetValueY", _LoadLateGameItems[i].Atr1);
+						float valueX = 0;
+						float.TryParse(_LoadLateGameItems[i].Atr2, out valueX);
+						pf.BroadcastMessage("SetValueX", valueX);
 						
-						string[] savedProps11 = _LoadLateGameItems[i].Properties.Split(',');
+						string[] containerProps = _LoadLateGameItems[i].Properties.Split(',');
 						LESectionContainer container = pf.GetComponent<LESectionContainer>();
 						
-						val = FindFloatFromProperties(savedProps11, "FunctionValue");
-						LEPropFloat[] fProps11 = pf.gameObject.GetComponents<LEPropFloat>();
+						val = FindFloatFromProperties(containerProps, "FunctionValue");
+						LEPropFloat[] containerFloatProps = pf.GetComponents<LEPropFloat>();
 						
 						// A non-positive or missing FunctionValue falls back to a max distance of
 						// 55. That fallback is also written back into the property.
@@ -1092,7 +1089,7 @@ public class _GameSaveLoad : MonoBehaviour
 							container.SetMaxDis(val);
 						}
 						
-						SetFloatPropertyValue(fProps11, "FunctionValue", val);
+						SetFloatPropertyValue(containerFloatProps, "FunctionValue", val);
 						break;
 				}
 				
