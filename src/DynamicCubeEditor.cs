@@ -81,9 +81,7 @@ public class DynamicCubeEditor : MonoBehaviour {
 	void OnScaleY(float val)
 	{
 		sliderScaleY = val;
-		Vector3 tempVec = Vector3.zero;
-		
-		tempVec = arrows.transform.localScale;
+		Vector3 tempVec = arrows.transform.localScale;
 		// Slider value adds to the arrows' base scale; base 2.5 with value 1 gives 3.5.
 		tempVec.y = arrow1BaseScale + val;
 		arrows.transform.localScale = tempVec;

@@ -40,8 +40,7 @@ public class GravityZoneEditor : MonoBehaviour {
 	void OnSliderChange(float val)
 	{
 		sliderScale = val;
-		Vector3 tempVec = Vector3.zero;
-		tempVec = top.transform.localPosition;
+		Vector3 tempVec = top.transform.localPosition;
 		// Top and bottom move symmetrically; value 0.5 with maxScale 10 places them at +5 and -5.
 		tempVec.y = val*maxScale;
 		top.transform.localPosition = tempVec;

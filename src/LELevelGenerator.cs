@@ -304,11 +304,11 @@ public class LELevelGenerator : MonoBehaviour
                         break;
                     case "BOUNCE_PAD_SMALL":
                         item = Instantiate(BouncePadSmall_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "DESTROY_CUBE":
                         item = Instantiate(DestroyCubeZone_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "BREAKABLE_WALL":
                         item = Instantiate(BreakableWall_PF) as GameObject;
@@ -334,7 +334,7 @@ public class LELevelGenerator : MonoBehaviour
                         }
                         cc.rotations = rotations.ToArray();
 
-                        if (_GameItems[i].Atr5.ToString() != string.Empty)
+                        if (_GameItems[i].Atr5 != string.Empty)
                         {
                             print("Cam " + _GameItems[i].Atr5);
 
@@ -393,35 +393,35 @@ public class LELevelGenerator : MonoBehaviour
                         break;
                     case "GRAVITY_ZONE_RED_UP":
                         item = Instantiate(GravityZoneRed_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "GRAVITY_ZONE_GREEN_DOWN":
                         item = Instantiate(GravityZoneGreen_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "GRAVITY_ZONE_BLUE_LEFT":
                         item = Instantiate(GravityZoneBlue_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "GRAVITY_ZONE_YELLOW_RIGHT":
                         item = Instantiate(GravityZoneYellow_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "GRAVITY_ZONE_WHITE_NONE":
                         item = Instantiate(GravityZoneWhite_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetZoneScale", _GameItems[i].Atr1);
                         break;
                     case "PORTAL":
                         item = Instantiate(Portal_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetPortalID", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetPortalID", _GameItems[i].Atr1);
                         break;
                     case "WALL":
                         item = Instantiate(Wall_PF) as GameObject;
-                        item.gameObject.BroadcastMessage("SetValueY", _GameItems[i].Atr1);
+                        item.BroadcastMessage("SetValueY", _GameItems[i].Atr1);
 
                         float val = 0f;
                         float.TryParse(_GameItems[i].Atr2, out val);
-                        item.gameObject.BroadcastMessage("SetValueX", val);
+                        item.BroadcastMessage("SetValueX", val);
 
                         break;
                     case "ScrollSettingsVerticle":

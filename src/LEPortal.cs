@@ -100,18 +100,16 @@ public class LEPortal : LEObject {
 		
 		Vector3 newRbVel = rb.velocity.normalized;
 		newRbVel.z = 0;
-		int dir = (int)base.transform.eulerAngles.z;
+		int dir = (int)transform.eulerAngles.z;
 		// Example: exit at 90 and entry at 0 gives 90 - 0 - 180 = -90 degrees of rotation applied
 		// to the direction.
-		float rotateAmt = Mathf.Abs(portalExit.transform.eulerAngles.z) - Mathf.Abs(base.transform.eulerAngles.z) - 180;
+		float rotateAmt = Mathf.Abs(portalExit.transform.eulerAngles.z) - Mathf.Abs(transform.eulerAngles.z) - 180;
 		Quaternion q = Quaternion.AngleAxis(rotateAmt, Vector3.forward);
-		Vector3 nv = Vector3.zero;
-		newRbVel.z = 0;
 		if(portalFaceDir == 0 && dir == 270) //Special case
 		{
 			newRbVel.x *= -1;
 		}
-		nv = q*newRbVel;
+		Vector3 nv = q*newRbVel;
 		// Only direction is rotated; the original speed is reapplied so bodies keep their speed
 		// through the portal.
 		rb.velocity = nv * speed;
