@@ -60,7 +60,7 @@ public class LESectionContainer : LEObject {
 				if(go != null)
 				{
 					go.SetActive(true);
-					go.gameObject.SendMessage("UnPauseSection", SendMessageOptions.DontRequireReceiver);
+					go.SendMessage("UnPauseSection", SendMessageOptions.DontRequireReceiver);
 					//Don't set renderers active here, the valueContainer controls that
 				}
 			}
@@ -85,7 +85,7 @@ public class LESectionContainer : LEObject {
 				{
 					if(go != null)
 					{
-						go.gameObject.BroadcastMessage("PauseSection",SendMessageOptions.DontRequireReceiver);
+						go.BroadcastMessage("PauseSection",SendMessageOptions.DontRequireReceiver);
 						//Don't set renderers false here, the valueContainer controls that
 						go.SetActive(false);
 
@@ -105,7 +105,7 @@ public class LESectionContainer : LEObject {
 							
 							//Don't set renderers active here, the valueContainer controls that
 							go.SetActive(true);
-							go.gameObject.BroadcastMessage("UnPauseSection",SendMessageOptions.DontRequireReceiver);
+							go.BroadcastMessage("UnPauseSection",SendMessageOptions.DontRequireReceiver);
 							
 						}
 					}
@@ -126,7 +126,7 @@ public class LESectionContainer : LEObject {
 			if(go != null)
 			{
 				go.SetActive(true);
-				go.gameObject.SendMessage("UnPauseSection", SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("UnPauseSection", SendMessageOptions.DontRequireReceiver);
 				//Don't set renderers active here, the valueContainer controls that
 			}
 		}

@@ -473,11 +473,11 @@ public class LevelEditorController : MonoBehaviour
 		GameObject gzoneGO = Instantiate(gzonePF) as GameObject;
 		if (gzoneGO)
 		{
-			gzoneGO.gameObject.transform.position = selectedObject.transform.position;
+			gzoneGO.transform.position = selectedObject.transform.position;
 			gzoneGO.transform.parent = surface.transform;
 			// The scale is read from the old zone before it is destroyed and sent to every child
 			// of the new zone.
-			gzoneGO.gameObject.BroadcastMessage(
+			gzoneGO.BroadcastMessage(
 				"SetZoneScale", 
 				selectedObject.GetComponent<GravityZoneEditor>().sliderScale
 			);

@@ -910,7 +910,7 @@ public class _GameSaveLoad : MonoBehaviour
 					string[] infoProps = _GameItems[i].Properties.Split(',');
 					Globals.endGameTimeMod = (int)FindFloatFromProperties(infoProps, "EndTime");
 
-					LEPropFloat propF = levelHolder.gameObject.GetComponent<LEPropFloat>();
+					LEPropFloat propF = levelHolder.GetComponent<LEPropFloat>();
 					if(propF)
 					{
 						propF.PropValue = Globals.endGameTimeMod;
@@ -1124,7 +1124,7 @@ public class _GameSaveLoad : MonoBehaviour
 		{
 			str.SetActiveRecursively(true);
 			str.BroadcastMessage("SetStarState", state, SendMessageOptions.DontRequireReceiver);
-			Globals.ActiveStars.Add(str.gameObject);
+			Globals.ActiveStars.Add(str);
 
 			if(state != StarState.DISABLED && state != StarState.ACTIVE_FAIL) {
 				Globals.numStarsToWin++;
