@@ -499,14 +499,14 @@ public class GUIManager : MonoBehaviour
 	{
 		if (show)
 		{
-			headerHolder.gameObject.SetActive(show);
-			headerHolder.gameObject.BroadcastMessage("StartGUIIntro",SendMessageOptions.DontRequireReceiver);
+			headerHolder.SetActive(show);
+			headerHolder.BroadcastMessage("StartGUIIntro",SendMessageOptions.DontRequireReceiver);
 			
 			headerLabel.text = txt;
 		}
 		else
 		{
-			headerHolder.gameObject.BroadcastMessage("StartGUIOutro",SendMessageOptions.DontRequireReceiver);
+			headerHolder.BroadcastMessage("StartGUIOutro",SendMessageOptions.DontRequireReceiver);
 		}	
 	}	
 	
