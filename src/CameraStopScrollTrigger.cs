@@ -127,7 +127,7 @@ public class CameraStopScrollTrigger : MonoBehaviour {
 		Vector3 newPos = mTransform.position;
 
 		newPos.z = 0;
-		newPos.y = robot.transform.position.y;
+		newPos.y = robot.position.y;
 		
 		Vector3 camRot = Managers.Cam.GetCameraRotationMod();
 		float camRotX = camRot.y * 0.6f;
@@ -146,7 +146,7 @@ public class CameraStopScrollTrigger : MonoBehaviour {
 		// 0.6 times the tilt.
 		float offset = horizontalOffset * direction + camRotX;
 
-		newPos.x = robot.transform.position.x + offset;
+		newPos.x = robot.position.x + offset;
 		
 		
 		if(collidingCount > 0)

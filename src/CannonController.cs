@@ -298,7 +298,7 @@ public class CannonController : MonoBehaviour {
 		//give shoot object forward momentum
 
 		shootObject.parent = null;
-		shootObject.rigidbody.velocity = shootObject.transform.TransformDirection(Vector3.up * 3);
+		shootObject.rigidbody.velocity = shootObject.TransformDirection(Vector3.up * 3);
 		
 		Go.killAllTweensWithTarget(gameObject.transform);
 		StartCoroutine("DelayAllowActivate");
@@ -505,7 +505,7 @@ public class CannonController : MonoBehaviour {
 		shootObject.parent = transform;
 		//cancel robot rotation - save current 
 		//tween robot
-		Go.to ( shootObject.transform, 0.03f,
+		Go.to ( shootObject, 0.03f,
 		      		new GoTweenConfig()
 		      		.rotation(new Vector3( 0 , 0 , spawnPoint.eulerAngles.z ), false )
 		        	.localPosition(spawnPoint.localPosition, false)

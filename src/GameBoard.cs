@@ -69,7 +69,7 @@ public class GameBoard : MonoBehaviour {
 	void OnDrawGizmos(){
 		for(int i=0; i<mBoardWidth; i++){
 			for(int j=0; j<mBoardHeight; j++){
-				Vector3 pos = mTopLeftSpawn.transform.position;
+				Vector3 pos = mTopLeftSpawn.position;
 				pos.x += mCellWidth * i;
 				// Rows step down in y from the top-left spawn. Cells are drawn square, using the
 				// width for both axes.
@@ -357,7 +357,7 @@ public class GameBoard : MonoBehaviour {
 
 				if(mBoard[key].mObject == null){
 					Vector3 newPos = mBoard[key].transform.position;
-					newPos.y = mTopLeftSpawn.transform.position.y;
+					newPos.y = mTopLeftSpawn.position.y;
 
 					float dropHeight = mCellHeight * layers;
 					newPos.y += dropHeight;

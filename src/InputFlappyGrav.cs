@@ -40,7 +40,7 @@ public class InputFlappyGrav : MonoBehaviour {
 	
 	public void ResetGame() {
 		robotRigid.velocity = Vector3.zero;
-		robot.transform.position = startPos;
+		robot.position = startPos;
 		
 		// Gravity is switched off so the robot rests at its start until the first tap.
 		gravity.SetGravity(Vector3.zero, false);

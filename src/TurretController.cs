@@ -300,9 +300,9 @@ public class TurretController : MonoBehaviour
         newRot.z = -angle;
         shootObjRB.transform.eulerAngles = newRot;
 
-        Vector3 newRot2 = turretPipe.transform.eulerAngles;
-        newRot2.z = -angle;
-        turretPipe.transform.eulerAngles = newRot2;
+        Vector3 pipeRot = turretPipe.eulerAngles;
+        pipeRot.z = -angle;
+        turretPipe.eulerAngles = pipeRot;
     }
 
     float GetAngle()
@@ -351,7 +351,7 @@ public class TurretController : MonoBehaviour
         shootObjRB.velocity = shootObjRB.transform.TransformDirection(Vector3.up * speed);
         shootObjRB.gameObject.SendMessage("SetFaceVelocity", true);
         Managers.Robot.Eyes.PlayAnim(RobotEyes.Shoot);
-        Managers.Effects.SpawnEffect(Managers.Effects.turretShootExplode, turretFan.transform.position, Managers.Effects.turretShootExplode.transform.rotation);
+        Managers.Effects.SpawnEffect(Managers.Effects.turretShootExplode, turretFan.position, Managers.Effects.turretShootExplode.transform.rotation);
 
         if (Globals.pathRenderer)
         {
