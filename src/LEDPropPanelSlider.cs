@@ -11,7 +11,7 @@ public class LEDPropPanelSlider : LEDPropPanel
 	// Use this for initialization
 	void Start () {
 		// Points at the main camera at startup; nothing else here uses it.
-		manipulateObject = Camera.main.gameObject.transform;
+		manipulateObject = Camera.main.transform;
 	}
 
 	public override void SelectProperty()

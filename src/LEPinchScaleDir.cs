@@ -89,7 +89,7 @@ public class LEPinchScaleDir : MonoBehaviour
 				// Atan2 gives -180..180, and Abs folds that to 0..180. A touch directly right of
 				// the object gives 180, which selects X. A touch directly above gives 90, which
 				// selects Y.
-				float angleBetween = Mathf.Abs(Mathf.Atan2(objectV3.y - touchV3.y, objectV3.x - touchV3.x) * 180/Mathf.PI) ;
+				float angleBetween = Mathf.Abs(Mathf.Atan2(objectV3.y - touchV3.y, objectV3.x - touchV3.x) * Mathf.Rad2Deg) ;
 				
 				if(angleBetween < 60 || angleBetween > 120)
 				{
@@ -134,7 +134,7 @@ public class LEPinchScaleDir : MonoBehaviour
     			Vector3 touchV3 = Input.mousePosition;
 				Vector3 objectV3 = Camera.main.WorldToScreenPoint(transform.position);
 			
-				float angleBetween = Mathf.Abs(Mathf.Atan2(objectV3.y - touchV3.y, objectV3.x - touchV3.x) * 180/Mathf.PI) ;
+				float angleBetween = Mathf.Abs(Mathf.Atan2(objectV3.y - touchV3.y, objectV3.x - touchV3.x) * Mathf.Rad2Deg) ;
 				
 				if(angleBetween < 60 || angleBetween > 120)
 				{
