@@ -33,7 +33,7 @@ public class LEBackgroundGenerator : MonoBehaviour {
     private bool updateTime = false;
 
     // LEvel peice holders
-    private BonusLevelPrefab prevLevelPeice;
+    private BonusLevelPrefab prevLevelPiece;
 
     int nextDifficultyRamp = 250;
     Difficulty currentMaxDifficulty;

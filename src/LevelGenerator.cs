@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class LevelGenerator : MonoBehaviour
 {
-    public BonusLevelPrefab[] LevelPeices;
-    public BonusLevelPrefab[] LevelPeices_Bits;
+    public BonusLevelPrefab[] LevelPieces;
+    public BonusLevelPrefab[] LevelPieces_Bits;
     public Transform BG_1;
     public Transform BG_2;
     public Transform BG_3;
@@ -28,7 +28,7 @@ public class LevelGenerator : MonoBehaviour
 
     float objectSpawnDistance = 110;
 
-    BonusLevelPrefab prevLevelPeice;
+    BonusLevelPrefab prevLevelPiece;
 
     private Vector3[] path;
     Vector3 rootPosition;
@@ -63,8 +63,8 @@ public class LevelGenerator : MonoBehaviour
 
         //destroy the previouly spawned version of this object (far away)
 
-        if (prevLevelPeice)
-            prevLevelPeice.StartDelayedRemove();
+        if (prevLevelPiece)
+            prevLevelPiece.StartDelayedRemove();
 
         // Every 200 units after 250 traveled, the highest allowed difficulty goes up by one, for
         // example at 251 and 451. The cast does not check that the enum has a next value.
@@ -87,36 +87,36 @@ public class LevelGenerator : MonoBehaviour
             // forever if no piece qualifies or if the array is empty.
             while (foundPiece)
             {
-                rand = Random.Range(0, LevelPeices.Length);
-                if (LevelPeices[rand].difficulty <= currentMaxDifficulty) foundPiece = false;
+                rand = Random.Range(0, LevelPieces.Length);
+                if (LevelPieces[rand].difficulty <= currentMaxDifficulty) foundPiece = false;
             }
 
-            BonusLevelPrefab obj = LevelPeices[rand];
+            BonusLevelPrefab obj = LevelPieces[rand];
 
-            Vector3 randPos = LevelPeices[rand].transform.position;
+            Vector3 randPos = LevelPieces[rand].transform.position;
             randPos.y = Random.Range(-obj.spawnVarianceY, obj.spawnVarianceY);
             // Pieces appear a fixed 110 units ahead of the robot on x, on the z = 0 plane, with a
             // random y within the prefab's variance.
             randPos.x = robot.transform.position.x + distanceFromRobot;
             randPos.z = 0;
 
-            prevLevelPeice = (BonusLevelPrefab)Instantiate(LevelPeices[rand],
-                randPos, LevelPeices[rand].transform.rotation);
+            prevLevelPiece = (BonusLevelPrefab)Instantiate(LevelPieces[rand],
+                randPos, LevelPieces[rand].transform.rotation);
         }
         else
         {
             //small one
-            int rand = Random.Range(0, LevelPeices_Bits.Length);
+            int rand = Random.Range(0, LevelPieces_Bits.Length);
 
-            BonusLevelPrefab obj = LevelPeices_Bits[rand];
+            BonusLevelPrefab obj = LevelPieces_Bits[rand];
 
-            Vector3 randPos = LevelPeices_Bits[rand].transform.position;
+            Vector3 randPos = LevelPieces_Bits[rand].transform.position;
             randPos.y = Random.Range(-obj.spawnVarianceY, obj.spawnVarianceY);
             randPos.x = robot.transform.position.x + distanceFromRobot;
             randPos.z = 0;
 
-            prevLevelPeice = (BonusLevelPrefab)Instantiate(LevelPeices_Bits[rand],
-                randPos, LevelPeices_Bits[rand].transform.rotation);
+            prevLevelPiece = (BonusLevelPrefab)Instantiate(LevelPieces_Bits[rand],
+                randPos, LevelPieces_Bits[rand].transform.rotation);
         }
     }
 

@@ -222,8 +222,8 @@ public static class LevelScene
 		generator.BG_3 = Setup.Obj("BG_3", level.transform).transform;
 		generator.StarBit = StarBit("StarBit").transform;
 		generator.LPSpawner = SpawnTrigger("LPSpawner").transform;
-		generator.LevelPeices = new[] { RunPiece("Obstacles", 1) };
-		generator.LevelPeices_Bits = new[] { RunPiece("StarBits", 3) };
+		generator.LevelPieces = new[] { RunPiece("Obstacles", 1) };
+		generator.LevelPieces_Bits = new[] { RunPiece("StarBits", 3) };
 		
 		GameObject first = Setup.Obj("SpawnTrigger", level.transform, typeof(BoxCollider), typeof(SpawnLPTrigger));
 		first.GetComponent<BoxCollider>().isTrigger = true;
