@@ -56,7 +56,7 @@ public class LEBackgroundGenerator : MonoBehaviour {
         // The gap is taken along y despite the name; UpdateBG keeps the two backgrounds exactly
         // this far apart.
         currentBGDistanceX = (BG_1.position.y - BG_2.position.y);
-        robot = (Managers.Robot).gameObject;
+        robot = Managers.Robot.gameObject;
         updateTime = false;
 
 		QualitySettings.shadowDistance = 80f;
@@ -98,7 +98,7 @@ public class LEBackgroundGenerator : MonoBehaviour {
 		path[0] = rootPosition;
 		
 		// End portal position
-		path[pointCount + 1] = new Vector3(rootPosition.x + (pathLength + (increment)), rootPosition.y, rootPosition.z);
+		path[pointCount + 1] = new Vector3(rootPosition.x + (pathLength + increment), rootPosition.y, rootPosition.z);
 		
 		for(int i = 1; i < pointCount + 1; i++)
 		{

@@ -14,21 +14,21 @@ public class LEDragDropSurface : LEObject
 
 		if (item != null)
 		{
-			bool infiAdd = true;
+			bool allowAdd = true;
 			
 			// A portal is refused when one with the same portalID is already in the scene, so each
 			// ID is placed at most once.
 			if(item.prefab.GetComponent<LEPortal>()){
-			Component[] stuffInThisGo = FindObjectsOfType(typeof(LEPortal)) as Component[];
-				foreach(LEPortal lep in stuffInThisGo){
+			Component[] portals = FindObjectsOfType(typeof(LEPortal)) as Component[];
+				foreach(LEPortal lep in portals){
 					if(lep.portalID == item.prefab.GetComponent<LEPortal>().portalID){
-						infiAdd = false;
+						allowAdd = false;
 					return;
 					}
 				}
 			}
 			
-			if(!infiAdd)
+			if(!allowAdd)
 			return;
 			
 			GameObject newGO = NGUITools.AddChild(gameObject, item.prefab);
@@ -44,11 +44,11 @@ public class LEDragDropSurface : LEObject
 			// Any count above 1 adds exactly one more copy, 3.5 units to the left, and that copy
 			// keeps the default name.
 			if(item.generateCount > 1){
-				GameObject newGO2 = NGUITools.AddChild(gameObject, item.prefab);
-				Transform T2 = newGO2.transform;
+				GameObject secondGO = NGUITools.AddChild(gameObject, item.prefab);
+				Transform T2 = secondGO.transform;
 				T2.position = UICamera.lastHit.point + new Vector3(-3.5f,0,0);
-				newGO2.transform.eulerAngles = item.prefab.transform.eulerAngles;
-				newGO2.transform.localScale = item.prefab.transform.localScale;
+				secondGO.transform.eulerAngles = item.prefab.transform.eulerAngles;
+				secondGO.transform.localScale = item.prefab.transform.localScale;
 			}
 		}
 	}

@@ -22,7 +22,7 @@ public class LEGravityCube : LEObject
 	/// </summary>
 	public Color FindObjectColor()
 	{
-		Renderer renderer1 = gameObject.GetComponentInChildren<Renderer>();
+		Renderer cubeRenderer = gameObject.GetComponentInChildren<Renderer>();
 		
 		Vector2 offset = Vector2.zero;
 		float mod = 0.2f;
@@ -57,7 +57,7 @@ public class LEGravityCube : LEObject
 		
 		// Renderer.materials gives this renderer its own material copies, so the offset affects
 		// only this cube.
-		renderer1.materials[0].SetTextureOffset("_MainTex", offset);
+		cubeRenderer.materials[0].SetTextureOffset("_MainTex", offset);
 		
 		return retval;
 	}

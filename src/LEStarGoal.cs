@@ -27,26 +27,26 @@ public class LEStarGoal : LEObject {
 		// Keeps the first colour seen so ACTIVE can restore it later.
 		if(!hasInitialized)
 		{
-			startColor = gameObject.GetComponentInChildren<Renderer>().renderer.material.color;
+			startColor = gameObject.GetComponentInChildren<Renderer>().material.color;
 			hasInitialized = true;
 		}
 		
 		starState = newState;
 		if(starState == StarState.DISABLED)
 		{
-			gameObject.GetComponentInChildren<Renderer>().renderer.material.color = new Color(0.1f, 0.1f, 0.1f);
+			gameObject.GetComponentInChildren<Renderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 		}
 		else if(starState == StarState.ACTIVE_FAIL)
 		{
-			gameObject.GetComponentInChildren<Renderer>().renderer.material.color = new Color(0.5f, 0.1f, 0.1f);
+			gameObject.GetComponentInChildren<Renderer>().material.color = new Color(0.5f, 0.1f, 0.1f);
 		}
 		else if(starState == StarState.ACTIVE_ROBOT)
 		{
-			gameObject.GetComponentInChildren<Renderer>().renderer.material.color = new Color(0.3f, 0.8f, 0.3f);
+			gameObject.GetComponentInChildren<Renderer>().material.color = new Color(0.3f, 0.8f, 0.3f);
 		}
 		else
 		{
-			gameObject.GetComponentInChildren<Renderer>().renderer.material.color = startColor;
+			gameObject.GetComponentInChildren<Renderer>().material.color = startColor;
 		}
 	}
 	
