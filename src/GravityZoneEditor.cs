@@ -20,13 +20,13 @@ public class GravityZoneEditor : MonoBehaviour {
 	public bool scaleInY;
 	public bool scaleInBoth;
 	
-	UnityEngine.BoxCollider col;
+	BoxCollider col;
 	float startColY;
 	
 	// Use this for initialization
 	void Start () {
 
-		col = GetComponent<UnityEngine.BoxCollider>();
+		col = GetComponent<BoxCollider>();
 		if(col)
 			startColY = col.size.y;
 	}

@@ -44,14 +44,14 @@ public sealed class LEDynamicPropManager : MonoBehaviour
 	/// </summary>
 	public void DestroyWindow()
 	{
-		LEDPropPanel[] panels = transform.gameObject.GetComponentsInChildren<LEDPropPanel>();
+		LEDPropPanel[] panels = gameObject.GetComponentsInChildren<LEDPropPanel>();
 		
 		foreach(LEDPropPanel p in panels)
 		{
 			Destroy(p.gameObject);
 		}
 
-		LEDPanelGroup[] groupPanels = transform.gameObject.GetComponentsInChildren<LEDPanelGroup>();
+		LEDPanelGroup[] groupPanels = gameObject.GetComponentsInChildren<LEDPanelGroup>();
 		
 		foreach(LEDPanelGroup gp in groupPanels)
 		{
@@ -142,7 +142,7 @@ public sealed class LEDynamicPropManager : MonoBehaviour
 	{
 		isHidden = !isHidden;
 		
-		LEDPropPanel[] panels = transform.gameObject.GetComponentsInChildren<LEDPropPanel>();
+		LEDPropPanel[] panels = gameObject.GetComponentsInChildren<LEDPropPanel>();
 
 		if(isHidden)
 		{
@@ -162,7 +162,7 @@ public sealed class LEDynamicPropManager : MonoBehaviour
 	public void Hide()
 	{
 		isHidden = true;		
-		LEDPropPanel[] panels = transform.gameObject.GetComponentsInChildren<LEDPropPanel>();
+		LEDPropPanel[] panels = gameObject.GetComponentsInChildren<LEDPropPanel>();
 		
 		
 			if(isHidden)
