@@ -70,7 +70,7 @@ public class UIGridStore : MonoBehaviour
 		print ("ACTIVATE STORE TAB" + databaseID);
 		// Only the first configured database shows this tab. An empty itemDatabaseProps throws
 		// here.
-		if (databaseID == (itemDatabaseProps[0].id)) {
+		if (databaseID == itemDatabaseProps[0].id) {
 			gameObject.SetActive (true);
 		} else {
 			gameObject.SetActive (false);
@@ -81,9 +81,7 @@ public class UIGridStore : MonoBehaviour
 	
 	public void CreateGrid ()
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int cellIndex = 0;
 		
 		// Earlier cells are removed at once, so the rebuild never stacks new cells on old ones.
 		// DestroyImmediate also works in edit mode.
@@ -98,44 +96,42 @@ public class UIGridStore : MonoBehaviour
 			foreach (InvBaseItem itemLoop in items) {
 				RobotItem rItem = itemLoop.attachment.GetComponent<RobotItem> ();
 				if (rItem) {
-					// Hidden-from-list items take no cell and don't advance num, so the cells stay
+					// Hidden-from-list items take no cell and don't advance cellIndex, so the cells stay
 					// contiguous.
 					if (rItem.ShowInList == false) {
-						num3++;
 						continue;
 					}
 				}
-				Vector3 zero = Vector3.zero;
+				Vector3 cellPos = Vector3.zero;
 				if (arrangement == Arrangement.Horizontal) {
 					// Cells run toward negative x. With width 200, cell 3 sits at -600.
-					zero.x = -cellWidth * num;
+					cellPos.x = -cellWidth * cellIndex;
 				} else if (arrangement == Arrangement.Vertical) {
-					zero.y = -cellHeight * num;
+					cellPos.y = -cellHeight * cellIndex;
 				}
-				zero.z = 0f;
-				GameObject gameObject = Instantiate (ObjectHolder) as GameObject;
-				gameObject.transform.parent = transform;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = zero;
-				InvStoreItem storeItemComponent = gameObject.GetComponent<InvStoreItem> ();
+				cellPos.z = 0f;
+				GameObject cell = Instantiate (ObjectHolder) as GameObject;
+				cell.transform.parent = transform;
+				cell.transform.localScale = Vector3.one;
+				cell.transform.localPosition = cellPos;
+				InvStoreItem storeItemComponent = cell.GetComponent<InvStoreItem> ();
 				storeItemComponent.id32 = InvDatabase.FindItemID (itemLoop);
 				storeItemComponent.datatbaseID = ItemDatabaseID;
 				
-				GameObject gameObject2 = Instantiate (itemLoop.attachment) as GameObject;
+				GameObject model = Instantiate (itemLoop.attachment) as GameObject;
 
-				gameObject.name = num + "_" + itemLoop.name;
-				gameObject2.transform.parent = storeItemComponent.visualObject.transform;
+				cell.name = cellIndex + "_" + itemLoop.name;
+				model.transform.parent = storeItemComponent.visualObject.transform;
 				float baseScale =itemDatabaseProps[j].baseScale;
-				gameObject2.transform.localScale = new Vector3 (baseScale, baseScale, baseScale);
-				gameObject2.transform.localPosition = Vector3.zero +itemDatabaseProps[j].offset;
-				UIDragPanelContents dragpanel = gameObject.GetComponent<UIDragPanelContents> ();
-				BoxCollider boxcollider = gameObject.GetComponent<BoxCollider> ();
+				model.transform.localScale = new Vector3 (baseScale, baseScale, baseScale);
+				model.transform.localPosition = itemDatabaseProps[j].offset;
+				BoxCollider boxcollider = cell.GetComponent<BoxCollider> ();
 				boxcollider.size = new Vector3 (cellWidth, cellHeight, 0f);
-				EquipSelectedItem equipItem = gameObject.AddComponent<EquipSelectedItem> ();
+				EquipSelectedItem equipItem = cell.AddComponent<EquipSelectedItem> ();
 				equipItem.itemID = storeItemComponent.id32;
 				
 				equipItem.itemDatabaseID = ItemDatabaseID;
-				gameObject.SetActive (true);
+				cell.SetActive (true);
 				
 				//MODEL BASE for HEAD
 				if (defaultItem && itemLoop.baseType == InvBaseItem.BaseModelType.Head_Base) {
@@ -143,12 +139,12 @@ public class UIGridStore : MonoBehaviour
 					headbase.GetComponentInChildren<Renderer>().material = headMat;
 					headbase.transform.parent = storeItemComponent.visualObject.transform;
 					headbase.transform.localScale = new Vector3 (baseScale, baseScale, baseScale);
-					headbase.transform.localPosition = Vector3.zero + itemDatabaseProps[j].offset;
+					headbase.transform.localPosition = itemDatabaseProps[j].offset;
 				}
 				
-				num++;
+				cellIndex++;
 				// Local-space particles move with their cell when the list scrolls.
-				ParticleEmitter particles = gameObject.GetComponentInChildren<ParticleEmitter> ();
+				ParticleEmitter particles = cell.GetComponentInChildren<ParticleEmitter> ();
 				if (particles) {
 					particles.useWorldSpace = false;	
 				}
@@ -161,34 +157,34 @@ public class UIGridStore : MonoBehaviour
 	public void ShowOwnedItems ()
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		foreach (InvStoreItem obj in items) {
 			if (obj.IsPurchased ()) {
 				// Keys run 0..n-1. The Clear above is needed because Add throws on a duplicate
 				// key.
-				activeItems.Add (num, obj);
-				num++;
+				activeItems.Add (index, obj);
+				index++;
 				obj.gameObject.SetActive (true);
 			} else {
 				obj.gameObject.SetActive (false);
 			}
 
 		}
-		print (num);
+		print (index);
 		RepositionActiveItems ();
 	}
 	
 	public void HideOwnedItems ()
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		// Inactive cells too, since an earlier filter may have hidden them.
 		items = transform.GetComponentsInChildren<InvStoreItem> (true);
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
 			if (!obj.IsPurchased ()) {
-				activeItems.Add (num, obj);
-				num++;
+				activeItems.Add (index, obj);
+				index++;
 				obj.gameObject.SetActive (true);
 			} else {
 				obj.gameObject.SetActive (false);
@@ -201,11 +197,11 @@ public class UIGridStore : MonoBehaviour
 	public void ShowAllItems ()
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
-			activeItems.Add (num, obj);
-			num++;
+			activeItems.Add (index, obj);
+			index++;
 			obj.gameObject.SetActive (true);
 		}
 		RepositionActiveItems ();
@@ -214,12 +210,12 @@ public class UIGridStore : MonoBehaviour
 	public void ShowHeadItems ()
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
 			if (obj.datatbaseID == dbID_Head) {
-				activeItems.Add (num, obj);
-				num++;
+				activeItems.Add (index, obj);
+				index++;
 				obj.gameObject.SetActive (true);
 			} else {
 				obj.gameObject.SetActive (false);
@@ -232,13 +228,13 @@ public class UIGridStore : MonoBehaviour
 	public void ShowBodyItems ()
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
 			// Body view also admits the dbID_Rocket database, which is 0 unless set elsewhere.
 			if (obj.datatbaseID == dbID_Rocket || obj.datatbaseID == dbID_Body) {
-				activeItems.Add (num, obj);
-				num++;
+				activeItems.Add (index, obj);
+				index++;
 				obj.gameObject.SetActive (true);
 			} else {
 				obj.gameObject.SetActive (false);
@@ -250,12 +246,12 @@ public class UIGridStore : MonoBehaviour
 	public void ShowSubSlotItems (InvBaseItem.SubSlot subSlot)
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
 			if (obj.DoesUseSubSlot (subSlot)) {
-				activeItems.Add (num, obj);
-				num++;
+				activeItems.Add (index, obj);
+				index++;
 				obj.gameObject.SetActive (true);
 			} else {
 				obj.gameObject.SetActive (false);
@@ -267,7 +263,7 @@ public class UIGridStore : MonoBehaviour
 	public void ShowSlotItems (InvBaseItem.Slot slot)
 	{
 		activeItems.Clear ();
-		int num = 0;
+		int index = 0;
 		foreach (InvStoreItem obj in items) {
 			bool blankException = false;
 			// Blank_Base items are listed under Head_Top even when they don't use that slot. Items
@@ -276,8 +272,8 @@ public class UIGridStore : MonoBehaviour
 				blankException = true;
 			if (blankException || obj.DoesUseSlot (slot)) {
 				if (obj.DoesUseBaseModelType (InvBaseItem.BaseModelType.None) == false) {
-					activeItems.Add (num, obj);
-					num++;
+					activeItems.Add (index, obj);
+					index++;
 					obj.gameObject.SetActive (true);
 					continue;
 				}
@@ -298,24 +294,22 @@ public class UIGridStore : MonoBehaviour
 		// Array.Sort is not stable, so items with equal itemCost may change order between calls.
 		// With cellWidth 200, the cheapest item sits at x 0 and the next at x -200.
 		Array.Sort(myArray, new Comparison<InvStoreItem> (CompareCost));
-		int maxPerLine2 = 0;
-		int num = 0;
-		Vector3 zero = Vector3.zero;
+		int index = 0;
+		Vector3 pos = Vector3.zero;
 		
 		foreach (InvStoreItem obj in myArray) {
 			if (arrangement == Arrangement.Vertical) {
-				zero.y = -cellHeight * num;
+				pos.y = -cellHeight * index;
 			} else {
-				zero.x = cellWidth * -num;
+				pos.x = cellWidth * -index;
 			}
-			num++;
-			obj.transform.localPosition = zero;
+			index++;
+			obj.transform.localPosition = pos;
 			// The cheapest visible item. When nothing is visible, the previous value stays.
-			if (num == 1) {
+			if (index == 1) {
 				UIGridStore.mFirstObject = obj.gameObject;
 			}
 		}
-		zero.x += cellWidth * 2f;
 		// This requires a parent transform. SendMessage logs an error if no receiver has
 		// ResetPosition.
 		transform.parent.SendMessage ("ResetPosition");
@@ -349,23 +343,22 @@ public class UIGridStore : MonoBehaviour
 
 	public void Reposition ()
 	{
-		Transform transform = base.transform;
-		int num = 0;
-		int num2 = 0;
-		if (this.sorted) {
+		int x = 0;
+		int y = 0;
+		if (sorted) {
 			List<Transform> list = new List<Transform> ();
 			for (int i = 0; i < transform.childCount; i++) {
 				list.Add (transform.GetChild (i));
 			}
 			list.Sort (new Comparison<Transform> (UIGridStore.SortByName));
-			foreach (Transform current in list) {
-				if (current.gameObject.active || !this.hideInactive) {
-					current.localPosition = (this.arrangement == Arrangement.Horizontal) ? new Vector3 (this.cellWidth * (float)num, -this.cellHeight * (float)num2, 0f) : new Vector3 (this.cellWidth * (float)num2, -this.cellHeight * (float)num, 0f);
+			foreach (Transform child in list) {
+				if (child.gameObject.active || !hideInactive) {
+					child.localPosition = (arrangement == Arrangement.Horizontal) ? new Vector3 (cellWidth * x, -cellHeight * y, 0f) : new Vector3 (cellWidth * y, -cellHeight * x, 0f);
 					// A maxPerLine of 0 means one unbroken line. With maxPerLine 3 and cells of
 					// 200, the fourth visible child lands at (0, -200).
-					if (++num >= this.maxPerLine && this.maxPerLine > 0) {
-						num = 0;
-						num2++;
+					if (++x >= maxPerLine && maxPerLine > 0) {
+						x = 0;
+						y++;
 					}
 				}
 			}
@@ -376,13 +369,13 @@ public class UIGridStore : MonoBehaviour
 				if (component) {
 					// The snap slot uses the raw child index, counting hidden children. The
 					// position below counts only the children that are laid out.
-					component.SetSlotX (j, this.cellWidth * (float)j, this.cellWidth, transform.childCount - 1);
+					component.SetSlotX (j, cellWidth * j, cellWidth, transform.childCount - 1);
 				}
-				if (child.gameObject.active || !this.hideInactive) {
-					child.localPosition = (this.arrangement == Arrangement.Horizontal) ? new Vector3 (this.cellWidth * (float)num, -this.cellHeight * (float)num2, 0f) : new Vector3 (this.cellWidth * (float)num2, -this.cellHeight * (float)num, 0f);
-					if (++num >= this.maxPerLine && this.maxPerLine > 0) {
-						num = 0;
-						num2++;
+				if (child.gameObject.active || !hideInactive) {
+					child.localPosition = (arrangement == Arrangement.Horizontal) ? new Vector3 (cellWidth * x, -cellHeight * y, 0f) : new Vector3 (cellWidth * y, -cellHeight * x, 0f);
+					if (++x >= maxPerLine && maxPerLine > 0) {
+						x = 0;
+						y++;
 					}
 				}
 			}
