@@ -456,8 +456,7 @@ public class MonetizeManager : MonoBehaviour
 		}
 		else
 		{
-			int money = diffStarCount  * Managers.Level.ActiveWorld.moneyValue;
-			money = Globals.totalCollectedStars;
+			int money = Globals.totalCollectedStars;
 			AddFunds(money, false);
 		}
 	}
@@ -473,8 +472,7 @@ public class MonetizeManager : MonoBehaviour
 		}
 		else
 		{
-			int money = diffStarCount  * Managers.Level.ActiveWorld.moneyValue;
-			money = Globals.totalCollectedStars;
+			int money = Globals.totalCollectedStars;
 			AddFunds(money, false);
 		}
 	}

@@ -50,7 +50,6 @@ public class PersistenceManagerCS : MonoBehaviour {
 			// run only while "InitalStart" exists.
 			PlayerPrefs.SetString( prevOwnedKey, prevOwnedKey );
 
-			int totalStars = 0;
 			for ( int i = 0; i < 3; i ++ )
 			{
 				stars[i] = new int[75];
@@ -319,7 +318,6 @@ public class PersistenceManagerCS : MonoBehaviour {
 	{
 		
 		World[] normalWorlds = Managers.Level.GetWorlds( GameType.NORMAL ).Worlds;
-		World[] challengeWorlds = Managers.Level.GetWorlds( GameType.CHALLENGE ).Worlds;
 				
 		for (int i = 0; i < normalWorlds.Length; i++)
 		{
@@ -334,7 +332,6 @@ public class PersistenceManagerCS : MonoBehaviour {
 	public void GiveStarsForLab( int lab )
 	{
 		World[] normalWorlds = Managers.Level.GetWorlds( GameType.NORMAL ).Worlds;
-		World[] challengeWorlds = Managers.Level.GetWorlds( GameType.CHALLENGE ).Worlds;
 		
 		for (int j = 0; j < normalWorlds[lab].Levels.Length; j++)
 			PlayerPrefs.SetInt(normalWorlds[lab].Levels[j].Name + "stars", 3);
@@ -349,7 +346,6 @@ public class PersistenceManagerCS : MonoBehaviour {
 	//----------------------------------------------------------------------
 	public void GiveStarsForLabChallenge( int lab )
 	{
-		World[] normalWorlds = Managers.Level.GetWorlds( GameType.NORMAL ).Worlds;
 		World[] challengeWorlds = Managers.Level.GetWorlds( GameType.CHALLENGE ).Worlds;
 		
 		for (int j = 0; j < challengeWorlds[lab].Levels.Length; j++)
@@ -562,7 +558,6 @@ public class PersistenceManagerCS : MonoBehaviour {
 	{
 		int accumStars = 0;
 		int worldStars = 0;
-		int maxWorldStars = 0;
 
 		
 		GameWorlds[] gameWorlds = Managers.Level.gameWorlds;
