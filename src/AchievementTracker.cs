@@ -89,7 +89,7 @@ public class AchievementTracker : MonoBehaviour {
 	
 	public void SetItemEquip () {		
 		// Achievement 17 is reported once, only while its progress is still zero.
-		MyAchievement achievement = AchievementManager.Instance.GetAchievement(17); // using item
+		MyAchievement achievement = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Equip_Item); // using item
 		
 		if(achievement.Progress == 0) {
 			achievement.IncrementProgress();			
@@ -117,22 +117,22 @@ public class AchievementTracker : MonoBehaviour {
 	public void CheckUnlockLabs() {
 		
 		int totalStars = Managers.Persistence.Stars;
-		MyAchievement unlockedLab = AchievementManager.Instance.GetAchievement(0); 
-		MyAchievement unlockedLab2 = AchievementManager.Instance.GetAchievement(1); 
-		MyAchievement unlockedLab3 = AchievementManager.Instance.GetAchievement(2); 
+		MyAchievement unlockLab2 = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_2); 
+		MyAchievement unlockLab3 = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_3); 
+		MyAchievement unlockLab4 = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_4); 
 		
 		print("CHECK UNLOCKS");
-		if(totalStars >= theWorld[3].NumToUnlock && unlockedLab3.Progress == 0) {
-			unlockedLab3.IncrementProgress();			
-			GameCenterSingleton.Instance.ReportAchievementProgress(unlockedLab3.ServerID, 100);
+		if(totalStars >= theWorld[3].NumToUnlock && unlockLab4.Progress == 0) {
+			unlockLab4.IncrementProgress();			
+			GameCenterSingleton.Instance.ReportAchievementProgress(unlockLab4.ServerID, 100);
 		}
-		else if(totalStars >= theWorld[2].NumToUnlock && unlockedLab2.Progress == 0) {		
-			unlockedLab2.IncrementProgress();			
-			GameCenterSingleton.Instance.ReportAchievementProgress(unlockedLab2.ServerID, 100);
+		else if(totalStars >= theWorld[2].NumToUnlock && unlockLab3.Progress == 0) {		
+			unlockLab3.IncrementProgress();			
+			GameCenterSingleton.Instance.ReportAchievementProgress(unlockLab3.ServerID, 100);
 		}
-		else if(totalStars >= theWorld[1].NumToUnlock && unlockedLab.Progress == 0) {
-			unlockedLab.IncrementProgress();			
-			GameCenterSingleton.Instance.ReportAchievementProgress(unlockedLab.ServerID, 100);
+		else if(totalStars >= theWorld[1].NumToUnlock && unlockLab2.Progress == 0) {
+			unlockLab2.IncrementProgress();			
+			GameCenterSingleton.Instance.ReportAchievementProgress(unlockLab2.ServerID, 100);
 		}
 	}
 	
@@ -142,10 +142,10 @@ public class AchievementTracker : MonoBehaviour {
 		int maxNum = 90;
 		World[] normalWorld = Managers.Level.GetWorlds(GameType.NORMAL).Worlds;
 		
-		MyAchievement alpha = AchievementManager.Instance.GetAchievement(4); 
-		MyAchievement beta = AchievementManager.Instance.GetAchievement(5); 
-		MyAchievement hyper = AchievementManager.Instance.GetAchievement(6); 
-		MyAchievement starDust = AchievementManager.Instance.GetAchievement(7); 
+		MyAchievement alpha = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Lab_1_Stars); 
+		MyAchievement beta = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Lab_2_Stars); 
+		MyAchievement hyper = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Lab_3_Stars); 
+		MyAchievement starDust = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Lab_4_Stars); 
 		
 		if(normalWorld[3].TotalStars >= maxNum && !starDust.Earned) {
 			// Progress is set to Goal before incrementing, so the achievement counts as complete
@@ -179,9 +179,9 @@ public class AchievementTracker : MonoBehaviour {
 		int totalStars = Managers.Persistence.Stars;
 		World[] challengeWorld = Managers.Level.GetWorlds(GameType.CHALLENGE).Worlds;
 		
-		MyAchievement worldOne = AchievementManager.Instance.GetAchievement(9); 
-		MyAchievement worldTwo = AchievementManager.Instance.GetAchievement(10); 
-		MyAchievement worldThree = AchievementManager.Instance.GetAchievement(11); 
+		MyAchievement worldOne = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_1_Challenges); 
+		MyAchievement worldTwo = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_2_Challenges); 
+		MyAchievement worldThree = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Unlock_Lab_3_Challenges); 
 		
 		if(totalStars >= challengeWorld[2].NumToUnlock && !worldThree.Earned) {
 			worldThree.Progress = worldThree.Goal;
@@ -201,8 +201,8 @@ public class AchievementTracker : MonoBehaviour {
 	}
 	
 	public void CheckEndOfRobotBlast(float completePercent) {
-		MyAchievement rampage = AchievementManager.Instance.GetAchievement(12); 
-		MyAchievement masterOfBlast = AchievementManager.Instance.GetAchievement(13); 
+		MyAchievement rampage = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Robot_Blast_Novice); 
+		MyAchievement masterOfBlast = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Robot_Blast_Master); 
 		
 		// completePercent is compared with each Goal directly, so both values must be on the same
 		// percent scale. Progress takes the truncated value, e.g. 87.6 becomes 87.
@@ -222,14 +222,14 @@ public class AchievementTracker : MonoBehaviour {
 	/// Increments and reports on every call, with no check for an earlier report.
 	/// </summary>
 	public void DoTwitterScreenUploaded() {
-		MyAchievement twitter = AchievementManager.Instance.GetAchievement(14); 
+		MyAchievement twitter = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Twitter_Screenshot); 
 		
 		twitter.IncrementProgress();
 		GameCenterSingleton.Instance.ReportAchievementProgress(twitter.ServerID, 100);
 	}
 	
 	public void DoFacebookScreenUploaded() {
-		MyAchievement facebook = AchievementManager.Instance.GetAchievement(16); 
+		MyAchievement facebook = AchievementManager.Instance.GetAchievement((int)AchievementIDs.Facebook_Post); 
 		
 		facebook.IncrementProgress();
 		GameCenterSingleton.Instance.ReportAchievementProgress(facebook.ServerID, 100);
