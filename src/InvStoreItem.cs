@@ -7,7 +7,7 @@ using UnityEngine;
 public class InvStoreItem : MonoBehaviour {
 	
 	public int id32;
-	public int datatbaseID;
+	public int databaseID;
 	public int itemCost;
 	public GameObject visualObject;
 	

@@ -172,7 +172,7 @@ public class RobotStoreGUIState : GUIState
 		GA.API.Design.NewEvent("Store:Exit");	
 	}
 	
-	void SetSotreInventory(int dbID)
+	void SetStoreInventory(int dbID)
 	{
 		Managers.GUIM.currentStoreInventoryDBIndex = dbID;
 	}
@@ -512,7 +512,7 @@ public class RobotStoreGUIState : GUIState
 		Vector3 toRotation = Managers.Robot.transform.eulerAngles;
 		// Subtracting -180 adds 180 degrees, so the robot first spins half a turn before the
 		// delayed tween turns it to the spawn rotation.
-		toRotation.y -= -180;
+		toRotation.y += 180;
 		
 		Managers.Robot.transform.eulerAngles = fromRotation;	
 		Go.to(Managers.Robot.transform, 0.5f, new GoTweenConfig()

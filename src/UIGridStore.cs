@@ -116,7 +116,7 @@ public class UIGridStore : MonoBehaviour
 				cell.transform.localPosition = cellPos;
 				InvStoreItem storeItemComponent = cell.GetComponent<InvStoreItem> ();
 				storeItemComponent.id32 = InvDatabase.FindItemID (itemLoop);
-				storeItemComponent.datatbaseID = ItemDatabaseID;
+				storeItemComponent.databaseID = ItemDatabaseID;
 				
 				GameObject model = Instantiate (itemLoop.attachment) as GameObject;
 
@@ -213,7 +213,7 @@ public class UIGridStore : MonoBehaviour
 		int index = 0;
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
-			if (obj.datatbaseID == dbID_Head) {
+			if (obj.databaseID == dbID_Head) {
 				activeItems.Add (index, obj);
 				index++;
 				obj.gameObject.SetActive (true);
@@ -232,7 +232,7 @@ public class UIGridStore : MonoBehaviour
 		print ("ITEMS LENGTH" + items.Length);
 		foreach (InvStoreItem obj in items) {
 			// Body view also admits the dbID_Rocket database, which is 0 unless set elsewhere.
-			if (obj.datatbaseID == dbID_Rocket || obj.datatbaseID == dbID_Body) {
+			if (obj.databaseID == dbID_Rocket || obj.databaseID == dbID_Body) {
 				activeItems.Add (index, obj);
 				index++;
 				obj.gameObject.SetActive (true);
