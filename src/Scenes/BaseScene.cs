@@ -363,12 +363,12 @@ public static class BaseScene
 		mainMenu.LevelSelectButtons = Setup.Obj("MenuLevelSelectButtons", uiRoot);
 		GameControllerState game = Game<GameControllerState>();
 		CannonBlastControllerState blast = Game<CannonBlastControllerState>();
-		BonusGameControllerState run = Game<BonusGameControllerState>();
+		Game<BonusGameControllerState>();
 		LevelEditorState editor = Game<LevelEditorState>();
 		
 		// main menu
 		Gui<PlayMenuGUIState>("", "", Game<PlayMenuSS>(), "OpenWorldSelectMenu OpenOptionsMenu OpenSocialMenu");
-		WorldSelectSS worldSelect = Game<WorldSelectSS>();
+		Game<WorldSelectSS>();
 		RobotHubGUIState hub = Gui<RobotHubGUIState>("", "OpenRobotStore OpenLab1", mainMenu,
 			"OpenLevelEditor LoadRobotRunMiniGame OpenInAppPurchaseMenu");
 		hub.door = Door("HubDoor");
