@@ -236,7 +236,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Hit(out hit, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Hit(out hit, mask); }
 		public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float distance, int mask) { return Hit(out hit, mask); }
-		public static bool Raycast(Vector3 origin, Vector3 dir, float distance, int mask) { RaycastHit h; return Hit(out h, mask); }
+		public static bool Raycast(Vector3 origin, Vector3 dir, float distance, int mask) { return Hit(out _, mask); }
 		public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float distance) { return Hit(out hit, DefaultRaycastLayers); }
 		public static Collider[] OverlapSphere(Vector3 p, float radius)
 		{

@@ -441,7 +441,7 @@ namespace UnityEngine
 			try { r = m.Invoke(b, m.GetParameters().Length == 1 ? new[] { v } : null); }
 			catch (TargetInvocationException e) { StandIn.Report(e.InnerException); return null; }
 			if (!returnEnumerator && r is IEnumerator) b.StartCoroutine((IEnumerator)r);
-			return r ?? (object)true;
+			return r ?? true;
 		}
 
 		internal static bool Send(GameObject go, string name, object v)
